@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class PlayerController : MonoBehaviour {
+    public Vector3 targetPoint;
+    public float speed;
+    public bool isMove;
+    public Transform gunShotPosition; 
+    public Transform gunPosition;
+    void Start () {
+        isMove = false;
+    }
+	void Update ()
+    {
+
+        if (Input.GetMouseButton(0))
+        {
+            RaycastHit hit;
+            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity))
+            {
+                print(hit.point);
+                targetPoint = new Vector3(hit.point.x, 0, hit.point.z);
+                isMove = true;
+            }
+
+        }
+        if(Input.GetKey(KeyCode.Space))
+        {
+            GameObject bullet = Instantiate(Resources.Load("bullet")) as GameObject;
+            print("gunshot");
+            bullet.transform.position = new Vector3(0, 0, 0);
+            bullet.transform.rotation = new Quaternion(0, 0, 0, 0);
+            bullet.GetComponent<Rigidbody>().AddForce(transform.forward * 3000);
+        }
+    }
+    void lookUpdate()
+    {
+        if(Vector3.Distance(targetPoint, transform.position) <= 0.1f)
+        {
+            isMove = false;
+        }
+
+        if (!isMove) return;
+        Vector3 direction = targetPoint - transform.position;
+        Quaternion temp = Quaternion.LookRotation(direction);
+        transform.rotation = temp;
+        transform.Translate(Vector3.forward * Time.deltaTime * speed);
+    }
+}
