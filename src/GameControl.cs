@@ -2,6 +2,7 @@ using UnityEngine;
 using GoogleMobileAds.Api;
 using System;
 using Random = UnityEngine.Random;
+using UnityStandardAssets.ImageEffects;
 
 public class GameControl : MonoBehaviour
 {
@@ -430,6 +431,7 @@ public class GameControl : MonoBehaviour
 		DataManager.Instance.m_nScore = 0;
 		DataManager.Instance.m_nExp = 0;
 		DataManager.Instance.m_nGold = 0;
+		DataManager.Instance.m_nFreeCash = 0;
 		DataManager.Instance.m_nKillZombie = 0;
 		DataManager.Instance.m_nHitZombie = 0;
 		DataManager.Instance.m_nFireCount = 0;

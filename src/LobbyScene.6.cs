@@ -223,6 +223,72 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         }
         SetMessageBox(true, MessageBoxType.e_YESNO, m_strMessage, MESSAGE_TYPE.e_BuyCash);
     }
+
+    void InitializePurchasing()
+    {
+        ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+        builder.AddProduct(productID1, ProductType.Consumable);
+        builder.AddProduct(productID2, ProductType.Consumable);
+        builder.AddProduct(productID3, ProductType.Consumable);
+        builder.AddProduct(productID4, ProductType.Consumable);
+        builder.AddProduct(productID5, ProductType.Consumable);
+        builder.AddProduct(productID6, ProductType.Consumable);
+        UnityPurchasing.Initialize(this, builder);
+    }
+
+    public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
+    {
+        m_StoreController = controller;
+        m_StoreExtensionProvider = extensions;
+    }
+
+    public void OnInitializeFailed(InitializationFailureReason error)
+    {
+        Debug.Log("OnInitializeFailed: " + error);
+    }
+
+    public void OnBuyCashItem01() { m_StoreController.InitiatePurchase(productID1); }
+    public void OnBuyCashItem02() { m_StoreController.InitiatePurchase(productID2); }
+    public void OnBuyCashItem03() { m_StoreController.InitiatePurchase(productID3); }
+    public void OnBuyCashItem04() { m_StoreController.InitiatePurchase(productID4); }
+    public void OnBuyCashItem05() { m_StoreController.InitiatePurchase(productID5); }
+    public void OnBuyCashItem06() { m_StoreController.InitiatePurchase(productID6); }
+
+    /// <summary>
+    /// Only a paid purchase lands here: it credits the pack's cash (ShopBuyMoney.CHARGE_CASH_0n),
+    /// reports it like every other money change and saves.
+    /// </summary>
+    public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
+    {
+        string strID = args.purchasedProduct.definition.id;
+        int nCash = 0;
+        if (strID == productID1) nCash = ShopBuyMoney.CHARGE_CASH_01;
+        else if (strID == productID2) nCash = ShopBuyMoney.CHARGE_CASH_02;
+        else if (strID == productID3) nCash = ShopBuyMoney.CHARGE_CASH_03;
+        else if (strID == productID4) nCash = ShopBuyMoney.CHARGE_CASH_04;
+        else if (strID == productID5) nCash = ShopBuyMoney.CHARGE_CASH_05;
+        else if (strID == productID6) nCash = ShopBuyMoney.CHARGE_CASH_06;
+
+        DataManager.Instance.GetAccount().AddCash(nCash);
+        PHP.Instance.SendPacket("http://game-server.example/l4dfps/updateMoney.php?id=" + DataManager.Instance.GetIdentifier() + "&type=1&money=" + nCash.ToString(), true);
+        m_bRefreshAccountInfo = true;
+        DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
+        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+        return PurchaseProcessingResult.Complete;
+    }
+
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
+    {
+        if (DataManager.Instance.GetAccount().m_eLanguageOption == SystemLanguage.Korean)
+        {
+            m_strMessage = DataManager.Instance.GetTextData().GetComment_kr(1041);
+        }
+        else if (DataManager.Instance.GetAccount().m_eLanguageOption != SystemLanguage.Korean)
+        {
+            m_strMessage = DataManager.Instance.GetTextData().GetComment(1041);
+        }
+        SetMessageBox(true, MessageBoxType.e_OK, m_strMessage, MESSAGE_TYPE.e_None);
+    }
     #endregion
 
     #region Shop TabRandom Box
@@ -397,7 +463,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         return nWeaponID;
     }
 
-    bool CalcBuyItem(int nRemoveMoney, bool bUseCash)
+    bool CalcBuyItem(int nRemoveMoney, bool bUseCash = false)
     {
         if(bUseCash)
         {

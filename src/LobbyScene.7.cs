@@ -9,6 +9,9 @@ using UnityEngine.Purchasing;
 
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+
+using GoogleMobileAds.Api;
 
 public partial class LobbyScene : MonoBehaviour, IStoreListener
 {
@@ -332,6 +335,81 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         }
     }
 
+    void InitGraphicsOption()
+    {
+        int nScreenWidth = DataManager.Instance.m_Resolution.nWidth;
+        int nScreenHeight = DataManager.Instance.m_Resolution.nHeight;
+        VignetteAndChromaticAberration component_VAC = GetComponent<VignetteAndChromaticAberration>();
+        BloomAndFlares component_BF = GetComponent<BloomAndFlares>();
+        ScreenSpaceAmbientOcclusion component_SSAO = GetComponent<ScreenSpaceAmbientOcclusion>();
+
+        if (DataManager.Instance.GetAccount().m_nGraphics <= 0)
+        {
+            // off
+            if (component_VAC != null)
+                component_VAC.enabled = false;
+            if (component_BF != null)
+                component_BF.enabled = false;
+            if (component_SSAO != null)
+                component_SSAO.enabled = false;
+
+            if (nScreenWidth > 640 && nScreenHeight > 360)
+            {
+                Screen.SetResolution(640, 360, true);
+                DataManager.Instance.m_Resolution.bChangeResolution = true;
+            }
+        }
+        else if (DataManager.Instance.GetAccount().m_nGraphics <= 1)
+        {
+            // low
+            if (component_BF != null)
+                component_BF.enabled = false;
+            if (component_SSAO != null)
+                component_SSAO.enabled = false;
+
+            if (nScreenWidth > 800 && nScreenHeight > 480)
+            {
+                Screen.SetResolution(800, 480, true);
+                DataManager.Instance.m_Resolution.bChangeResolution = true;
+            }
+        }
+        else if (DataManager.Instance.GetAccount().m_nGraphics <= 2)
+        {
+            // mid
+            if (component_BF != null)
+                component_BF.enabled = false;
+            if (component_SSAO != null)
+                component_SSAO.enabled = false;
+
+            if (nScreenWidth > 1024 && nScreenHeight > 600)
+            {
+                Screen.SetResolution(1024, 600, true);
+                DataManager.Instance.m_Resolution.bChangeResolution = true;
+            }
+        }
+        else if (DataManager.Instance.GetAccount().m_nGraphics <= 3)
+        {
+            // high
+            if (component_SSAO != null)
+                component_SSAO.enabled = false;
+
+            if (nScreenWidth > 1024 && nScreenHeight > 600)
+            {
+                Screen.SetResolution(1024, 600, true);
+                DataManager.Instance.m_Resolution.bChangeResolution = true;
+            }
+        }
+        else
+        {
+            // ultra
+            if (nScreenWidth > 1280 && nScreenHeight > 720)
+            {
+                Screen.SetResolution(1280, 720, true);
+                DataManager.Instance.m_Resolution.bChangeResolution = true;
+            }
+        }
+    }
+
     private void SetMessageBox( bool bEnable, 
                                 MessageBoxType Type         = MessageBoxType.e_Disable,
                                 string   strMessage         = "",
@@ -603,6 +681,15 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         }
 	}
 	
+    /// <summary>
+    /// An account flagged by isUpdateCheatCheck goes to the warning scene once its ad ends or
+    /// cannot show; the repair there resets the cheat counter.
+    /// </summary>
+    void SetCrackUserClear()
+    {
+        Application.LoadLevel("warning");
+    }
+
     public void OnPressAddGold()
     {
         if(m_bAddGoldRecover == true)
@@ -851,5 +938,89 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
         m_addmob_rewardBasedVideo.LoadAd(addmob_request, strRewardID);
 
+    }
+
+    /// <summary>
+    /// The AdMob handlers only set flags; Update acts on them, as GameControl does. A rewarded
+    /// video is then applied like a finished Unity Ads video.
+    /// </summary>
+    void UpdateAdMobReward()
+    {
+        if (m_bAdMobReward == false)
+            return;
+
+        m_bAdMobReward = false;
+        OnAdsShowResultCallBack(ShowResult.Finished);
+    }
+
+    void UpdateAdMobInter()
+    {
+        if (m_bAdMobinterstitial == false)
+            return;
+
+        m_bAdMobinterstitial = false;
+        Application.LoadLevel("Loading");
+
+        PHP.Instance.SendPacket("http://game-server.example/l4dfps/updateinterADS.php?id=" + DataManager.Instance.GetIdentifier(), true);
+    }
+
+    void OnShowAdMobInterstitialAd()
+    {
+        if (m_admob_interstitialAd.IsLoaded() == false)
+        {
+            m_bAdMobinterstitial = true;
+            RequestAdMobInterstitialAd();
+            return;
+        }
+        m_admob_interstitialAd.Show();
+    }
+
+    void RequestAdMobInterstitialAd()
+    {
+        m_admob_interstitialAd = new InterstitialAd(m_admob_android_interstitial_id);
+        AdRequest request = new AdRequest.Builder().Build();
+        m_admob_interstitialAd.LoadAd(request);
+        m_admob_interstitialAd.OnAdClosed += HandleOnInterstitialAdClosed;
+    }
+
+    public void HandleRewardBasedVideoLoaded(object sender, EventArgs args)
+    {
+    }
+
+    public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
+    {
+    }
+
+    public void HandleRewardBasedVideoOpened(object sender, EventArgs args)
+    {
+    }
+
+    public void HandleRewardBasedVideoStarted(object sender, EventArgs args)
+    {
+    }
+
+    public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
+    {
+        RequestAddMobRewardBasedVideo();
+    }
+
+    public void HandleRewardBasedVideoRewarded(object sender, Reward args)
+    {
+        // A flagged account's lobby no longer updates, so its warning ad ends here.
+        if (m_eADS_RewardType == ADS_REWARD.e_WARNING)
+            SetCrackUserClear();
+        else
+            m_bAdMobReward = true;
+    }
+
+    public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)
+    {
+    }
+
+    public void HandleOnInterstitialAdClosed(object sender, EventArgs args)
+    {
+        m_admob_interstitialAd.Destroy();
+        RequestAdMobInterstitialAd();
+        m_bAdMobinterstitial = true;
     }
 }

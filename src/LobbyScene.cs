@@ -474,6 +474,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         m_addmob_rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
 
         m_admob_interstitialAd.OnAdClosed -= HandleOnInterstitialAdClosed;
+        m_StoreController = null;
     }
     void InitVariable()
     {
@@ -616,6 +617,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             DataManager.Instance.GetAccount().m_nScore = 0;
             DataManager.Instance.GetAccount().m_nKills = 0;
             DataManager.Instance.GetAccount().m_nTime = 0;
+            DataManager.Instance.GetAccount().m_tRankTime = DateTime.Now;
 
             DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
             DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");

@@ -46,3 +46,14 @@ static class Character {
     public const int MAX_ITEM_SLOT = 3;
     public const int MAX_GRENADE_SLOT = 1;
 }
+
+/// <summary>
+/// Character ids of the character table; the values are in the names.
+/// </summary>
+public enum CHARACTER
+{
+    e_1001_agent_astefanita = 1001,
+    e_1002_agent_hasmira = 1002,
+    e_1003_doctor_francis = 1003,
+    e_1004_marine_evangeline = 1004
+}

@@ -1,0 +1,212 @@
+// Stands in for the device's touches and keys: the typed commands that run frames, press the game's buttons and read the screen.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Commands
+{
+	/// <summary>Runs one command line; false after "quit".</summary>
+	public static bool Execute(string strLine)
+	{
+		string[] args = strLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (args.Length == 0 || args[0].StartsWith("#"))
+			return true;
+
+		try
+		{
+			switch (args[0])
+			{
+				case "wait": Host.Run(Number(args, 1)); break;
+				case "press": Press(args[1], args.Length > 2 ? Rest(strLine, 2) : null); break;
+				case "click": Click(Rest(strLine, 1)); break;
+				case "key": Key(args[1], Number(args, 2)); break;
+				case "axis": Axis(args[1], Number(args, 2), Number(args, 3), Number(args, 4)); break;
+				case "screen": Screen(); break;
+				case "quit": return false;
+				default: Host.Output("unknown command: " + args[0] + " (wait, press, click, key, axis, screen, quit)"); break;
+			}
+		}
+		catch (IndexOutOfRangeException)
+		{
+			Host.Output("missing argument: " + strLine.Trim());
+		}
+		catch (FormatException)
+		{
+			Host.Output("not a number: " + strLine.Trim());
+		}
+		return true;
+	}
+
+	// The line after its first n words: button names made at run time can hold spaces ("ib_Agent Pistol").
+	static string Rest(string strLine, int nWords)
+	{
+		string strRest = strLine.Trim();
+		for (int i = 0; i < nWords; i++)
+		{
+			int nSpace = strRest.IndexOfAny(new[] { ' ', '\t' });
+			if (nSpace < 0)
+				throw new IndexOutOfRangeException();
+			strRest = strRest.Substring(nSpace + 1).TrimStart();
+		}
+		return strRest;
+	}
+
+	static float Number(string[] args, int nIndex)
+	{
+		return float.Parse(args[nIndex], CultureInfo.InvariantCulture);
+	}
+
+	static GameObject Find(string strName, bool bActiveOnly)
+	{
+		GameObject found = null;
+		foreach (GameObject obj in Host.Objects)
+		{
+			if (obj.name != strName)
+				continue;
+			if (obj.activeInHierarchy)
+				return obj;
+			if (found == null && !bActiveOnly)
+				found = obj;
+		}
+		return found;
+	}
+
+	/// <summary>
+	/// Calls HANDLER on the first script of the scene (active objects) that has a method of that
+	/// name, as a UIButtonMessage would; a handler taking a GameObject gets the object named BUTTON
+	/// (an existing one, else a new object with a UIButton).
+	/// </summary>
+	static void Press(string strHandler, string strButton)
+	{
+		foreach (GameObject obj in Host.Objects.ToList())
+		{
+			if (!obj.activeInHierarchy)
+				continue;
+			foreach (MonoBehaviour script in obj.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo method = Handler(script.GetType(), strHandler);
+				if (method == null)
+					continue;
+
+				ParameterInfo[] parameters = method.GetParameters();
+				object[] values = new object[parameters.Length];
+				if (parameters.Length == 1)
+				{
+					if (strButton != null)
+					{
+						GameObject button = Find(strButton, false);
+						if (button == null)
+						{
+							button = new GameObject(strButton);
+							button.AddComponent<UIButton>();
+						}
+						values[0] = button;
+					}
+					else
+					{
+						values[0] = parameters[0].HasDefaultValue ? parameters[0].DefaultValue : null;
+					}
+				}
+				Invoke(method, script, values);
+				return;
+			}
+		}
+		Host.Output("no handler " + strHandler + " in scene " + Host.SceneName);
+	}
+
+	static MethodInfo Handler(Type type, string strName)
+	{
+		foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+		{
+			if (method.Name != strName || method.DeclaringType.Assembly == typeof(MonoBehaviour).Assembly)
+				continue;
+			ParameterInfo[] parameters = method.GetParameters();
+			if (parameters.Length == 0 || (parameters.Length == 1 && parameters[0].ParameterType == typeof(GameObject)))
+				return method;
+		}
+		return null;
+	}
+
+	static void Invoke(MethodInfo method, object target, object[] values)
+	{
+		try
+		{
+			method.Invoke(target, values);
+		}
+		catch (TargetInvocationException e)
+		{
+			// Reported as the engine reports an exception in a script, and the session goes on.
+			Exception ex = e.InnerException;
+			MethodBase at = new System.Diagnostics.StackTrace(ex).GetFrame(0)?.GetMethod();
+			Host.Output(ex.GetType().Name + ": " + ex.Message + (at == null ? "" : " (at " + at.DeclaringType?.Name + "." + at.Name + ")"));
+		}
+	}
+
+	/// <summary>Clicks the active button object named NAME (one made at run time) through its UIButtonMessage.</summary>
+	static void Click(string strName)
+	{
+		foreach (GameObject obj in Host.Objects.ToList())
+		{
+			if (obj.name == strName && obj.activeInHierarchy && obj.GetComponent<UIButtonMessage>() != null)
+			{
+				obj.GetComponent<UIButtonMessage>().OnClick();
+				return;
+			}
+		}
+		Host.Output("no button " + strName + " in scene " + Host.SceneName);
+	}
+
+	// A key or a TouchControlsKit control is held for S seconds of frames, then let go; one more
+	// frame delivers the release.
+	static void Key(string strKey, float fSeconds)
+	{
+		KeyCode key;
+		if (!Enum.TryParse(strKey, true, out key))
+		{
+			Host.Output("no key " + strKey + " (a KeyCode name, e.g. Space, Return, G)");
+			return;
+		}
+		Host.SetKey(key, true);
+		Host.Run(fSeconds);
+		Host.SetKey(key, false);
+		Host.Frame();
+	}
+
+	static void Axis(string strName, float fX, float fY, float fSeconds)
+	{
+		Host.SetAxis(strName, fX, fY);
+		Host.Run(fSeconds);
+		Host.ReleaseAxis(strName);
+		Host.Frame();
+	}
+
+	/// <summary>
+	/// The scene's name, then what the active objects show: labels with text, toggles and sliders.
+	/// An object inside a row or button made at run time is shown as "parent/name", so the button
+	/// to click can be read off ("ib_Agent Pistol/Label: Equip").
+	/// </summary>
+	static void Screen()
+	{
+		Host.Output("screen: " + Host.SceneName);
+		foreach (GameObject obj in Host.Objects.ToList())
+		{
+			if (!obj.activeInHierarchy)
+				continue;
+			string strName = obj.name;
+			Transform parent = obj.transform.parent;
+			if (parent != null && !parent.GetComponents<MonoBehaviour>().Any(c => c.GetType().Assembly == typeof(GameControl).Assembly))
+				strName = parent.name + "/" + strName;
+			foreach (UILabel label in obj.GetComponents<UILabel>())
+				if (label.enabled && !string.IsNullOrEmpty(label.text))
+					Host.Output("  " + strName + ": " + label.text.Replace("\n", " / "));
+			foreach (UIToggle toggle in obj.GetComponents<UIToggle>())
+				if (toggle.enabled)
+					Host.Output("  " + strName + ": " + (toggle.value ? "on" : "off"));
+			foreach (UISlider slider in obj.GetComponents<UISlider>())
+				if (slider.enabled)
+					Host.Output("  " + strName + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
+		}
+	}
+}

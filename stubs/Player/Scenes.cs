@@ -1,0 +1,147 @@
+// Stands in for the game's scene files: for each scene the code loads, the objects it starts with, named and tagged as the code looks them up.
+using UnityEngine;
+using UnityStandardAssets.ImageEffects;
+
+public static class Scenes
+{
+	public static void Register()
+	{
+		Host.Scenes["CompanyLogo"] = () => { MainCamera(); Obj("CompanyLogo").AddComponent<CompanyLogo>(); };
+		Host.Scenes["Title"] = Title;
+		Host.Scenes["VersionUpdate"] = () => { MainCamera(); Obj("UI Root").AddComponent<VersionUpdate>(); };
+		Host.Scenes["blocked"] = () => { MainCamera(); Obj("UI Root").AddComponent<Blocked>(); };
+		Host.Scenes["warning"] = () => { MainCamera(); Obj("UI Root").AddComponent<Warning>(); };
+		Host.Scenes["Lobby"] = Lobby;
+		Host.Scenes["Loading"] = () => { MainCamera(); Obj("UI Root").AddComponent<LoadingScene>(); };
+		for (int nDay = 1; nDay <= 25; nDay++)
+			Host.Scenes["Day" + nDay.ToString("00")] = Stage;
+		Host.Scenes["Infinity"] = Stage;
+		Host.Scenes["Ending_Airport"] = Ending;
+	}
+
+	static GameObject Obj(string strName, GameObject parent = null, string strTag = null)
+	{
+		GameObject obj = new GameObject(strName);
+		if (parent != null)
+		{
+			obj.transform.parent = parent.transform;
+			obj.transform.localPosition = Vector3.zero;
+		}
+		if (strTag != null)
+			obj.tag = strTag;
+		return obj;
+	}
+
+	static GameObject MainCamera()
+	{
+		GameObject obj = Obj("Main Camera", null, "MainCamera");
+		obj.AddComponent<Camera>();
+		return obj;
+	}
+
+	static void Light()
+	{
+		Obj("Directional light").AddComponent<Light>();
+	}
+
+	// The image effects the graphics option switches off sit on the camera beside the scene script.
+	static void ImageEffects(GameObject obj)
+	{
+		obj.AddComponent<VignetteAndChromaticAberration>();
+		obj.AddComponent<BloomAndFlares>();
+		obj.AddComponent<ScreenSpaceAmbientOcclusion>();
+	}
+
+	static void Title()
+	{
+		GameObject camera = MainCamera();
+		ImageEffects(camera);
+		camera.AddComponent<TitleScene>();
+		Light();
+	}
+
+	static void Lobby()
+	{
+		MainCamera();
+		Light();
+		LobbyScene lobby = Obj("UI Root").AddComponent<LobbyScene>();
+
+		// Inventory list: grid inside a scroll view inside the list panel.
+		lobby.m_menuInventory = Obj("m_menuInventory", lobby.gameObject);
+		lobby.m_objInvenItemList = Obj("m_objInvenItemList", lobby.m_menuInventory);
+		GameObject scroll = Obj("InvenScrollView", lobby.m_objInvenItemList);
+		scroll.AddComponent<UIScrollView>();
+		lobby.m_objInvenItemGrid = Grid("m_objInvenItemGrid", scroll);
+		lobby.m_objInvenItemGrid.AddComponent<InventoryItemAddList>();
+
+		// Store weapon list.
+		lobby.m_menuStore = Obj("m_menuStore", lobby.gameObject);
+		lobby.m_objStoreWeaponList = Obj("m_objStoreWeaponList", lobby.m_menuStore);
+		Grid("StoreWeaponGrid", lobby.m_objStoreWeaponList).AddComponent<StoreWeaponItemAddList>();
+
+		// Ranking: the list grid and, beside it (the list clears its children), the first-place row.
+		lobby.m_obRankingMode = Obj("m_obRankingMode", lobby.gameObject);
+		lobby.m_objRankListGrid = Grid("m_objRankListGrid", lobby.m_obRankingMode);
+		RankUserAddList rank = lobby.m_objRankListGrid.AddComponent<RankUserAddList>();
+		rank.m_objRankOnPlayer = Obj("m_objRankOnPlayer", lobby.m_obRankingMode);
+		Prefabs.RankRow(rank.m_objRankOnPlayer, false);
+
+		// Attendance board: 28 buttons, each with its AttendanceButton (button image, day label,
+		// item image, item name, check mark).
+		lobby.m_objAttendance = Obj("m_objAttendance", lobby.gameObject);
+		for (int i = 0; i < lobby.m_btnAttendance.Length; i++)
+		{
+			GameObject button = Obj("m_btnAttendance[" + i + "]", lobby.m_objAttendance);
+			button.AddComponent<UISprite>();
+			button.AddComponent<BoxCollider>();
+			lobby.m_btnAttendance[i] = button.AddComponent<UIButton>();
+			Obj("Day", button).AddComponent<UILabel>().text = "Day " + (i + 1);
+			Obj("ItemIcon", button).AddComponent<UISprite>();
+			Obj("ItemName", button).AddComponent<UILabel>();
+			Obj("Check", button).AddComponent<UISprite>();
+			button.AddComponent<AttendanceButton>();
+		}
+	}
+
+	static GameObject Grid(string strName, GameObject parent)
+	{
+		GameObject obj = Obj(strName, parent);
+		obj.AddComponent<UIGrid>();
+		return obj;
+	}
+
+	// Day01..Day25 and Infinity: the play camera with GameControl, the sun, the ground (bodies
+	// fall), where the player starts, the exit that ends a day, and one car whose alarm a bullet
+	// can set off.
+	static void Stage()
+	{
+		MainCamera().AddComponent<GameControl>();
+		Light();
+
+		GameObject ground = Obj("Ground");
+		ground.transform.position = new Vector3(0f, -0.5f, 0f);
+		ground.AddComponent<BoxCollider>().size = new Vector3(1000f, 1f, 1000f);
+
+		Obj("Start", null, "Start").transform.position = new Vector3(0f, 0f, 0f);
+
+		GameObject exit = Obj("Exit", null, "Exit");
+		exit.transform.position = new Vector3(0f, 1f, 26f);
+		exit.AddComponent<BoxCollider>().size = new Vector3(10f, 4f, 2f);
+
+		GameObject car = Obj("AlarmVehicle", null, "AlarmVehicles");
+		car.transform.position = new Vector3(30f, 1f, 12f);
+		car.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4.5f);
+	}
+
+	// The ending: the plane the camera follows, on its own, with its engine sound.
+	static void Ending()
+	{
+		GameObject camera = MainCamera();
+		ImageEffects(camera);
+		camera.AddComponent<AudioSource>();
+		GameObject plane = Obj("Airplane");
+		plane.AddComponent<AudioSource>();
+		camera.AddComponent<GameEnding>().m_objPlayer = plane;
+		Light();
+	}
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The title through the Player's tables: login sent and answered, first save written, start reaches the lobby.</summary>
+public class TitleTests : IDisposable
+{
+	readonly List<string> m_listOutput = new List<string>();
+	readonly string m_strSaveDir = Path.Combine(Path.GetTempPath(), "title-tests-" + Guid.NewGuid().ToString("N"));
+
+	public TitleTests()
+	{
+		Host.Reset();
+		Directory.CreateDirectory(m_strSaveDir);
+		Host.PersistentDataPath = m_strSaveDir;
+		Host.Output = m_listOutput.Add;
+	}
+
+	public void Dispose()
+	{
+		Host.Reset();
+		Host.Output = Console.WriteLine;
+		Directory.Delete(m_strSaveDir, true);
+	}
+
+	[Fact]
+	public void TitleLogsInSavesAndStartsTheLobby()
+	{
+		string strSave = Path.Combine(m_strSaveDir, "l4dfps.bin");
+		Assert.False(File.Exists(strSave));
+
+		Boot.Start("Title");
+		Assert.Equal("Title", Host.SceneName);
+
+		// Pressing before the 3 s touch delay does nothing.
+		Commands.Execute("wait 1");
+		Commands.Execute("press OnStartButton");
+		Commands.Execute("wait 3");
+		Assert.Equal("Title", Host.SceneName);
+
+		// First launch: the save is written, the login goes out and the server stand-in answers OK.
+		Assert.True(File.Exists(strSave));
+		string strDevice = SystemInfo.deviceUniqueIdentifier;
+		Assert.Contains(m_listOutput, s => s.StartsWith("http://game-server.example/l4dfps/loginAccount.php?id=" + strDevice + "&ver=1.0.0"));
+		Assert.Contains(m_listOutput, s => s.StartsWith("WWW Ok!"));
+		Assert.True(GameServer.Accounts.ContainsKey(strDevice));
+
+		Commands.Execute("press OnStartButton");
+		Commands.Execute("wait 2");
+		Assert.Equal("Lobby", Host.SceneName);
+		Assert.NotNull(GameObject.Find("UI Root").GetComponent<LobbyScene>());
+
+		Commands.Execute("screen");
+		Assert.Contains(m_listOutput, s => s.StartsWith("  m_lbGold: "));
+	}
+}
