@@ -433,6 +433,7 @@ public class GameControl : MonoBehaviour
 		DataManager.Instance.m_nGold = 0;
 		DataManager.Instance.m_nFreeCash = 0;
 		DataManager.Instance.m_nKillZombie = 0;
+		DataManager.Instance.m_nZombieCount = 0;
 		DataManager.Instance.m_nHitZombie = 0;
 		DataManager.Instance.m_nFireCount = 0;
 		DataManager.Instance.m_nCombo = 0;
@@ -2073,6 +2074,7 @@ public class GameControl : MonoBehaviour
 		}
 
 		ControlJoyStick();
+		ControlKeyBoard();
 	}
 
 	void ControlJoyStick()

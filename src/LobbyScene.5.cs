@@ -635,7 +635,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         string strWeaponName = Button.name.Substring(3);
         int nWeaponID       = DataManager.Instance.GetWeaponData().GetID(strWeaponName);
         string strWeaponPic = "Gun_" + DataManager.Instance.GetWeaponData().GetPicture(nWeaponID);
-        string strWeaponPrice = "1234";
+        string strWeaponPrice = DataManager.Instance.GetWeaponData().GetPrice(nWeaponID).ToString();
 
         string strWeaponState   = "- Max Bullet : " + DataManager.Instance.GetWeaponData().GetBullet(nWeaponID).ToString() + "\n";
         strWeaponState += "- Magargines : " + DataManager.Instance.GetWeaponData().GetMagazine(nWeaponID).ToString() + "\n";
@@ -664,6 +664,11 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
     public void OnPressBuyWeaponItem()
     {
+        // Paid in gold only once the weapon is added; a weapon already owned is not sold again.
+        int nPrice = DataManager.Instance.GetWeaponData().GetPrice(m_nBuyWeaponID);
+        if (DataManager.Instance.GetAccount().GetGold() < nPrice || DataManager.Instance.GetAccount().AddInvenWeapon(m_nBuyWeaponID, 0))
+            CalcBuyItem(nPrice);
+
         OnPressCloseWeponItem();
     }
     #endregion

@@ -565,11 +565,12 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         }
 
         // On a new day the next unchecked button (index = count) becomes clickable and the pending
-        // 2x reward flag is cleared, so a 2x reward not taken on its day is lost. If count is
-        // already 28 on a new day, this index is out of range.
+        // 2x reward flag is cleared, so a 2x reward not taken on its day is lost. After 28
+        // check-ins the board has no next button.
         if (tTodayDate.ToString("yyyy/MM/dd") != tAttendanceDate.ToString("yyyy/MM/dd"))
         {
-            m_btnAttendance[DataManager.Instance.GetAccount().m_nAttendanceCount].isEnabled = true;
+            if (DataManager.Instance.GetAccount().m_nAttendanceCount < 28)
+                m_btnAttendance[DataManager.Instance.GetAccount().m_nAttendanceCount].isEnabled = true;
             m_btnAttendanceCheck.isEnabled = true;
             m_sprAttendanceNew.enabled = true;
             m_sprAttendCheckNew.enabled = true;

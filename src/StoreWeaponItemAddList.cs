@@ -23,7 +23,7 @@ public class StoreWeaponItemAddList : MonoBehaviour
 			int nID = DataManager.Instance.GetWeaponData ().GetID (i);
 			string strName = DataManager.Instance.GetWeaponData ().GetName (nID);
 			string strPicture = DataManager.Instance.GetWeaponData ().GetPicture (nID);
-			int nPrice = 0;
+			int nPrice = DataManager.Instance.GetWeaponData ().GetPrice (nID);
 			bool bCash = false;
 
 			AddItem (strName, strPicture, nPrice, bCash);

@@ -23,9 +23,10 @@ public static class Commands
 				case "click": Click(Rest(strLine, 1)); break;
 				case "key": Key(args[1], Number(args, 2)); break;
 				case "axis": Axis(args[1], Number(args, 2), Number(args, 3), Number(args, 4)); break;
+				case "set": Set(args[1], Rest(strLine, 2)); break;
 				case "screen": Screen(); break;
 				case "quit": return false;
-				default: Host.Output("unknown command: " + args[0] + " (wait, press, click, key, axis, screen, quit)"); break;
+				default: Host.Output("unknown command: " + args[0] + " (wait, press, click, key, axis, set, screen, quit)"); break;
 			}
 		}
 		catch (IndexOutOfRangeException)
@@ -102,6 +103,12 @@ public static class Commands
 							button = new GameObject(strButton);
 							button.AddComponent<UIButton>();
 						}
+						// A disabled NGUI button sends nothing.
+						else if (button.GetComponent<UIButton>() != null && !button.GetComponent<UIButton>().isEnabled)
+						{
+							Host.Output("button " + strButton + " is disabled");
+							return;
+						}
 						values[0] = button;
 					}
 					else
@@ -144,12 +151,20 @@ public static class Commands
 		}
 	}
 
-	/// <summary>Clicks the active button object named NAME (one made at run time) through its UIButtonMessage.</summary>
+	/// <summary>
+	/// Clicks the active button object named NAME (one made at run time) through its UIButtonMessage.
+	/// Of two buttons with one name, "NAME/TEXT" clicks the one whose label reads TEXT, as screen
+	/// shows it ("ib_Agent Rifle/Label: Unequip" -> click ib_Agent Rifle/Unequip).
+	/// </summary>
 	static void Click(string strName)
 	{
+		int nSlash = strName.LastIndexOf('/');
 		foreach (GameObject obj in Host.Objects.ToList())
 		{
-			if (obj.name == strName && obj.activeInHierarchy && obj.GetComponent<UIButtonMessage>() != null)
+			if (!obj.activeInHierarchy)
+				continue;
+			if (obj.GetComponent<UIButtonMessage>() != null && (obj.name == strName
+				|| (nSlash > 0 && obj.name == strName.Substring(0, nSlash) && obj.GetComponentInChildren<UILabel>()?.text == strName.Substring(nSlash + 1))))
 			{
 				obj.GetComponent<UIButtonMessage>().OnClick();
 				return;
@@ -183,7 +198,28 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// The scene's name, then what the active objects show: labels with text, toggles and sliders.
+	/// Types TEXT into the active input NAME, turns the toggle NAME on or off, or drags the slider
+	/// NAME to a value (0..1), as the device's keyboard and touches do.
+	/// </summary>
+	static void Set(string strName, string strValue)
+	{
+		GameObject obj = Find(strName, true);
+		UIInput input = obj == null ? null : obj.GetComponent<UIInput>();
+		UIToggle toggle = obj == null ? null : obj.GetComponent<UIToggle>();
+		UISlider slider = obj == null ? null : obj.GetComponent<UISlider>();
+		if (input != null)
+			input.value = strValue;
+		else if (toggle != null)
+			toggle.value = strValue == "on";
+		else if (slider != null)
+			slider.value = float.Parse(strValue, CultureInfo.InvariantCulture);
+		else
+			Host.Output("no input, toggle or slider " + strName + " in scene " + Host.SceneName);
+	}
+
+	/// <summary>
+	/// The scene's name, then what the active objects show: labels with text, sprites with a picture,
+	/// toggles and sliders.
 	/// An object inside a row or button made at run time is shown as "parent/name", so the button
 	/// to click can be read off ("ib_Agent Pistol/Label: Equip").
 	/// </summary>
@@ -201,6 +237,9 @@ public static class Commands
 			foreach (UILabel label in obj.GetComponents<UILabel>())
 				if (label.enabled && !string.IsNullOrEmpty(label.text))
 					Host.Output("  " + strName + ": " + label.text.Replace("\n", " / "));
+			foreach (UISprite sprite in obj.GetComponents<UISprite>())
+				if (sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
+					Host.Output("  " + strName + ": sprite " + sprite.spriteName);
 			foreach (UIToggle toggle in obj.GetComponents<UIToggle>())
 				if (toggle.enabled)
 					Host.Output("  " + strName + ": " + (toggle.value ? "on" : "off"));

@@ -56,7 +56,10 @@ public static class Scenes
 	{
 		GameObject camera = MainCamera();
 		ImageEffects(camera);
-		camera.AddComponent<TitleScene>();
+		// The blinking label's text is the scene's; the code only switches it on and off.
+		UILabel touch = Obj("m_lbTouchtoStart", camera).AddComponent<UILabel>();
+		touch.text = "Touch to Start";
+		camera.AddComponent<TitleScene>().m_lbTouchtoStart = touch;
 		Light();
 	}
 
@@ -65,6 +68,10 @@ public static class Scenes
 		MainCamera();
 		Light();
 		LobbyScene lobby = Obj("UI Root").AddComponent<LobbyScene>();
+
+		// The stage preview's day buttons, named as OnPressDayButton compares them.
+		for (int i = 0; i < lobby.m_ibDay.Length; i++)
+			lobby.m_ibDay[i] = Obj("ib_Day0" + (i + 1), lobby.gameObject).AddComponent<UIButton>();
 
 		// Inventory list: grid inside a scroll view inside the list panel.
 		lobby.m_menuInventory = Obj("m_menuInventory", lobby.gameObject);
@@ -78,6 +85,9 @@ public static class Scenes
 		lobby.m_menuStore = Obj("m_menuStore", lobby.gameObject);
 		lobby.m_objStoreWeaponList = Obj("m_objStoreWeaponList", lobby.m_menuStore);
 		Grid("StoreWeaponGrid", lobby.m_objStoreWeaponList).AddComponent<StoreWeaponItemAddList>();
+		// The random box's ad button, named as OnPressBuyRandomBox compares it; the lobby disables it
+		// while the ad waits.
+		lobby.m_ibRadomBox_AD = Obj("ib_BuyRandomBox_AD", lobby.m_menuStore).AddComponent<UIButton>();
 
 		// Ranking: the list grid and, beside it (the list clears its children), the first-place row.
 		lobby.m_obRankingMode = Obj("m_obRankingMode", lobby.gameObject);
@@ -111,11 +121,12 @@ public static class Scenes
 	}
 
 	// Day01..Day25 and Infinity: the play camera with GameControl, the sun, the ground (bodies
-	// fall), where the player starts, the exit that ends a day, and one car whose alarm a bullet
-	// can set off.
+	// fall), where the player starts, the exit that ends a day, one car whose alarm a bullet can
+	// set off, the minimap and a blinking sign.
 	static void Stage()
 	{
-		MainCamera().AddComponent<GameControl>();
+		GameObject camera = MainCamera();
+		GameControl control = camera.AddComponent<GameControl>();
 		Light();
 
 		GameObject ground = Obj("Ground");
@@ -131,6 +142,25 @@ public static class Scenes
 		GameObject car = Obj("AlarmVehicle", null, "AlarmVehicles");
 		car.transform.position = new Vector3(30f, 1f, 12f);
 		car.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4.5f);
+
+		// The minimap: the camera GameControl keeps over the player, held by UIViewport to the
+		// HUD's map frame (two corners in front of the play camera), with the map's player marker.
+		GameObject miniMap = Obj("MiniMap Camera");
+		control.m_MiniMapCamera = miniMap.AddComponent<Camera>();
+		UIViewport viewport = miniMap.AddComponent<UIViewport>();
+		viewport.topLeft = Obj("MiniMapTopLeft", camera).transform;
+		viewport.topLeft.localPosition = new Vector3(0.5f, 0.5f, 1f);
+		viewport.bottomRight = Obj("MiniMapBottomRight", camera).transform;
+		viewport.bottomRight.localPosition = new Vector3(0.9f, 0.1f, 1f);
+		miniMap.AddComponent<InGameMap>();
+
+		// A blinking sign and the light it casts.
+		GameObject sign = Obj("Sign");
+		sign.AddComponent<MeshRenderer>();
+		sign.AddComponent<SignBlink>();
+		GameObject signLight = Obj("SignLight");
+		signLight.AddComponent<Light>();
+		signLight.AddComponent<SignLightBlink>();
 	}
 
 	// The ending: the plane the camera follows, on its own, with its engine sound.
@@ -141,7 +171,16 @@ public static class Scenes
 		camera.AddComponent<AudioSource>();
 		GameObject plane = Obj("Airplane");
 		plane.AddComponent<AudioSource>();
-		camera.AddComponent<GameEnding>().m_objPlayer = plane;
+		GameEnding ending = camera.AddComponent<GameEnding>();
+		ending.m_objPlayer = plane;
+		// The credits' skip button (its label's text is the scene's) sends the scene's one handler.
+		GameObject skip = Obj("m_ibSkipStffRoll", camera);
+		ending.m_ibSkipStffRoll = skip.AddComponent<UIButton>();
+		UIButtonMessage message = skip.AddComponent<UIButtonMessage>();
+		message.target = camera;
+		message.functionName = "OnPressResultPopup";
+		ending.m_lbSkipStffRoll = Obj("m_lbSkipStffRoll", camera).AddComponent<UILabel>();
+		ending.m_lbSkipStffRoll.text = "Skip";
 		Light();
 	}
 }

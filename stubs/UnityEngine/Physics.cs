@@ -98,6 +98,14 @@ namespace UnityEngine
 			}
 			public Vector3 Center { get { return box ? a : (a + b) * 0.5f; } }
 			public float Bound { get { return box ? half.magnitude : (b - a).magnitude * 0.5f + r; } }
+			// For a point inside the box: the outward normal of the nearest face; d becomes the depth below it, grown by radius.
+			public Vector3 Out(Vector3 p, float radius, ref float d)
+			{
+				Vector3 l = Quaternion.Inverse(rot) * (p - a);
+				float x = half.x - Math.Abs(l.x), y = half.y - Math.Abs(l.y), z = half.z - Math.Abs(l.z);
+				d = -Math.Min(x, Math.Min(y, z)) - radius;
+				return rot * (x < y && x < z ? new Vector3(l.x < 0 ? -1 : 1, 0, 0) : y < z ? new Vector3(0, l.y < 0 ? -1 : 1, 0) : new Vector3(0, 0, l.z < 0 ? -1 : 1));
+			}
 		}
 
 		// Distance between the grown shapes (negative when they overlap); p on a's core, q on b's core.
@@ -146,7 +154,14 @@ namespace UnityEngine
 					float d = Distance(shapes[i], shapes[j], out Vector3 p, out Vector3 q);
 					if (d > 1e-3f) continue;
 					bool bTrigger = all[i].isTrigger || all[j].isTrigger;
-					if (!bTrigger && (bodies[i] == null) != (bodies[j] == null)) PushOut(bodies[i] ?? bodies[j], bodies[i] != null ? p - q : q - p, d);
+					if (!bTrigger && (bodies[i] == null) != (bodies[j] == null))
+					{
+						// A small, fast body whose core has passed into a box leaves through the nearest face.
+						int b = bodies[i] != null ? i : j, w = i + j - b;
+						Vector3 dir = b == i ? p - q : q - p;
+						if (dir.sqrMagnitude < 1e-10f && shapes[w].box) dir = shapes[w].Out(b == i ? p : q, shapes[b].r, ref d);
+						PushOut(bodies[b], dir, d);
+					}
 					now.Add((all[i], all[j]));
 					if (s_Contacts.Contains((all[i], all[j]))) continue;
 					if (bTrigger) { Tell(all[i], "OnTriggerEnter", all[j]); Tell(all[j], "OnTriggerEnter", all[i]); }
@@ -163,7 +178,13 @@ namespace UnityEngine
 			Vector3 n = dir.normalized;
 			rb.transform.position += n * -d;
 			float into = Vector3.Dot(rb.velocity, n);
-			if (into < 0) rb.velocity -= n * into;
+			if (into < 0)
+			{
+				rb.velocity -= n * into;
+				// Friction (the default material's 0.6) takes 0.6 of the speed lost into the surface off the sliding speed.
+				float fSlide = rb.velocity.magnitude;
+				if (fSlide > 0) rb.velocity *= Math.Max(0f, fSlide + 0.6f * into) / fSlide;
+			}
 		}
 
 		static void Tell(Collider c, string name, object arg)

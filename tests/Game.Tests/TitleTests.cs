@@ -55,4 +55,52 @@ public class TitleTests : IDisposable
 		Commands.Execute("screen");
 		Assert.Contains(m_listOutput, s => s.StartsWith("  m_lbGold: "));
 	}
+
+	[Fact]
+	public void FirstLaunchSavesTheLanguagesLocationAndTouchToStartBlinksAfter3s()
+	{
+		SystemLanguage eLanguage = Host.Language;
+		Host.Language = SystemLanguage.Korean;
+		try
+		{
+			Boot.Start("Title");
+			UILabel touch = GameObject.Find("m_lbTouchtoStart").GetComponent<UILabel>();
+			Commands.Execute("wait 3");
+			Assert.False(touch.enabled);
+			Commands.Execute("wait 0.7");
+			Assert.True(touch.enabled);
+			Commands.Execute("wait 0.5");
+			Assert.False(touch.enabled);
+
+			Assert.Equal("kr", DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount().GetLocation());
+		}
+		finally
+		{
+			Host.Language = eLanguage;
+		}
+	}
+
+	[Theory]
+	[InlineData(false, "VersionUpdate")]
+	[InlineData(true, "blocked")]
+	public void LoginAnsweredOldVersionOrBlockedOpensItsScene(bool bBlocked, string strScene)
+	{
+		string strDevice = SystemInfo.deviceUniqueIdentifier, strVersion = GameServer.CurrentVersion;
+		if (bBlocked)
+			GameServer.BlockedIds.Add(strDevice);
+		else
+			GameServer.CurrentVersion = "1.0.1";
+		try
+		{
+			Boot.Start("Title");
+			Commands.Execute("wait 1");
+			Assert.Contains(bBlocked ? "WWW Ok!: 0|1000" : "WWW Ok!: 0|999", m_listOutput);
+			Assert.Equal(strScene, Host.SceneName);
+		}
+		finally
+		{
+			GameServer.BlockedIds.Remove(strDevice);
+			GameServer.CurrentVersion = strVersion;
+		}
+	}
 }
