@@ -129,6 +129,14 @@ public static class Scenes
 		GameControl control = camera.AddComponent<GameControl>();
 		Light();
 
+		// The pause menu, the result popup and the message box hold what they show.
+		Panel(control, "m_objPauseMenu", "m_lbResume", "m_lbBacktoLobby", "m_lbControllerSetup", "m_lbEasyControl", "m_lbNormalControl",
+			"m_lbSensitive", "m_tgEasyControl", "m_tgNormalControl", "m_sldSensitive");
+		Panel(control, "m_objResultPopup", "m_sprResultPopup", "m_sprResultText", "m_sprResultStar1", "m_sprResultStar2", "m_sprResultStar3",
+			"m_sprResultCheck1", "m_sprResultCheck2", "m_sprResultCheck3", "m_sprResultCheck4", "m_sprResultExp", "m_lbResultLv",
+			"m_lbResultExpReward", "m_lbResultGoldReward", "m_lbResultScoreReward", "m_lbHitRate", "m_lbZombieKill", "m_lbCombo");
+		Panel(control, "m_objMessageBox", "m_ibMessageNo", "m_ibMessageYes", "m_ibMessageOK", "m_lbMessage");
+
 		GameObject ground = Obj("Ground");
 		ground.transform.position = new Vector3(0f, -0.5f, 0f);
 		ground.AddComponent<BoxCollider>().size = new Vector3(1000f, 1f, 1000f);
@@ -161,6 +169,18 @@ public static class Scenes
 		GameObject signLight = Obj("SignLight");
 		signLight.AddComponent<Light>();
 		signLight.AddComponent<SignLightBlink>();
+	}
+
+	// The panel field strPanel of script, and inside it an object for each field named, with the field's component.
+	static void Panel(MonoBehaviour script, string strPanel, params string[] strFields)
+	{
+		GameObject panel = Obj(strPanel, script.gameObject);
+		script.GetType().GetField(strPanel).SetValue(script, panel);
+		foreach (string strField in strFields)
+		{
+			System.Reflection.FieldInfo field = script.GetType().GetField(strField);
+			field.SetValue(script, Obj(strField, panel).AddComponent(field.FieldType));
+		}
 	}
 
 	// The ending: the plane the camera follows, on its own, with its engine sound.

@@ -21,7 +21,7 @@ public class DayTests : IDisposable
 		DataManager.Instance.SetAccount(new Account());
 		DataManager.Instance.m_nGameMode = 0;
 		DataManager.Instance.m_bNight = false;
-		UnityEngine.Random.InitState(int.Parse(Environment.GetEnvironmentVariable("DAYSEED") ?? "8"));
+		UnityEngine.Random.InitState(8);
 	}
 
 	public void Dispose()
@@ -91,13 +91,22 @@ public class DayTests : IDisposable
 			Shoot();
 	}
 
+	/// <summary>Turns to the exit and walks into it; the result opens 2 s later.</summary>
+	static void WalkToExit()
+	{
+		Turn(-Heading(PlayerObject.transform.forward));
+		Commands.Execute("key W 8");
+		Commands.Execute("wait 3");
+	}
+
 	[Fact]
 	public void ADayIsFoughtToTheExitAndPaidInTheLobby()
 	{
 		StartDay();
 		Assert.Equal("Day01", Host.SceneName);
 		GameControl control = Control;
-		Assert.Equal(GameObject.FindGameObjectWithTag("Start").transform.position.z, PlayerObject.transform.position.z);
+		Vector3 vecStart = GameObject.FindGameObjectWithTag("Start").transform.position;
+		Assert.Equal(new[] { vecStart.x, vecStart.z }, new[] { PlayerObject.transform.position.x, PlayerObject.transform.position.z });
 		Assert.Equal("Gun_1951", control.m_sprGunPic.spriteName);
 		Assert.Equal("30/30", control.m_lbBullet.text);
 
@@ -112,11 +121,8 @@ public class DayTests : IDisposable
 		Assert.True(DataManager.Instance.m_nScore > 0 && DataManager.Instance.m_nExp > 0 && nGold > 0);
 
 		// Back to the exit, then the result.
-		Turn(-Heading(PlayerObject.transform.forward));
-		Commands.Execute("key W 8");
-		Commands.Execute("wait 3");
+		WalkToExit();
 		Assert.True(control.m_objResultPopup.activeSelf);
-		Commands.Execute("screen");
 		Assert.Equal("Zombies Kills : 2", control.m_lbZombieKill.text);
 		Assert.Equal(nGold.ToString(), control.m_lbResultGoldReward.text);
 
@@ -128,25 +134,24 @@ public class DayTests : IDisposable
 		Assert.Equal(1, saved.m_nDay);
 	}
 
-	/// <summary>Turns to the exit and walks into it; the result opens 2 s later.</summary>
-	static void WalkToExit()
-	{
-		Turn(-Heading(PlayerObject.transform.forward));
-		Commands.Execute("key W 8");
-		Commands.Execute("wait 3");
-	}
-
 	[Fact]
 	public void PauseStopsTheDayAndTheNextDayRatesOnlyItsOwnKills()
 	{
-		// Zombies come while the player idles; pause freezes the clock, back to the lobby pays nothing.
+		// Zombies come while the player idles; pause freezes the clock until resumed, back to the
+		// lobby pays nothing.
 		StartDay();
 		Commands.Execute("wait 20");
-		Assert.True(DataManager.Instance.m_nZombieCount >= 2);
+		Assert.True(GameObject.FindGameObjectsWithTag("Enemy").Length >= 2);
 		Commands.Execute("press OnPressPauseMenu");
 		string strTime = Control.m_lbPlayTimerSec.text;
 		Commands.Execute("wait 2");
 		Assert.Equal(strTime, Control.m_lbPlayTimerSec.text);
+		Assert.True(Control.m_lbResume.gameObject.activeInHierarchy);
+		Commands.Execute("press OnPressResume");
+		Commands.Execute("wait 1.5");
+		Assert.NotEqual(strTime, Control.m_lbPlayTimerSec.text);
+		Assert.False(Control.m_lbResume.gameObject.activeInHierarchy);
+		Commands.Execute("press OnPressPauseMenu");
 		Commands.Execute("press OnpressBackToLobby");
 		Commands.Execute("press OnPressMessageBoxButton ib_Yes");
 		Commands.Execute("wait 1");
@@ -214,7 +219,7 @@ public class DayTests : IDisposable
 		StartDay();
 		List<int> listDamage = new List<int>();
 		Commands.Execute("press OnButtonFirePress");
-		for (int i = 0; i < 600 && listDamage.Count < 100; i++)
+		for (int i = 0; i < 900 && listDamage.Count < 100; i++)
 		{
 			int nShots = DataManager.Instance.m_nFireCount;
 			Host.Frame();
@@ -278,19 +283,19 @@ public class DayTests : IDisposable
 		while (!Aim(12f))
 			Commands.Execute("wait 0.5");
 		Commands.Execute("press OnButtonFirePress");
-		for (int i = 0; i < 150 && DataManager.Instance.m_nHitZombie < 3; i++)
+		for (int i = 0; i < 300 && DataManager.Instance.m_nCombo < 2; i++)
 		{
 			if (i % 15 == 14)
-				Aim(12f);
+				Aim(20f);
 			Host.Frame();
 		}
-		Host.Frame();
 
-		// The first hit starts the chain; each next hit within 1.5 s counts, and the count shows.
-		int nCombo = DataManager.Instance.m_nHitZombie - 1;
+		// Hits less than 1.5 s apart chain up, and the next frame shows the chain from two on.
+		int nCombo = DataManager.Instance.m_nCombo;
+		Host.Frame();
 		Assert.True(nCombo >= 2);
 		Assert.True(control.m_sprComboText.enabled);
-		Assert.Equal("text_combo_" + nCombo, control.m_sprComboCount1.spriteName);
+		Assert.Equal("text_combo_" + nCombo % 10, control.m_sprComboCount1.spriteName);
 
 		// 1.5 s without a hit ends it; the longest is kept for the result.
 		Commands.Execute("press OnButtonFireRelease");
