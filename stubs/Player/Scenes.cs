@@ -122,7 +122,7 @@ public static class Scenes
 
 	// Day01..Day25 and Infinity: the play camera with GameControl, the sun, the ground (bodies
 	// fall), where the player starts, the exit that ends a day, one car whose alarm a bullet can
-	// set off, the minimap and a blinking sign.
+	// set off, a car that drives, the minimap and a blinking sign.
 	static void Stage()
 	{
 		GameObject camera = MainCamera();
@@ -150,6 +150,12 @@ public static class Scenes
 		GameObject car = Obj("AlarmVehicle", null, "AlarmVehicles");
 		car.transform.position = new Vector3(30f, 1f, 12f);
 		car.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4.5f);
+
+		// A car that drives (steering wheel and throttle, or the arrow keys).
+		GameObject drivable = Obj("Car");
+		drivable.transform.position = new Vector3(-30f, 1f, 12f);
+		drivable.AddComponent<CharacterController>();
+		drivable.AddComponent<CarMove>();
 
 		// The minimap: the camera GameControl keeps over the player, held by UIViewport to the
 		// HUD's map frame (two corners in front of the play camera), with the map's player marker.

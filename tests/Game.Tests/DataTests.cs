@@ -1,32 +1,15 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The data layer: the save round trip, the account rules the lobby and game rest on, and the tables.</summary>
-public class DataTests : IDisposable
+public class DataTests : GameTest
 {
 	// Security.MAX_GOLD / MAX_CASH / MAX_FREECASH and Character.MAX_LEVEL (internal to the game assembly)
 	const int MAX_GOLD = 1000000;
 	const int MAX_CASH = 80000;
 	const int MAX_FREECASH = 80000;
 	const int MAX_LEVEL = 30;
-
-	readonly string m_strSaveDir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
-
-	public DataTests()
-	{
-		Host.Reset();
-		Directory.CreateDirectory(m_strSaveDir);
-		Host.PersistentDataPath = m_strSaveDir;
-		DataManager.Instance.SetAccount(new Account());
-	}
-
-	public void Dispose()
-	{
-		Host.Reset();
-		Directory.Delete(m_strSaveDir, true);
-	}
 
 	static void Save()
 	{

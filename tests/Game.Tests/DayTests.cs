@@ -1,34 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>A day and an endless run from the lobby, through the Player's scenes and prefabs, and the rules they rest on.</summary>
-public class DayTests : IDisposable
+public class DayTests : GameTest
 {
-	readonly List<string> m_listOutput = new List<string>();
-	readonly string m_strSaveDir = Path.Combine(Path.GetTempPath(), "day-tests-" + Guid.NewGuid().ToString("N"));
-
 	public DayTests()
 	{
-		Host.Reset();
-		Directory.CreateDirectory(m_strSaveDir);
-		Host.PersistentDataPath = m_strSaveDir;
-		Host.Output = m_listOutput.Add;
-		DataManager.Instance.SetAccount(new Account());
 		DataManager.Instance.m_nGameMode = 0;
 		DataManager.Instance.m_bNight = false;
 		UnityEngine.Random.InitState(8);
-	}
-
-	public void Dispose()
-	{
-		Host.Reset();
-		Host.Output = Console.WriteLine;
-		Directory.Delete(m_strSaveDir, true);
 	}
 
 	static GameControl Control { get { return GameObject.Find("Main Camera").GetComponent<GameControl>(); } }

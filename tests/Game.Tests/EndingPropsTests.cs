@@ -1,32 +1,11 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The ending (cutscene clock, credits, skip to the lobby) and the day scenes' props (minimap, sign), through the Player's tables.</summary>
-public class EndingPropsTests : IDisposable
+/// <summary>The ending (cutscene clock, credits, skip to the lobby) and the day scenes' props (minimap, sign, car), through the Player's tables.</summary>
+public class EndingPropsTests : GameTest
 {
-	readonly List<string> m_listOutput = new List<string>();
-	readonly string m_strSaveDir = Path.Combine(Path.GetTempPath(), "ending-props-tests-" + Guid.NewGuid().ToString("N"));
-
-	public EndingPropsTests()
-	{
-		Host.Reset();
-		Directory.CreateDirectory(m_strSaveDir);
-		Host.PersistentDataPath = m_strSaveDir;
-		Host.Output = m_listOutput.Add;
-		DataManager.Instance.SetAccount(new Account());
-	}
-
-	public void Dispose()
-	{
-		Host.Reset();
-		Host.Output = Console.WriteLine;
-		Directory.Delete(m_strSaveDir, true);
-	}
-
 	[Fact]
 	public void EndingFliesOffRollsTheCreditsAndSkipReturnsToTheLobby()
 	{
@@ -119,6 +98,14 @@ public class EndingPropsTests : IDisposable
 		Assert.Equal(1f, fSignMax, 3);
 		Assert.Equal(0.5f, fLightMin, 3);
 		Assert.Equal(1.5f, fLightMax, 3);
+
+		// The car drives forward at 5 units a second on its throttle; steering alone does not move it.
+		Transform car = GameObject.Find("Car").transform;
+		Vector3 carStart = car.position;
+		Commands.Execute("axis steeringWheel 1 0 1");
+		Assert.Equal(carStart, car.position);
+		Commands.Execute("axis moveJoystick 0 1 2");
+		Assert.Equal(carStart.z + 10f, car.position.z, 0);
 	}
 
 	[Fact]

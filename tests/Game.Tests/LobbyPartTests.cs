@@ -1,42 +1,14 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>The lobby's cash purchases and the drops a player picks up in a day.</summary>
-public class LobbyPartTests : IDisposable
+public class LobbyPartTests : GameTest
 {
-	readonly List<string> m_listOutput = new List<string>();
-	readonly string m_strSaveDir = Path.Combine(Path.GetTempPath(), "lobby-part-tests-" + Guid.NewGuid().ToString("N"));
-
-	public LobbyPartTests()
-	{
-		Host.Reset();
-		Directory.CreateDirectory(m_strSaveDir);
-		Host.PersistentDataPath = m_strSaveDir;
-		Host.Output = m_listOutput.Add;
-		DataManager.Instance.SetAccount(new Account());
-		// The store is kept in a static, bound to the lobby that first set it up; start each test
-		// with a lobby that sets it up itself.
-		typeof(LobbyScene).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-	}
-
-	public void Dispose()
+	public override void Dispose()
 	{
 		StandardPurchasingModule.PurchasesPay = false;
-		Host.Reset();
-		Host.Output = Console.WriteLine;
-		Directory.Delete(m_strSaveDir, true);
-	}
-
-	static LobbyScene StartLobby()
-	{
-		Boot.Start("Lobby");
-		Host.Frame();
-		return GameObject.Find("UI Root").GetComponent<LobbyScene>();
+		base.Dispose();
 	}
 
 	[Fact]

@@ -1,68 +1,30 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The lobby's store, characters, attendance, ad rewards, ranking and options, pressed as a user does.</summary>
-public class LobbyShopTests : IDisposable
+public class LobbyShopTests : GameTest
 {
-	readonly List<string> m_listOutput = new List<string>();
-	readonly string m_strSaveDir = Path.Combine(Path.GetTempPath(), "lobby-shop-tests-" + Guid.NewGuid().ToString("N"));
-
 	public LobbyShopTests()
 	{
-		Host.Reset();
-		Directory.CreateDirectory(m_strSaveDir);
-		Host.PersistentDataPath = m_strSaveDir;
-		Host.Output = m_listOutput.Add;
-		DataManager.Instance.SetAccount(new Account());
 		Array.Clear(DataManager.Instance.m_RankList);
 		Array.Clear(DataManager.Instance.m_RankLength);
 		DataManager.Instance.m_eRankType = RANK_TYPE.e_SCORE;
 		GameServer.Accounts.Clear();
-		// The store is kept in a static, bound to the lobby that first set it up.
-		typeof(LobbyScene).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		GameServer.Accounts.Clear();
-		Host.Reset();
-		Host.Output = Console.WriteLine;
-		Directory.Delete(m_strSaveDir, true);
+		base.Dispose();
 	}
 
 	static Account Acc { get { return DataManager.Instance.GetAccount(); } }
 
-	static Account Saved()
-	{
-		return DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount();
-	}
-
-	static string Text(int nID)
-	{
-		return DataManager.Instance.GetTextData().GetComment(nID);
-	}
-
 	static string Label(Transform row, string strChild)
 	{
 		return row.Find(strChild).GetComponent<UILabel>().text;
-	}
-
-	static LobbyScene StartLobby()
-	{
-		Boot.Start("Lobby");
-		Host.Frame();
-		return GameObject.Find("UI Root").GetComponent<LobbyScene>();
-	}
-
-	static void Run(params string[] lines)
-	{
-		foreach (string strLine in lines)
-			Commands.Execute(strLine);
 	}
 
 	// ---- the jobs ----

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,37 +6,14 @@ using Xunit;
 /// The lobby's account panel and cheat check, world map, overview, inventory and enchant, through
 /// the Player's Lobby scene and its commands, from a saved account.
 /// </summary>
-public class LobbyTests : IDisposable
+public class LobbyTests : GameTest
 {
-	readonly List<string> m_listOutput = new List<string>();
-	readonly string m_strSaveDir = Path.Combine(Path.GetTempPath(), "lobby-tests-" + Guid.NewGuid().ToString("N"));
-
 	public LobbyTests()
 	{
-		Host.Reset();
-		Directory.CreateDirectory(m_strSaveDir);
-		Host.PersistentDataPath = m_strSaveDir;
-		Host.Output = m_listOutput.Add;
 		DataManager.Instance.m_bNight = false;
-		// The store is kept in a static, bound to the lobby that first set it up.
-		typeof(LobbyScene).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-	}
-
-	public void Dispose()
-	{
-		Host.Reset();
-		Host.Output = Console.WriteLine;
-		Directory.Delete(m_strSaveDir, true);
 	}
 
 	static Account Live { get { return DataManager.Instance.GetAccount(); } }
-
-	static string Text(int nID) { return DataManager.Instance.GetTextData().GetComment(nID); }
-
-	static Account Saved()
-	{
-		return DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount();
-	}
 
 	/// <summary>Saves a new account after edit (the weapons 1901 and 1951 sit in inventory 0 and 1 and equip slots 0 and 1), then enters the lobby.</summary>
 	static LobbyScene Enter(Action<Account> edit)
@@ -52,12 +26,6 @@ public class LobbyTests : IDisposable
 		Boot.Start("Lobby");
 		Commands.Execute("wait 0.1");
 		return GameObject.Find("UI Root").GetComponent<LobbyScene>();
-	}
-
-	void Run(params string[] commands)
-	{
-		foreach (string strCommand in commands)
-			Commands.Execute(strCommand);
 	}
 
 	[Fact]

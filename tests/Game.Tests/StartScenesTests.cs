@@ -1,34 +1,18 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The scenes around the title through the Player's tables: version update, blocked, warning, loading.</summary>
-public class StartScenesTests : IDisposable
+public class StartScenesTests : GameTest
 {
-	readonly List<string> m_listOutput = new List<string>();
-	readonly string m_strSaveDir = Path.Combine(Path.GetTempPath(), "start-scenes-tests-" + Guid.NewGuid().ToString("N"));
 	readonly string m_strDevice = SystemInfo.deviceUniqueIdentifier;
 
-	public StartScenesTests()
+	public override void Dispose()
 	{
-		Host.Reset();
-		Directory.CreateDirectory(m_strSaveDir);
-		Host.PersistentDataPath = m_strSaveDir;
-		Host.Output = m_listOutput.Add;
-		DataManager.Instance.SetAccount(new Account());
-	}
-
-	public void Dispose()
-	{
-		Host.Reset();
-		Host.Output = Console.WriteLine;
+		base.Dispose();
 		GameServer.BlockedIds.Remove(m_strDevice);
 		DataManager.Instance.m_nGameMode = 0;
 		DataManager.Instance.m_nDay = 1;
-		Directory.Delete(m_strSaveDir, true);
 	}
 
 	[Fact]

@@ -1,29 +1,12 @@
-using System;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The title through the Player's tables: login sent and answered, first save written, start reaches the lobby.</summary>
-public class TitleTests : IDisposable
+public class TitleTests : GameTest
 {
-	readonly List<string> m_listOutput = new List<string>();
-	readonly string m_strSaveDir = Path.Combine(Path.GetTempPath(), "title-tests-" + Guid.NewGuid().ToString("N"));
-
-	public TitleTests()
-	{
-		Host.Reset();
-		Directory.CreateDirectory(m_strSaveDir);
-		Host.PersistentDataPath = m_strSaveDir;
-		Host.Output = m_listOutput.Add;
-	}
-
-	public void Dispose()
-	{
-		Host.Reset();
-		Host.Output = Console.WriteLine;
-		Directory.Delete(m_strSaveDir, true);
-	}
+	// No new account: the title starts from the one already in place.
+	public TitleTests() : base(bNewAccount: false) { }
 
 	[Fact]
 	public void TitleLogsInSavesAndStartsTheLobby()
