@@ -2,7 +2,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 public static class Commands
@@ -19,11 +18,11 @@ public static class Commands
 			switch (args[0])
 			{
 				case "wait": Host.Run(Number(args, 1)); break;
-				case "press": Press(args[1], args.Length > 2 ? Rest(strLine, 2) : null); break;
-				case "click": Click(Rest(strLine, 1)); break;
+				case "press": Shown(); Press(args[1], args.Length > 2 ? Rest(strLine, 2) : null); break;
+				case "click": Shown(); Click(Rest(strLine, 1)); break;
 				case "key": Key(args[1], Number(args, 2)); break;
-				case "axis": Axis(args[1], Number(args, 2), Number(args, 3), Number(args, 4)); break;
-				case "set": Set(args[1], Rest(strLine, 2)); break;
+				case "axis": Axis(args); break;
+				case "set": Shown(); Set(args[1], Rest(strLine, 2)); break;
 				case "screen": Screen(); break;
 				case "quit": return false;
 				default: Host.Output("unknown command: " + args[0] + " (wait, press, click, key, axis, set, screen, quit)"); break;
@@ -38,6 +37,13 @@ public static class Commands
 			Host.Output("not a number: " + strLine.Trim());
 		}
 		return true;
+	}
+
+	// A touch reaches a scene only once it is on screen: a scene just loaded first runs its first frame.
+	static void Shown()
+	{
+		if (!Host.SceneShown)
+			Host.Frame();
 	}
 
 	// The line after its first n words: button names made at run time can hold spaces ("ib_Agent Pistol").
@@ -75,98 +81,58 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// Calls HANDLER on the first script of the scene (active objects) that has a method of that
-	/// name, as a UIButtonMessage would; a handler taking a GameObject gets the object named BUTTON
-	/// (an existing one, else a new object with a UIButton).
+	/// Clicks the open (active) button that sends HANDLER, the one named BUTTON when given, as a
+	/// finger would; a disabled one sends nothing. A touch takes a frame.
 	/// </summary>
 	static void Press(string strHandler, string strButton)
 	{
-		foreach (GameObject obj in Host.Objects.ToList())
+		GameObject disabled = null;
+		foreach (GameObject obj in Host.Objects)
 		{
-			if (!obj.activeInHierarchy)
+			if (!obj.activeInHierarchy || (strButton != null && obj.name != strButton))
 				continue;
-			foreach (MonoBehaviour script in obj.GetComponents<MonoBehaviour>())
+			foreach (UIButtonMessage message in obj.GetComponents<UIButtonMessage>())
 			{
-				MethodInfo method = Handler(script.GetType(), strHandler);
-				if (method == null)
+				if (!message.enabled || message.functionName != strHandler)
 					continue;
-
-				ParameterInfo[] parameters = method.GetParameters();
-				object[] values = new object[parameters.Length];
-				if (parameters.Length == 1)
+				if (obj.GetComponent<UIButton>() != null && !obj.GetComponent<UIButton>().isEnabled)
 				{
-					if (strButton != null)
-					{
-						GameObject button = Find(strButton, false);
-						if (button == null)
-						{
-							button = new GameObject(strButton);
-							button.AddComponent<UIButton>();
-						}
-						// A disabled NGUI button sends nothing.
-						else if (button.GetComponent<UIButton>() != null && !button.GetComponent<UIButton>().isEnabled)
-						{
-							Host.Output("button " + strButton + " is disabled");
-							return;
-						}
-						values[0] = button;
-					}
-					else
-					{
-						values[0] = parameters[0].HasDefaultValue ? parameters[0].DefaultValue : null;
-					}
+					disabled = disabled ?? obj;
+					continue;
 				}
-				Invoke(method, script, values);
+				message.OnClick();
+				Host.Frame();
 				return;
 			}
 		}
-		Host.Output("no handler " + strHandler + " in scene " + Host.SceneName);
-	}
-
-	static MethodInfo Handler(Type type, string strName)
-	{
-		foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-		{
-			if (method.Name != strName || method.DeclaringType.Assembly == typeof(MonoBehaviour).Assembly)
-				continue;
-			ParameterInfo[] parameters = method.GetParameters();
-			if (parameters.Length == 0 || (parameters.Length == 1 && parameters[0].ParameterType == typeof(GameObject)))
-				return method;
-		}
-		return null;
-	}
-
-	static void Invoke(MethodInfo method, object target, object[] values)
-	{
-		try
-		{
-			method.Invoke(target, values);
-		}
-		catch (TargetInvocationException e)
-		{
-			// Reported as the engine reports an exception in a script, and the session goes on.
-			Exception ex = e.InnerException;
-			MethodBase at = new System.Diagnostics.StackTrace(ex).GetFrame(0)?.GetMethod();
-			Host.Output(ex.GetType().Name + ": " + ex.Message + (at == null ? "" : " (at " + at.DeclaringType?.Name + "." + at.Name + ")"));
-		}
+		if (disabled != null)
+			Host.Output("button " + disabled.name + " is disabled");
+		else
+			Host.Output("no open button sends " + strHandler + (strButton == null ? "" : " as " + strButton) + " in scene " + Host.SceneName);
 	}
 
 	/// <summary>
-	/// Clicks the active button object named NAME (one made at run time) through its UIButtonMessage.
+	/// Clicks the open button object named NAME (one made at run time) through its UIButtonMessage.
 	/// Of two buttons with one name, "NAME/TEXT" clicks the one whose label reads TEXT, as screen
 	/// shows it ("ib_Agent Rifle/Label: Unequip" -> click ib_Agent Rifle/Unequip).
 	/// </summary>
 	static void Click(string strName)
 	{
 		int nSlash = strName.LastIndexOf('/');
-		foreach (GameObject obj in Host.Objects.ToList())
+		foreach (GameObject obj in Host.Objects)
 		{
 			if (!obj.activeInHierarchy)
 				continue;
 			if (obj.GetComponent<UIButtonMessage>() != null && (obj.name == strName
 				|| (nSlash > 0 && obj.name == strName.Substring(0, nSlash) && obj.GetComponentInChildren<UILabel>()?.text == strName.Substring(nSlash + 1))))
 			{
+				if (obj.GetComponent<UIButton>() != null && !obj.GetComponent<UIButton>().isEnabled)
+				{
+					Host.Output("button " + obj.name + " is disabled");
+					return;
+				}
 				obj.GetComponent<UIButtonMessage>().OnClick();
+				Host.Frame();
 				return;
 			}
 		}
@@ -189,11 +155,17 @@ public static class Commands
 		Host.Frame();
 	}
 
-	static void Axis(string strName, float fX, float fY, float fSeconds)
+	// axis NAME X Y [NAME X Y ...] S: the controls are held together.
+	static void Axis(string[] args)
 	{
-		Host.SetAxis(strName, fX, fY);
+		if (args.Length < 5 || (args.Length - 2) % 3 != 0)
+			throw new IndexOutOfRangeException();
+		float fSeconds = Number(args, args.Length - 1);
+		for (int i = 1; i < args.Length - 1; i += 3)
+			Host.SetAxis(args[i], Number(args, i + 1), Number(args, i + 2));
 		Host.Run(fSeconds);
-		Host.ReleaseAxis(strName);
+		for (int i = 1; i < args.Length - 1; i += 3)
+			Host.ReleaseAxis(args[i]);
 		Host.Frame();
 	}
 

@@ -18,6 +18,9 @@ namespace UnityEngine
 		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static SystemLanguage Language = Enum.TryParse(Environment.GetEnvironmentVariable("GAME_LANGUAGE"), out SystemLanguage l) ? l : SystemLanguage.English;
 		public static string SceneName { get; private set; }
+		static int s_nSceneFrame;
+		/// <summary>True once the loaded scene has run a frame (is on screen, so a touch can reach it).</summary>
+		public static bool SceneShown { get { return s_nFrame > s_nSceneFrame; } }
 
 		static string s_strSave;
 		public static string PersistentDataPath
@@ -233,6 +236,7 @@ namespace UnityEngine
 			s_strLevel = null;
 			foreach (GameObject o in s_Objects.ToArray()) if (o.transform.m_Parent == null && !o.m_bKeep) DestroyNow(o);
 			SceneName = name;
+			s_nSceneFrame = s_nFrame;
 			Output("scene: " + name);
 			if (Scenes.TryGetValue(name, out Action build)) Build(build);
 			else Output("scene " + name + " is not in the scene table");

@@ -110,6 +110,8 @@ public class DayTests : GameTest
 		Assert.Equal("Zombies Kills : 2", control.m_lbZombieKill.text);
 		Assert.Equal(nGold.ToString(), control.m_lbResultGoldReward.text);
 
+		// A second touch lands on the lobby: the day is paid once.
+		Commands.Execute("press OnPressResultPopup");
 		Commands.Execute("press OnPressResultPopup");
 		Commands.Execute("wait 1");
 		Assert.Equal("Lobby", Host.SceneName);

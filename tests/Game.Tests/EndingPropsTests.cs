@@ -98,14 +98,29 @@ public class EndingPropsTests : GameTest
 		Assert.Equal(1f, fSignMax, 3);
 		Assert.Equal(0.5f, fLightMin, 3);
 		Assert.Equal(1.5f, fLightMax, 3);
+	}
 
-		// The car drives forward at 5 units a second on its throttle; steering alone does not move it.
+	[Fact]
+	public void TheCarDrivesOnItsThrottleAndTurnsOnlyWhileItDrives()
+	{
+		Boot.Start("Day01");
+		// 5 units a second on the throttle; steering alone neither turns nor moves it.
 		Transform car = GameObject.Find("Car").transform;
 		Vector3 carStart = car.position;
 		Commands.Execute("axis steeringWheel 1 0 1");
 		Assert.Equal(carStart, car.position);
+		Assert.Equal(0f, car.eulerAngles.y, 3);
 		Commands.Execute("axis moveJoystick 0 1 2");
 		Assert.Equal(carStart.z + 10f, car.position.z, 0);
+
+		// Both held for a second: a degree a frame, each frame's step along the new heading.
+		Vector3 carExpected = car.position;
+		for (int i = 1; i <= 30; i++)
+			carExpected += new Vector3((float)Math.Sin(i * Math.PI / 180), 0f, (float)Math.Cos(i * Math.PI / 180)) * (5f / 30f);
+		Commands.Execute("axis moveJoystick 0 1 steeringWheel 1 0 1");
+		Assert.Equal(30f, car.eulerAngles.y, 2);
+		Assert.Equal(carExpected.x, car.position.x, 2);
+		Assert.Equal(carExpected.z, car.position.z, 2);
 	}
 
 	[Fact]

@@ -95,13 +95,14 @@ public class LobbyShopTests : GameTest
 		Run("press OnPressAttendance");
 		Assert.Equal(Text(1315), lobby.m_lbAttendanceCheck.text);
 		Assert.True(lobby.m_btnAttendanceCheck.isEnabled);
-		Run("press OnPressAttendanceCheck", "wait 0.1");
+		// Each is taken once: the button is disabled after it.
+		Run("press OnPressAttendanceCheck", "wait 0.1", "press OnPressAttendanceCheck");
 		Assert.Equal(500, Acc.GetGold());
 		Assert.True(lobby.m_btnAttendance[0].transform.Find("Check").GetComponent<UISprite>().enabled);
 		Assert.False(lobby.m_btnAttendanceCheck.isEnabled);
 		Assert.True(lobby.m_btnAttendanceReward.isEnabled);
 
-		Run("press OnPressBuyItemClose", "press OnPressAttendanceReward", "wait 0.2");
+		Run("press OnPressBuyItemClose", "press OnPressAttendanceReward", "wait 0.2", "press OnPressAttendanceReward", "wait 0.2");
 		Assert.Equal(1000, Acc.GetGold());
 		Assert.False(lobby.m_btnAttendanceReward.isEnabled);
 		Assert.Equal(1, Saved().m_nAttendanceCount);
@@ -208,7 +209,7 @@ public class LobbyShopTests : GameTest
 		Acc.AddCash(100);
 		LobbyScene lobby = StartLobby();
 
-		Run("press OnPressBuyGoldButton ib_Gold02_BuyButton", "press OnPressMessageBoxButton ib_Yes");
+		Run("press OnPressStoreButton", "press OnPressStoreSubTab ib_storeGold", "press OnPressBuyGoldButton ib_Gold02_BuyButton", "press OnPressMessageBoxButton ib_Yes");
 		Assert.Equal(Text(1012), lobby.m_lbMessage.text);
 		Assert.Equal(0, Acc.GetGold());
 
@@ -229,7 +230,7 @@ public class LobbyShopTests : GameTest
 		Acc.AddCash(22000);
 		LobbyScene lobby = StartLobby();
 
-		Run("press OnPressBuyCashButton ib_Cash01_BuyButton");
+		Run("press OnPressStoreButton", "press OnPressStoreSubTab ib_storeCash", "press OnPressBuyCashButton ib_Cash01_BuyButton");
 
 		Assert.Equal(Text(1039), lobby.m_lbMessage.text);
 		Assert.False(lobby.m_ibMessageYes.gameObject.activeSelf);
@@ -263,7 +264,7 @@ public class LobbyShopTests : GameTest
 		StartLobby();
 		Acc.m_nAttendanceCount = 1;
 
-		Run("press OnPressAttendanceCheck", "press OnPressBuyItemClose", "press OnPressAttendanceReward", "wait 0.2");
+		Run("press OnPressAttendance", "press OnPressAttendanceCheck", "press OnPressBuyItemClose", "press OnPressAttendanceReward", "wait 0.2");
 
 		Assert.Contains(Acc.m_InventoryItems, st => st.nID == 1301 && st.nStack == 2);
 		Assert.Contains(Saved().m_InventoryItems, st => st.nID == 1301 && st.nStack == 2);

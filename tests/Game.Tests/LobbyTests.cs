@@ -110,12 +110,27 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
+	public void WhatNoOpenButtonSendsIsRefused()
+	{
+		// A new account: no stage preview or endless panel is open, stage 2 is locked, the attendance board is closed.
+		Enter(a => { });
+		Run("press OnPressStartButton", "press OnPressInfinityStart", "press OnPressStage02Button", "press OnPressAttendanceCheck",
+			"press AttendanceReward", "wait 0.5");
+		Assert.Equal("Lobby", Host.SceneName);
+		Assert.Contains("button m_ibStage[1] is disabled", m_listOutput);
+		Assert.Contains("no open button sends OnPressStartButton in scene Lobby", m_listOutput);
+		Assert.Equal(10, Live.GetStamina());
+		Assert.Equal(0, Live.GetGold());
+		Assert.Equal(0, Live.m_nAttendanceCount);
+	}
+
+	[Fact]
 	public void NightDoubleDropAndEndlessStartTheirRuns()
 	{
 		string strDevice = SystemInfo.deviceUniqueIdentifier;
 		Enter(a => a.m_nDay = 1);
 		Run("press OnPressStage01Button", "press OnPressGameMode", "screen");
-		Assert.Contains("  m_lbDay[0]: Night 1", m_listOutput);
+		Assert.Contains("  ib_Day01/m_lbDay[0]: Night 1", m_listOutput);
 
 		// The double drop goes through the reward ad, which reports itself and sets the rate.
 		Run("set m_tgItemDrop on", "press OnPressStartButton", "wait 3");
@@ -142,7 +157,7 @@ public class LobbyTests : GameTest
 			a.m_InventoryWeapons[1].nDurability = a.GetPlayer().m_EquipWeapon[1].nDurability = 20;
 		});
 		Run("press OnPressOverviewButton", "screen");
-		Assert.Contains("  m_lbPistolDur: 20/30", m_listOutput);
+		Assert.Contains("  ib_Pistol_Info_bg/m_lbPistolDur: 20/30", m_listOutput);
 
 		// Price 500 at level 2 is 600; a third of the durability is missing: 200.
 		Run("press OnEquipItemInfo ib_Pistol_Info_bg");
@@ -182,11 +197,26 @@ public class LobbyTests : GameTest
 		Run("click ib_Pills/Equip", "wait 0.1", "screen");
 		Assert.Equal(1302, Live.GetPlayer().m_EquipedItems[1].nID);
 		Assert.Equal(3, Saved().GetPlayer().m_EquipedItems[1].nStack);
-		Assert.Contains("  m_lbItemSlotName[1]: Pills", m_listOutput);
+		Assert.Contains("  ib_ItemSlot_02/m_lbItemSlotName[1]: Pills", m_listOutput);
 		Assert.Equal(0, Live.GetPlayer().m_EquipedItems[0].nID);
 
 		Run("press OnPressInventoryInfo ib_ItemSlot_01", "wait 0.1", "click ib_Pills");
 		Assert.Equal("Restores 20% of HP.", lobby.m_lbInvenItemState.text);
+	}
+
+	[Fact]
+	public void AnItemIsUnequippedFromItsInfoPopup()
+	{
+		LobbyScene lobby = Enter(a => a.AddInvenItem(1302));
+		Run("press OnPressInventoryButton", "press OnPressInventoryInfo ib_ItemSlot_02", "click ib_Pills/Equip");
+		Assert.Equal(1302, Live.GetPlayer().m_EquipedItems[1].nID);
+
+		Run("press OnPressInventoryInfo ib_ItemSlot_02", "click ib_Pills", "press OnPressInvenEquipItem ib_ItemEquip_Button");
+		Assert.DoesNotContain(m_listOutput, s => s.Contains("Exception"));
+		Assert.Equal(0, Live.GetPlayer().m_EquipedItems[1].nID);
+		Assert.Equal(0, Saved().GetPlayer().m_EquipedItems[1].nID);
+		Run("press OnPressItemInfoClose", "press OnPressInvenListClose", "screen");
+		Assert.Contains("  ib_ItemSlot_02/m_lbItemSlotName[1]: Not equipped", m_listOutput);
 	}
 
 	[Fact]

@@ -36,15 +36,15 @@ public class StartScenesTests : GameTest
 		Assert.Equal("CODE : " + m_strDevice, blocked.m_lbCode.text);
 		Assert.False(blocked.m_ibConfirm.isEnabled);
 
-		// Confirm before a repair request is answered without a code and changes nothing.
+		// Confirm is disabled until the repair request is answered; then Repair is.
 		Commands.Execute("press OnPressConfirm");
-		Commands.Execute("wait 0.5");
-		Assert.Equal("blocked", Host.SceneName);
+		Assert.Contains("button m_ibConfirm is disabled", m_listOutput);
 
 		Commands.Execute("press OnPressRepair");
 		Commands.Execute("wait 0.5");
 		Assert.True(blocked.m_ibConfirm.isEnabled);
-		Assert.False(blocked.m_ibRepair.isEnabled);
+		Commands.Execute("press OnPressRepair");
+		Assert.Contains("button m_ibRepair is disabled", m_listOutput);
 
 		Commands.Execute("press OnPressConfirm");
 		Commands.Execute("wait 0.5");
