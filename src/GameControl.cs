@@ -577,13 +577,13 @@ public class GameControl : MonoBehaviour
 			// Story모드 재화 다먹고
 			// 스테이지 갱신
 			if ( !DataManager.Instance.m_bNight) {
-				if ( DataManager.Instance.m_nDay >= DataManager.Instance.GetAccount().m_nDay ) {
+				if ( DataManager.Instance.m_nDay > DataManager.Instance.GetAccount().m_nDay ) {
 					DataManager.Instance.GetAccount().m_nDay += 1;
 				}
 				strURL = "http://game-server.example/l4dfps/updateStage.php?id=" + DataManager.Instance.GetIdentifier() + "&type=0&stage=" + DataManager.Instance.GetAccount().m_nDay;
 				PHP.Instance.SendPacket(strURL, true);
 			} else if ( DataManager.Instance.m_bNight ) {
-				if ( DataManager.Instance.m_nDay >= DataManager.Instance.GetAccount().m_nNight ) {
+				if ( DataManager.Instance.m_nDay > DataManager.Instance.GetAccount().m_nNight ) {
 					DataManager.Instance.GetAccount().m_nNight += 1;
 				}
 				strURL = "http://game-server.example/l4dfps/updateStage.php?id=" + DataManager.Instance.GetIdentifier() + "&type=1&stage=" + DataManager.Instance.GetAccount().m_nNight;
@@ -2058,6 +2058,9 @@ public class GameControl : MonoBehaviour
 				
 				objMonster.transform.position = m_objPlayer.transform.position + v * 24;
 				objMonster.tag = "Enemy";
+				if ( DataManager.Instance.m_nGameMode != 0 ) {
+					objMonster.GetComponent<ZombieManager>().SetInfinityZombieStat(m_fAutoSpawnUnlimitCount);
+				}
 				m_nZombieSpawnAddCount = Random.Range(0, 5);
 			}
 		}
@@ -2419,13 +2422,13 @@ public class GameControl : MonoBehaviour
 		// 스테이지 갱신
 		if ( m_nResultStarCount >= 1 ) {
 			if ( !DataManager.Instance.m_bNight ) {
-				if ( DataManager.Instance.m_nDay >= DataManager.Instance.GetAccount().m_nDay ) {
+				if ( DataManager.Instance.m_nDay > DataManager.Instance.GetAccount().m_nDay ) {
 					DataManager.Instance.GetAccount().m_nDay += 1;
 				}
 				strURL = "http://game-server.example/l4dfps/updateStage.php?id=" + DataManager.Instance.GetIdentifier() + "&type=0&stage=" + DataManager.Instance.GetAccount().m_nDay;
 				PHP.Instance.SendPacket(strURL, true);
 			} else if ( DataManager.Instance.m_bNight ) {
-				if ( DataManager.Instance.m_nDay >= DataManager.Instance.GetAccount().m_nNight ) {
+				if ( DataManager.Instance.m_nDay > DataManager.Instance.GetAccount().m_nNight ) {
 					DataManager.Instance.GetAccount().m_nNight += 1;
 				}
 				strURL = "http://game-server.example/l4dfps/updateStage.php?id=" + DataManager.Instance.GetIdentifier() + "&type=1&stage=" + DataManager.Instance.GetAccount().m_nNight;

@@ -305,21 +305,6 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             return;
         }
 
-        // Wear is applied to all three slots, empty ones too. Inventory copies with the same id
-        // are worn too, so equipped and inventory values stay in step. The inventory is assumed to
-        // hold 100 entries.
-        for (int i = 0; i < 3; i++)
-        {
-            DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nDurability -= 2;
-            for (int j = 0; j < 100; j++)
-            {
-                if (DataManager.Instance.GetAccount().m_InventoryWeapons[j].nID == nID[i])
-                {
-                    DataManager.Instance.GetAccount().m_InventoryWeapons[j].nDurability -= 2;
-                }
-            }
-        }
-
         bool bCheckDay = false;
         // A pressed day wins. Otherwise the run uses the highest enabled day button, which is the
         // newest unlocked or replayable day.
@@ -345,6 +330,21 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
         if (bCheckDay)
         {
+            // Wear is applied to all three slots, empty ones too. Inventory copies with the same id
+            // are worn too, so equipped and inventory values stay in step. The inventory is assumed to
+            // hold 100 entries.
+            for (int i = 0; i < 3; i++)
+            {
+                DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nDurability -= 2;
+                for (int j = 0; j < 100; j++)
+                {
+                    if (DataManager.Instance.GetAccount().m_InventoryWeapons[j].nID == nID[i])
+                    {
+                        DataManager.Instance.GetAccount().m_InventoryWeapons[j].nDurability -= 2;
+                    }
+                }
+            }
+
             // The stamina clock is stamped only when stamina is full before spending. This must
             // run before RemoveStamina, or the full check would never pass.
             if (DataManager.Instance.GetAccount().GetStamina() == DataManager.Instance.GetAccount().GetMaxStamina())

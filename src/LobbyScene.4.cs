@@ -515,8 +515,6 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			{
 				level = DataManager.Instance.GetAccount().m_InventoryWeapons[i].nLevel;
 				durability = DataManager.Instance.GetAccount().m_InventoryWeapons[i].nDurability;
-				// Viewing a weapon writes the current selected slot into its inventory entry.
-				DataManager.Instance.GetAccount().m_InventoryWeapons[i].nSlot = m_nSelectedSlot;
 			}
 		}
 
@@ -545,10 +543,10 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			m_lbEnchantCashRate.text = "100% " + DataManager.Instance.GetTextData().GetComment_kr(1313);
 			m_lbEnchantClose.text = DataManager.Instance.GetTextData ().GetComment_kr (1305);
 
-			// Gold success rate is 100% up to level 3, then drops 10% per level: 80% at level 4
+			// Gold success rate is 100% up to level 2, then drops 10% per level: 80% at level 4
 			// and 30% at level 9. From level 10 the label keeps the text with no percentage. Cash
 			// is always 100%.
-			if (level <= 3)
+			if (level <= 2)
 			{
 				m_lbEnchantGoldRate.text = "100% " + DataManager.Instance.GetTextData().GetComment_kr(1313);
 			}
@@ -564,7 +562,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			m_lbEnchantCashRate.text = "100% " + DataManager.Instance.GetTextData().GetComment(1313);
 			m_lbEnchantClose.text = DataManager.Instance.GetTextData ().GetComment (1305);
 
-			if (level <= 3)
+			if (level <= 2)
 			{
 				m_lbEnchantGoldRate.text = "100% " + DataManager.Instance.GetTextData().GetComment(1313);
 			}

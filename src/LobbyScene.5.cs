@@ -89,7 +89,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             bCash = true;
             nNeedItem = nNeedCash;
 
-            if (DataManager.Instance.GetAccount().GetCash() + DataManager.Instance.GetAccount().GetFreeCash() < nNeedBuyCash)
+            if (DataManager.Instance.GetAccount().GetCash() + DataManager.Instance.GetAccount().GetFreeCash() < nNeedCash)
             {
                 if (DataManager.Instance.GetAccount().m_eLanguageOption == SystemLanguage.Korean)
                 {
@@ -188,9 +188,9 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
         RefreshInvenInfoWeapon(m_nEnchantID);
 
-        if (DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nID == m_nEnchantID)
+        if (DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[DataManager.Instance.GetAccount().m_InventoryWeapons[nSelectInvenWeapon].nSlot].nID == m_nEnchantID)
         {
-            DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nLevel = nLevel;
+            DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[DataManager.Instance.GetAccount().m_InventoryWeapons[nSelectInvenWeapon].nSlot].nLevel = nLevel;
             RefreshIventroyEquipedWeaponInfo();
         }
         DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());

@@ -165,6 +165,42 @@ public class DayTests : GameTest
 	}
 
 	[Fact]
+	public void ReplayingTheLastClearedDayOpensNothingNew()
+	{
+		// Day01 cleared; played again, the result keeps the count at 1: Day03 stays locked.
+		DataManager.Instance.GetAccount().m_nDay = 1;
+		StartDay();
+		WalkToExit();
+		Commands.Execute("press OnPressResultPopup");
+		Commands.Execute("wait 1");
+		Commands.Execute("press OnPressStage01Button");
+		Commands.Execute("press OnPressDayButton ib_Day03");
+		Assert.Contains("button ib_Day03 is disabled", m_listOutput);
+		Assert.Equal(1, DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount().m_nDay);
+
+		// Day25 cleared (saved, as the lobby reads the save); played again, the ending keeps the count at 25.
+		DataManager.Instance.GetAccount().m_nDay = 25;
+		DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
+		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+		StartDay("OnPressStage05Button", "ib_Day05");
+		WalkToExit();
+		Assert.Equal("Ending_Airport", Host.SceneName);
+		Assert.Equal(25, DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount().m_nDay);
+	}
+
+	[Fact]
+	public void ZombiesThatComeToAnIdlePlayerInEndlessModeHaveFullHP()
+	{
+		Boot.Start("Lobby");
+		Commands.Execute("press OnPressModeSelect ib_InfiniteMode");
+		Commands.Execute("press OnPressInfinityStart");
+		Commands.Execute("wait 18");
+		float[] values = Host.Objects.Where(o => o.name == "NGUI_Slider_HP_Bar(Clone)").Select(o => o.GetComponent<UISlider>().value).ToArray();
+		Assert.NotEmpty(values);
+		Assert.All(values, f => Assert.Equal(1f, f));
+	}
+
+	[Fact]
 	public void AnEndlessRunBecomesTheBestForTheRanking()
 	{
 		Boot.Start("Lobby");

@@ -220,6 +220,55 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
+	public void AStartRefusedForNoOpenNightWearsNoWeapon()
+	{
+		LobbyScene lobby = Enter(a => { });
+		Run("press OnPressStage01Button", "press OnPressGameMode", "press OnPressStartButton");
+		Assert.Equal(Text(1034), lobby.m_lbMessage.text);
+		Assert.Equal(30, Live.GetPlayer().m_EquipWeapon[0].nDurability);
+		Assert.Equal(40, Live.m_InventoryWeapons[1].nDurability);
+	}
+
+	[Fact]
+	public void LookingAtTheRifleFromTheBackupListLeavesItInThePrimarySlot()
+	{
+		LobbyScene lobby = Enter(a => { });
+		Run("press OnPressInventoryButton", "press OnPressInventoryInfo ib_BackupWeapon_Info_bg", "click ib_Agent Rifle",
+			"press OnPressEnchantClose", "click ib_Agent Rifle/Unequip");
+		Assert.Equal(0, Live.GetPlayer().m_EquipWeapon[1].nID);
+		Assert.Equal("Not Equiped", lobby.m_lbInvenPrimaryLv.text);
+	}
+
+	[Fact]
+	public void EnchantingTheRifleFromTheBackupListRaisesTheEquippedPrimary()
+	{
+		Enter(a => { a.AddFreeCash(200); for (int i = 0; i < 2; i++) a.AddInvenItem(1103); });
+		Run("press OnPressInventoryButton", "press OnPressInventoryInfo ib_BackupWeapon_Info_bg", "click ib_Agent Rifle",
+			"press OnPressEnchantItem ib_CashEnchant_Button");
+		Assert.Equal(2, Live.m_InventoryWeapons[1].nLevel);
+		Assert.Equal(2, Saved().GetPlayer().m_EquipWeapon[1].nLevel);
+	}
+
+	[Fact]
+	public void TheCashEnchantTakesTheCashItShowsAndTheGoldRateIsTheRolls()
+	{
+		// The pistol (price 500) at Lv.3: 50 x 1.2^3 = 86.4, shown and charged as 86; the gold roll succeeds 90 times in 100.
+		LobbyScene lobby = Enter(a =>
+		{
+			a.AddFreeCash(86);
+			for (int i = 0; i < 3; i++) a.AddInvenItem(1101);
+			a.m_InventoryWeapons[0].nLevel = a.GetPlayer().m_EquipWeapon[0].nLevel = 3;
+		});
+		Run("press OnPressInventoryButton", "press OnPressInventoryInfo ib_Pistol_Info_bg", "click ib_Agent Pistol");
+		Assert.Equal("86", lobby.m_lbEnchatCostCash.text);
+		Assert.Equal("90% Success", lobby.m_lbEnchantGoldRate.text);
+		Run("press OnPressEnchantItem ib_CashEnchant_Button");
+		Assert.Equal(Text(1030), lobby.m_lbMessage.text);
+		Assert.Equal(4, Live.m_InventoryWeapons[0].nLevel);
+		Assert.Equal(0, Live.GetFreeCash());
+	}
+
+	[Fact]
 	public void EnchantCostsGrowByLevelFailsOrSucceedsAndStopsAtTheMaximum()
 	{
 		LobbyScene lobby = Enter(a =>
