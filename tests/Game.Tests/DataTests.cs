@@ -11,12 +11,6 @@ public class DataTests : GameTest
 	const int MAX_FREECASH = 80000;
 	const int MAX_LEVEL = 30;
 
-	static void Save()
-	{
-		DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
-	}
-
 	[Fact]
 	public void SaveRoundTripKeepsTheAccount()
 	{
@@ -29,12 +23,12 @@ public class DataTests : GameTest
 		account.m_nCharSelectSlot = 1;
 		account.GetPlayer().SetLevel(7);
 		account.GetPlayer().m_EquipWeapon[2].nID = 2201;
-		Save();
+		Save(DataManager.Instance.GetAccount());
 
 		// As the lobby, the blocked and the warning scenes load it.
 		Assert.True(DataManager.Instance.GetSaveData().IsHaveFile("l4dfps.bin"));
 		DataManager.Instance.SetAccount(new Account());
-		DataManager.Instance.SetAccount(DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount());
+		DataManager.Instance.SetAccount(Saved());
 
 		Account loaded = DataManager.Instance.GetAccount();
 		Assert.NotSame(account, loaded);
@@ -189,14 +183,14 @@ public class DataTests : GameTest
 	{
 		// A new day: the lobby zeroes yesterday's best and stamps today.
 		DataManager.Instance.GetAccount().m_nScore = 500;
-		Save();
+		Save(DataManager.Instance.GetAccount());
 		Boot.Start("Lobby");
 		Host.Frame();
 		Assert.Equal(0, DataManager.Instance.GetAccount().m_nScore);
 
 		// Same day: a new best made after that is kept on the next entry.
 		DataManager.Instance.GetAccount().m_nScore = 700;
-		Save();
+		Save(DataManager.Instance.GetAccount());
 		Boot.Start("Lobby");
 		Host.Frame();
 		Assert.Equal(700, DataManager.Instance.GetAccount().m_nScore);

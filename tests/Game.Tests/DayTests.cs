@@ -115,7 +115,7 @@ public class DayTests : GameTest
 		Commands.Execute("press OnPressResultPopup");
 		Commands.Execute("wait 1");
 		Assert.Equal("Lobby", Host.SceneName);
-		Account saved = DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount();
+		Account saved = Saved();
 		Assert.Equal(nGold, saved.GetGold());
 		Assert.Equal(1, saved.m_nDay);
 	}
@@ -160,7 +160,7 @@ public class DayTests : GameTest
 
 		WalkToExit();
 		Assert.Equal("Ending_Airport", Host.SceneName);
-		Account saved = DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount();
+		Account saved = Saved();
 		Assert.Equal(25, saved.m_nDay);
 	}
 
@@ -176,16 +176,15 @@ public class DayTests : GameTest
 		Commands.Execute("press OnPressStage01Button");
 		Commands.Execute("press OnPressDayButton ib_Day03");
 		Assert.Contains("button ib_Day03 is disabled", m_listOutput);
-		Assert.Equal(1, DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount().m_nDay);
+		Assert.Equal(1, Saved().m_nDay);
 
 		// Day25 cleared (saved, as the lobby reads the save); played again, the ending keeps the count at 25.
 		DataManager.Instance.GetAccount().m_nDay = 25;
-		DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+		Save(DataManager.Instance.GetAccount());
 		StartDay("OnPressStage05Button", "ib_Day05");
 		WalkToExit();
 		Assert.Equal("Ending_Airport", Host.SceneName);
-		Assert.Equal(25, DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount().m_nDay);
+		Assert.Equal(25, Saved().m_nDay);
 	}
 
 	[Fact]
@@ -343,7 +342,7 @@ public class DayTests : GameTest
 		Commands.Execute("press OnPressResultPopup");
 		Commands.Execute("wait 1");
 		Assert.Equal("Lv.2", GameObject.Find("UI Root").GetComponent<LobbyScene>().m_lbLevel.text);
-		Player saved = DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount().GetPlayer();
+		Player saved = Saved().GetPlayer();
 		Assert.Equal(2, saved.GetLevel());
 		Assert.Equal(290 + nExp, saved.GetExp());
 	}

@@ -30,6 +30,12 @@ public abstract class GameTest : IDisposable
 		Directory.Delete(m_strSaveDir, true);
 	}
 
+	protected static void Save(Account account)
+	{
+		DataManager.Instance.GetSaveData().SetAccount(account);
+		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+	}
+
 	protected static Account Saved()
 	{
 		return DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount();

@@ -33,7 +33,7 @@ public class LobbyPartTests : GameTest
 
 		// ShopBuyMoney.CHARGE_CASH_03 (internal to the game)
 		Assert.Equal(1000, DataManager.Instance.GetAccount().GetCash());
-		Assert.Equal(1000, DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount().GetCash());
+		Assert.Equal(1000, Saved().GetCash());
 		Assert.False(lobby.m_objMessageBox.activeSelf);
 	}
 

@@ -21,8 +21,7 @@ public class LobbyTests : GameTest
 		Account account = new Account();
 		DataManager.Instance.SetAccount(account);
 		edit(account);
-		DataManager.Instance.GetSaveData().SetAccount(account);
-		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+		Save(account);
 		Boot.Start("Lobby");
 		Commands.Execute("wait 0.1");
 		return GameObject.Find("UI Root").GetComponent<LobbyScene>();

@@ -59,8 +59,7 @@ public class StartScenesTests : GameTest
 	{
 		Account saved = new Account();
 		saved.m_nCount = 999;
-		DataManager.Instance.GetSaveData().SetAccount(saved);
-		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+		Save(saved);
 
 		Boot.Start("warning");
 		Commands.Execute("wait 0.5");
@@ -76,7 +75,7 @@ public class StartScenesTests : GameTest
 		Commands.Execute("press OnPressConfirm");
 		Commands.Execute("wait 0.5");
 		Assert.Equal("CompanyLogo", Host.SceneName);
-		Account account = DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount();
+		Account account = Saved();
 		Assert.Equal(995, account.m_nCount);
 		Assert.Equal(m_strDevice, account.m_strdeviceUniqueIdentifier);
 	}

@@ -55,7 +55,7 @@ public class TitleTests : GameTest
 			Commands.Execute("wait 0.5");
 			Assert.False(touch.enabled);
 
-			Assert.Equal("kr", DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount().GetLocation());
+			Assert.Equal("kr", Saved().GetLocation());
 		}
 		finally
 		{
