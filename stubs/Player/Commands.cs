@@ -95,7 +95,7 @@ public static class Commands
 			{
 				if (!message.enabled || message.functionName != strHandler)
 					continue;
-				if (obj.GetComponent<UIButton>() != null && !obj.GetComponent<UIButton>().isEnabled)
+				if (Disabled(obj))
 				{
 					disabled = disabled ?? obj;
 					continue;
@@ -109,6 +109,13 @@ public static class Commands
 			Host.Output("button " + disabled.name + " is disabled");
 		else
 			Host.Output("no open button sends " + strHandler + (strButton == null ? "" : " as " + strButton) + " in scene " + Host.SceneName);
+	}
+
+	// A disabled NGUI button takes no click.
+	static bool Disabled(GameObject obj)
+	{
+		UIButton button = obj.GetComponent<UIButton>();
+		return button != null && !button.isEnabled;
 	}
 
 	/// <summary>
@@ -126,7 +133,7 @@ public static class Commands
 			if (obj.GetComponent<UIButtonMessage>() != null && (obj.name == strName
 				|| (nSlash > 0 && obj.name == strName.Substring(0, nSlash) && obj.GetComponentInChildren<UILabel>()?.text == strName.Substring(nSlash + 1))))
 			{
-				if (obj.GetComponent<UIButton>() != null && !obj.GetComponent<UIButton>().isEnabled)
+				if (Disabled(obj))
 				{
 					Host.Output("button " + obj.name + " is disabled");
 					return;

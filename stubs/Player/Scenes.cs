@@ -244,11 +244,15 @@ public static class Scenes
 		GameObject parent = script.gameObject, last = null;
 		foreach (string strWord in strLayout.Replace("{", " { ").Replace("}", " } ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
 		{
-			if (strWord == "{" || strWord == "}")
+			if (strWord == "{")
 			{
-				if (strWord == "{")
-					parents.Push(parent);
-				parent = strWord == "{" ? last : parents.Pop();
+				parents.Push(parent);
+				parent = last;
+				continue;
+			}
+			if (strWord == "}")
+			{
+				parent = parents.Pop();
 				continue;
 			}
 			string[] strParts = strWord.TrimStart('-').Split(':');
