@@ -789,28 +789,28 @@ public class GameControl : MonoBehaviour
 			} else if ( eType == WEAPON_TYPE.e_M4 ) {
 
 				if ( nItemIDSlot[0] == 1002 || nItemIDSlot[1] == 1002 || nItemIDSlot[2] == 1002 ) {
-					fDurability = ((100 + DataManager.Instance.GetItemData().GetGauge(1001)) * 0.01f);
+					fDurability = ((100 + DataManager.Instance.GetItemData().GetGauge(1002)) * 0.01f);
 				}
 				if ( DataManager.Instance.GetAccount().m_nCharSelectSlot == 0 ) {
 					fCharacter = 1.05f;
 				}
 			} else if ( eType == WEAPON_TYPE.e_UZI ) {
 				if ( nItemIDSlot[0] == 1003 || nItemIDSlot[1] == 1003 || nItemIDSlot[2] == 1003 ) {
-					fDurability = ((100 + DataManager.Instance.GetItemData().GetGauge(1001)) * 0.01f);
+					fDurability = ((100 + DataManager.Instance.GetItemData().GetGauge(1003)) * 0.01f);
 				}
 				if ( DataManager.Instance.GetAccount().m_nCharSelectSlot == 1 ) {
 					fCharacter = 1.05f;
 				}
 			} else if ( eType == WEAPON_TYPE.e_SHOTGUN ) {
 				if ( nItemIDSlot[0] == 1004 || nItemIDSlot[1] == 1004 || nItemIDSlot[2] == 1004 ) {
-					fDurability = ((100 + DataManager.Instance.GetItemData().GetGauge(1001)) * 0.01f);
+					fDurability = ((100 + DataManager.Instance.GetItemData().GetGauge(1004)) * 0.01f);
 				}
 				if ( DataManager.Instance.GetAccount().m_nCharSelectSlot == 3 ) {
 					fCharacter = 1.05f;
 				}
 			} else if ( eType == WEAPON_TYPE.e_RIPLE || eType == WEAPON_TYPE.e_SNIPER ) {
 				if ( nItemIDSlot[0] == 1005 || nItemIDSlot[1] == 1005 || nItemIDSlot[2] == 1005 ) {
-					fDurability = ((100 + DataManager.Instance.GetItemData().GetGauge(1001)) * 0.01f);
+					fDurability = ((100 + DataManager.Instance.GetItemData().GetGauge(1005)) * 0.01f);
 				}
 				if ( DataManager.Instance.GetAccount().m_nCharSelectSlot == 2 ) {
 					fCharacter = 1.05f;
@@ -2604,6 +2604,7 @@ public class GameControl : MonoBehaviour
 	{
 		if ( !m_admob_interstitialAd.IsLoaded()) {
 			m_bAdMobinterstitial = true;
+			m_admob_interstitialAd.Destroy();
 			RequestAdMobInterstitialAd();
 			return;
 		}

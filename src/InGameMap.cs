@@ -18,6 +18,8 @@ public class InGameMap : MonoBehaviour
 	{
 		if( !m_objPlayer )
 			m_objPlayer = GameObject.FindGameObjectWithTag("Player");
+		if( !m_objPlayer )
+			return;
 		
 		// Maps world position to minimap pixels at 2.5 per unit, with world z on the map's x axis
 		// and negative world x on its y axis; at z 146.75 and x -75.29 the marker sits at (165,

@@ -655,16 +655,14 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
     }
 
     /// <summary>
-    /// Repairs the weapon by watching a reward video. Equipped durability is set to the maximum
-    /// before the cost check and the video, and inventory copies are not touched here.
+    /// Repairs the weapon by watching a reward video. The repair comes with the video's reward,
+    /// so nothing is changed here.
     /// </summary>
     public void OnEquipItemRepairAD()
     {
         int nID = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nID;
         int nCurrentLevel = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nLevel;
         int nMaxDurability = DataManager.Instance.GetWeaponData().GetDurability(nID);
-
-        DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nDurability = nMaxDurability;
 
         int nCurrentDurability = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nDurability;
 

@@ -689,7 +689,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
 		int stack = DataManager.Instance.GetItemData().GetStack(id);
 		string pic = DataManager.Instance.GetItemData().GetPicture(id);
-		// Always 1 here, so the stack label reads 1/max whenever the item stacks.
+		// The stack label reads owned/max whenever the item stacks.
 		int viewstack = 1;
 		
 		for (int i=0; i<100; i++)
@@ -697,6 +697,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			if (id == DataManager.Instance.GetAccount().m_InventoryItems[i].nID)
 			{
 			DataManager.Instance.GetAccount().m_InventoryItems[i].bNew = false;
+			viewstack = DataManager.Instance.GetAccount().m_InventoryItems[i].nStack;
 			}
 		}
 		

@@ -382,8 +382,8 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         {
             int rand2 = UnityEngine.Random.Range(0, 100);
             if (rand2 < 50) nWeaponID = 2101;
-            else if (rand2 < 30) nWeaponID = 2102;
-            else nWeaponID = 2203;
+            else if (rand2 < 80) nWeaponID = 2102;
+            else nWeaponID = 2103;
         }
         else if (rand < 17)
         {

@@ -969,6 +969,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         if (m_admob_interstitialAd.IsLoaded() == false)
         {
             m_bAdMobinterstitial = true;
+            m_admob_interstitialAd.Destroy();
             RequestAdMobInterstitialAd();
             return;
         }

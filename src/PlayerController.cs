@@ -23,14 +23,15 @@ public class PlayerController : MonoBehaviour {
             }
 
         }
-        if(Input.GetKey(KeyCode.Space))
+        if(Input.GetKeyDown(KeyCode.Space))
         {
             GameObject bullet = Instantiate(Resources.Load("bullet")) as GameObject;
             print("gunshot");
-            bullet.transform.position = new Vector3(0, 0, 0);
-            bullet.transform.rotation = new Quaternion(0, 0, 0, 0);
+            bullet.transform.position = gunShotPosition.position;
+            bullet.transform.rotation = gunShotPosition.rotation;
             bullet.GetComponent<Rigidbody>().AddForce(transform.forward * 3000);
         }
+        lookUpdate();
     }
     void lookUpdate()
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// This single component owns every game sound. Clips are loaded once, and each play either reuses
-/// a cached AudioSource or adds a new one to this object.
+/// a cached or finished AudioSource or adds a new one to this object.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
@@ -28,7 +28,7 @@ public class SoundManager : MonoBehaviour
 	private AudioClip[] m_acResult = new AudioClip[2];
 
 	/// <summary>
-	/// This holds only the most recent day-over music source.
+	/// This holds the day-over music source, added on the first PlayDayOverBG.
 	/// </summary>
 	private AudioSource     m_asDayOverBG = null;
 
@@ -62,9 +62,9 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	private int m_nFireIndex = 0;
 
-	public SoundManager()
+	void Awake()
 	{
-		// This runs when Unity constructs the component, before the getter stores it. At that
+		// This runs when AddComponent adds the component, before the getter stores it. At that
 		// point s_Instance is still null unless an earlier instance exists, so the instance the
 		// getter creates loads its default clips here.
 		if( s_Instance != null )
@@ -73,10 +73,11 @@ public class SoundManager : MonoBehaviour
 		LoadDefaultSound();
 	}
 
-	~SoundManager()
+	void OnDestroy()
 	{
 		// Clearing the reference lets the next Instance access build a fresh object.
-		s_Instance = null;
+		if( s_Instance == this )
+			s_Instance = null;
 	}
 
 	void OnApplicationQuit()
@@ -443,11 +444,26 @@ public class SoundManager : MonoBehaviour
 
 	public void StopSound(AudioClip ac)
 	{
-		// This creates a fresh source with the clip assigned. It does not look up any source that
-		// is already playing ac.
-		AudioSource audioSource = this.gameObject.AddComponent<AudioSource>();
-		audioSource.clip = ac;
-		audioSource.Stop();
+		// Every source on this object that holds ac is stopped.
+		foreach( AudioSource audioSource in this.gameObject.GetComponents<AudioSource>() )
+		{
+			if( audioSource.clip == ac )
+				audioSource.Stop();
+		}
+	}
+
+	/// <summary>
+	/// A source that has finished playing ac is played again; only when none has is a new one added.
+	/// </summary>
+	AudioSource GetAudioSource(AudioClip ac)
+	{
+		foreach( AudioSource audioSource in this.gameObject.GetComponents<AudioSource>() )
+		{
+			if( audioSource.clip == ac && !audioSource.isPlaying )
+				return audioSource;
+		}
+
+		return this.gameObject.AddComponent<AudioSource>();
 	}
 
 	// Play default sound
@@ -456,9 +472,7 @@ public class SoundManager : MonoBehaviour
 		if(!DataManager.Instance.GetAccount().m_bSoundOption)
 			return;
 
-		// Every call adds a new AudioSource component and never removes it, so the components
-		// build up on this object, one per sound played.
-		AudioSource audioSource = this.gameObject.AddComponent<AudioSource>();
+		AudioSource audioSource = GetAudioSource(ac);
 		audioSource.loop = bLoop;
 		audioSource.playOnAwake = false;
 		audioSource.clip = ac;
@@ -473,12 +487,11 @@ public class SoundManager : MonoBehaviour
         if (!DataManager.Instance.GetAccount().m_bSoundOption)
 			return;
 
-		// The default call plays the short chirp, and bLongAlarm selects the full alarm. bLoop is
-		// not passed on, so the alarm plays once.
+		// The default call plays the short chirp, and bLongAlarm selects the full alarm.
 		if(!bLongAlarm)
-			PlayDefaultSound(m_acVehiclesAlarm_chirp);
+			PlayDefaultSound(m_acVehiclesAlarm_chirp, bLoop);
 		else
-			PlayDefaultSound(m_acVehiclesAlarm);
+			PlayDefaultSound(m_acVehiclesAlarm, bLoop);
 	}
 
 	public void PlayDayOverSound()
@@ -492,9 +505,9 @@ public class SoundManager : MonoBehaviour
 		if(!DataManager.Instance.GetAccount().m_bMusicOption)
 			return;
 
-		// Each call adds a new looping source and keeps only the latest one in m_asDayOverBG.
-		// StopDayOverBG can reach only that latest source.
-		m_asDayOverBG = this.gameObject.AddComponent<AudioSource>();
+		// One looping source is kept in m_asDayOverBG, so StopDayOverBG reaches it.
+		if( m_asDayOverBG == null )
+			m_asDayOverBG = this.gameObject.AddComponent<AudioSource>();
 		m_asDayOverBG.loop = true;
 		m_asDayOverBG.playOnAwake = false;
 		m_asDayOverBG.clip = m_acDayOverBG;
@@ -583,7 +596,7 @@ public class SoundManager : MonoBehaviour
 		if(!DataManager.Instance.GetAccount().m_bSoundOption)
 			return;
 
-		AudioSource audioSource = this.gameObject.AddComponent<AudioSource>();
+		AudioSource audioSource = GetAudioSource(acSound);
 
 		audioSource.loop = bLoop;
 		audioSource.playOnAwake = false;
@@ -597,7 +610,7 @@ public class SoundManager : MonoBehaviour
 		if(!DataManager.Instance.GetAccount().m_bSoundOption)
 			return;
 
-		AudioSource audioSource = this.gameObject.AddComponent<AudioSource>();
+		AudioSource audioSource = GetAudioSource(acSound);
 
 		audioSource.loop = bLoop;
 		audioSource.playOnAwake = false;
@@ -612,7 +625,7 @@ public class SoundManager : MonoBehaviour
 		if(!DataManager.Instance.GetAccount().m_bSoundOption)
 			return;
 
-		AudioSource audioSource = this.gameObject.AddComponent<AudioSource>();
+		AudioSource audioSource = GetAudioSource(acSound);
 
 		audioSource.loop = bLoop;
 		audioSource.playOnAwake = false;
@@ -631,7 +644,7 @@ public class SoundManager : MonoBehaviour
 		if(!DataManager.Instance.GetAccount().m_bSoundOption)
 			return;
 		
-		AudioSource audioSource = this.gameObject.AddComponent<AudioSource>();
+		AudioSource audioSource = GetAudioSource(acSound);
 		
 		audioSource.loop = bLoop;
 		// playOnAwake has no effect on a source added at runtime that is then played at once. It

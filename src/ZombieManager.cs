@@ -1412,13 +1412,13 @@ public class ZombieManager : MonoBehaviour
                         {
                             nItemId = 2101;
                         }
-                        else if (nShotgunItem < 30)
+                        else if (nShotgunItem < 80)
                         {
                             nItemId = 2102;
                         }
                         else
                         {
-                            nItemId = 2203;
+                            nItemId = 2103;
                         }
                     }
                     else if (nTypeItem < 17)

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -55,8 +54,7 @@ public class EndingPropsTests : GameTest
 		// 21.5 s of fade, then 2440 units at 25 per second; the music was started once.
 		Commands.Execute("wait 103");
 		Assert.Equal(new Vector3(0f, 1140f, 0f), credit.localPosition);
-		// (SoundManager's finalizer can let a second SoundManager object be made: all are heard.)
-		AudioSource[] sounds = Host.Objects.Where(o => o.name == "SoundManager").SelectMany(o => o.GetComponents<AudioSource>()).ToArray();
+		AudioSource[] sounds = GameObject.Find("SoundManager").GetComponents<AudioSource>();
 		Assert.Single(sounds, s => s.played != null && s.played.name == "Music/bgm_ending" && s.loop);
 		Assert.Single(sounds, s => s.played != null && s.played.name == "Sound/plane_fly_new");
 	}

@@ -316,4 +316,17 @@ public class LobbyShopTests : GameTest
 		Assert.Equal(Text(1010), lobby.m_lbMessage.text);
 		Assert.Equal(99, Acc.GetCash());
 	}
+
+	[Fact]
+	public void EachShotgunOfTheBoxCanComeOut()
+	{
+		Acc.AddGold(400000);
+		StartLobby();
+		UnityEngine.Random.InitState(3);
+		Run("press OnPressStoreButton", "press OnPressStoreSubTab ib_storeRandomBox");
+		for (int i = 0; i < 400; i++)
+			Run("press OnPressBuyRandomBox ib_BuyRandomBox_Gold", "press OnPressBuyItemClose");
+		Assert.Contains(Acc.m_InventoryWeapons, w => w.nID == 2102);
+		Assert.Contains(Acc.m_InventoryWeapons, w => w.nID == 2103);
+	}
 }

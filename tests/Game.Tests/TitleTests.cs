@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -37,6 +38,12 @@ public class TitleTests : GameTest
 
 		Commands.Execute("screen");
 		Assert.Contains(m_listOutput, s => s.StartsWith("  m_lbGold: "));
+
+		// The title's sound manager went with its scene; collected, it leaves the lobby's in place.
+		SoundManager manager = SoundManager.Instance;
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
+		Assert.Same(manager, SoundManager.Instance);
 	}
 
 	[Fact]
