@@ -17,12 +17,12 @@ public class Blocked : MonoBehaviour {
 
         m_ibConfirm.isEnabled = false;
 
-        if(DataManager.Instance.GetSaveData().IsHaveFile("l4dfps.bin")
+        if(DataManager.Instance.GetSaveData().IsHaveFile(SAVE.FILE)
             == true)
         {
             DataManager.Instance.SetAccount(
                 DataManager.Instance.GetSaveData().
-               LoadGameData<SaveData>("l4dfps.bin").GetAccount());
+               LoadGameData<SaveData>(SAVE.FILE).GetAccount());
         }
     }
 	

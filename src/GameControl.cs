@@ -220,7 +220,7 @@ public class GameControl : MonoBehaviour
 
 		InitGraphicsOption();
 
-		DataManager.Instance.m_nGameState = 5;
+		DataManager.Instance.m_nGameState = GameState.PLAY;
 
 		if ( !DataManager.Instance.m_bNight ) {
 			gameObject.AddComponent<Skybox>().material = Instantiate(Resources.Load("sky_Day")) as Material;
@@ -488,7 +488,7 @@ public class GameControl : MonoBehaviour
 	{
 		m_fTimeSecPoint = 0;
 		
-		if ( DataManager.Instance.m_nGameMode == 0 ) {
+		if ( DataManager.Instance.m_nGameMode == GameMode.STORY ) {
 			if ( !DataManager.Instance.m_bNight ) {
 				m_fTimerRate = 2.0f;
 				m_fTimerPlayCount = 120 * 8;
@@ -504,7 +504,7 @@ public class GameControl : MonoBehaviour
 				m_sprNight.enabled = true;
 				m_sprDayOverBG.enabled = true;
 			}
-		} else if ( DataManager.Instance.m_nGameMode == 1 ) {
+		} else if ( DataManager.Instance.m_nGameMode == GameMode.UNLIMIT ) {
 			m_fTimerPlayCount = 0;
 			m_fPlayTimer = 0;
 		}
@@ -591,7 +591,7 @@ public class GameControl : MonoBehaviour
 			}
 
 			DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-			DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+			DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 			Application.LoadLevel("Ending_Airport");
 			return;
 		}
@@ -680,7 +680,7 @@ public class GameControl : MonoBehaviour
 			DataManager.Instance.GetAccount().GetPlayer().m_EquipedItems[i].nStack -= 1;
 			if ( DataManager.Instance.GetAccount().GetPlayer().m_EquipedItems[i].nStack <= 0 ) {
 				DataManager.Instance.GetAccount().GetPlayer().m_EquipedItems[i].nID = 0;
-				for ( int j=0; j<100; j++ ) {
+				for ( int j=0; j<Character.MAX_INVENTORY_ITEMS; j++ ) {
 					if ( m_nItemSlot[i] == DataManager.Instance.GetAccount().m_InventoryItems[j].nID ) {
 						DataManager.Instance.GetAccount().m_InventoryItems[j].nID = 0;
 						DataManager.Instance.GetAccount().m_InventoryItems[j].nStack = 0;
@@ -692,7 +692,7 @@ public class GameControl : MonoBehaviour
 			}
 	
 			DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-			DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+			DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 		}
 	}
 
@@ -976,7 +976,7 @@ public class GameControl : MonoBehaviour
 			} 
 			
 			objMonster.transform.position = m_objPlayer.transform.position + v * 24;
-			if ( DataManager.Instance.m_nGameMode == 0 ) {
+			if ( DataManager.Instance.m_nGameMode == GameMode.STORY ) {
 				if ( m_bDayOver ) {
 					objMonster.GetComponent<ZombieManager>().SetDayOverEvent(true);
 				}
@@ -1044,7 +1044,7 @@ public class GameControl : MonoBehaviour
 				int nSpawnType = Random.Range(0, 100);			
 				GameObject objMonster = Instantiate(Resources.Load("Monster/" + strName + strColor))as GameObject;
 				objMonster.transform.position = m_objPlayer.transform.position + v * nRange;
-				if ( DataManager.Instance.m_nGameMode == 0 ) {
+				if ( DataManager.Instance.m_nGameMode == GameMode.STORY ) {
 					if ( m_bDayOver ) {
 						objMonster.GetComponent<ZombieManager>().SetDayOverEvent(true);
 					}
@@ -1151,7 +1151,7 @@ public class GameControl : MonoBehaviour
 			return;
 		}
 
-		if ( DataManager.Instance.m_nGameMode == 0 ) {
+		if ( DataManager.Instance.m_nGameMode == GameMode.STORY ) {
 			if ( DataManager.Instance.m_bNight ) {
 				m_fAutoMonsterSpawnCount += Time.deltaTime;
 				
@@ -1411,7 +1411,7 @@ public class GameControl : MonoBehaviour
 
 	void UpdateStoryModeTimer()
 	{
-		if ( DataManager.Instance.m_nGameMode != 0 ) {
+		if ( DataManager.Instance.m_nGameMode != GameMode.STORY ) {
 			return;
 		}
 		
@@ -1472,7 +1472,7 @@ public class GameControl : MonoBehaviour
 
 	void UpdateInfinityModeTimer()
 	{
-		if ( DataManager.Instance.m_nGameMode != 1) {
+		if ( DataManager.Instance.m_nGameMode != GameMode.UNLIMIT) {
 			return;
 		}
 		
@@ -2058,7 +2058,7 @@ public class GameControl : MonoBehaviour
 				
 				objMonster.transform.position = m_objPlayer.transform.position + v * 24;
 				objMonster.tag = "Enemy";
-				if ( DataManager.Instance.m_nGameMode != 0 ) {
+				if ( DataManager.Instance.m_nGameMode != GameMode.STORY ) {
 					objMonster.GetComponent<ZombieManager>().SetInfinityZombieStat(m_fAutoSpawnUnlimitCount);
 				}
 				m_nZombieSpawnAddCount = Random.Range(0, 5);
@@ -2436,7 +2436,7 @@ public class GameControl : MonoBehaviour
 			}
 		}
 
-		if (DataManager.Instance.m_nGameMode == 1) {
+		if (DataManager.Instance.m_nGameMode == GameMode.UNLIMIT) {
 			string strIdentifier = DataManager.Instance.GetAccount().m_strdeviceUniqueIdentifier;
 			string strName = DataManager.Instance.GetAccount().GetName();
 			string strLevel = DataManager.Instance.GetAccount().GetPlayer().GetLevel().ToString();
@@ -2459,7 +2459,7 @@ public class GameControl : MonoBehaviour
 
 
 		DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 		OnShowAdMobInterstitialAd();
 	}
 
@@ -2581,7 +2581,7 @@ public class GameControl : MonoBehaviour
 		m_bAdMobReward = false;
 		Application.LoadLevel("Lobby");
 		DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 		
 		string strURL = "http://game-server.example/l4dfps/updateADS.php?id=" + DataManager.Instance.GetIdentifier() + "&type=9";
 		PHP.Instance.SendPacket(strURL, true);

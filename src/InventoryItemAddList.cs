@@ -19,7 +19,7 @@ public class InventoryItemAddList : MonoBehaviour
 	public void InitItemList()
 	{	 
 		// Scans all 100 inventory slots; slots with ID 0 or below are empty and skipped.
-		for( int nCount = 0; nCount < 100; nCount++ )
+		for( int nCount = 0; nCount < Character.MAX_INVENTORY_WEAPONS; nCount++ )
 		{
 			int nID = DataManager.Instance.GetAccount().m_InventoryWeapons[nCount].nID;	
 			int nLevel = DataManager.Instance.GetAccount().m_InventoryWeapons[nCount].nLevel;	
@@ -82,7 +82,7 @@ public class InventoryItemAddList : MonoBehaviour
 	/// </summary>
 	public void SetInventoryWeaponList( bool bPistol )
 	{	 
-		for( int nCount = 0; nCount < 100; nCount++ )
+		for( int nCount = 0; nCount < Character.MAX_INVENTORY_WEAPONS; nCount++ )
 		{
 			int nID = DataManager.Instance.GetAccount().m_InventoryWeapons[nCount].nID;	
 			int nLevel = DataManager.Instance.GetAccount().m_InventoryWeapons[nCount].nLevel;	
@@ -213,7 +213,7 @@ public class InventoryItemAddList : MonoBehaviour
 		
 	public void SetInventoryItemList()
 	{	 
-		for( int nCount = 0; nCount < 100; nCount++ )
+		for( int nCount = 0; nCount < Character.MAX_INVENTORY_ITEMS; nCount++ )
 		{
 			int nID = DataManager.Instance.GetAccount().m_InventoryItems[nCount].nID;	
 			int nStack = DataManager.Instance.GetAccount().m_InventoryItems[nCount].nStack;	

@@ -42,7 +42,7 @@ public class LoadingScene : MonoBehaviour
 		{
 			// Mode 0 loads a day level padded to two digits, such as Day03 or Day12; any other
 			// mode loads the endless level.
-			if( DataManager.Instance.m_nGameMode == 0 )
+			if( DataManager.Instance.m_nGameMode == GameMode.STORY )
 			{
 				string strLevel = string.Empty;
 				if( DataManager.Instance.m_nDay < 10 )

@@ -11,7 +11,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
     {
         int nSelectInvenWeapon = -1;
 
-        for (int i = 0; i < 100; ++i)
+        for (int i = 0; i < Character.MAX_INVENTORY_WEAPONS; ++i)
         {
             if (m_nEnchantID == DataManager.Instance.GetAccount().m_InventoryWeapons[i].nID)
                 nSelectInvenWeapon = i;
@@ -106,7 +106,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
         int i2 = 0;
 
-        for (int i = 0; i < 100; ++i)
+        for (int i = 0; i < Character.MAX_INVENTORY_ITEMS; ++i)
         {
             if (DataManager.Instance.GetAccount().m_InventoryItems[i].nID == nItemID)
             {
@@ -139,7 +139,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             ++i2;
         }
 
-        if (i2 >= 100)
+        if (i2 >= Character.MAX_INVENTORY_ITEMS)
         {
             if (DataManager.Instance.GetAccount().m_eLanguageOption == SystemLanguage.Korean)
             {
@@ -194,7 +194,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             RefreshIventroyEquipedWeaponInfo();
         }
         DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 
         if (DataManager.Instance.GetAccount().m_eLanguageOption == SystemLanguage.Korean)
         {
@@ -270,7 +270,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         string[] strPicName     = new string[3] { "", "", "" };
         string[] strWeaponStat  = new string[3] { "", "", "" };
 
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < Character.MAX_WEAPON_SLOT; ++i)
         {
             nWeaponID[i]    = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nID;
             nWeaponLV[i]    = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nLevel;
@@ -345,14 +345,14 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
     private void RefreshIventroyEquipedItemInfo()
     {
-        int[] nItemID    = new int[3];
-        int[] nItemStack = new int[3];
-        int[] nItemStackOri = new int[3];
+        int[] nItemID    = new int[Character.MAX_ITEM_SLOT];
+        int[] nItemStack = new int[Character.MAX_ITEM_SLOT];
+        int[] nItemStackOri = new int[Character.MAX_ITEM_SLOT];
 
         string[] strPicName  = new string[3] { "", "", "" };
         string[] strItemName = new string[3] { "", "", "" };
 
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < Character.MAX_ITEM_SLOT; ++i)
         {
             nItemID[i]    = DataManager.Instance.GetAccount().GetPlayer().m_EquipedItems[i].nID;
             nItemStack[i] = DataManager.Instance.GetAccount().GetPlayer().m_EquipedItems[i].nStack;
@@ -371,7 +371,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             }
         }
 
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < Character.MAX_ITEM_SLOT; ++i)
         {
             m_sprItemSlotPic[i].spriteName = "Gun_Empty";
             m_lbItemSlotStacks[i].text = string.Empty;

@@ -11,18 +11,18 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 	private void RefreshOverviewEquipInfo()
 	{
 		// Index 0, 1 and 2 are the pistol, primary and backup slots throughout this method.
-		int [] id = new int[3]; 
-		int [] level = new int[3]; 
-		int [] dura = new int[3]; 
-		int [] dura_cnt = new int[3]; 
-		string [] pic = new string[3]; 
-		string[] message = new string[3];
-		float[] wpn_1_dps = new float[3];
-		float[] wpn_1_hit_chance = new float[3];
-		float[] wpn_1_dmg = new float[3];
-		float[] wpn_1_critical = new float[3];
+		int [] id = new int[Character.MAX_WEAPON_SLOT]; 
+		int [] level = new int[Character.MAX_WEAPON_SLOT]; 
+		int [] dura = new int[Character.MAX_WEAPON_SLOT]; 
+		int [] dura_cnt = new int[Character.MAX_WEAPON_SLOT]; 
+		string [] pic = new string[Character.MAX_WEAPON_SLOT]; 
+		string[] message = new string[Character.MAX_WEAPON_SLOT];
+		float[] wpn_1_dps = new float[Character.MAX_WEAPON_SLOT];
+		float[] wpn_1_hit_chance = new float[Character.MAX_WEAPON_SLOT];
+		float[] wpn_1_dmg = new float[Character.MAX_WEAPON_SLOT];
+		float[] wpn_1_critical = new float[Character.MAX_WEAPON_SLOT];
 
-		for (int i=0; i<3; i++)
+		for (int i=0; i<Character.MAX_WEAPON_SLOT; i++)
 		{
 			id[i] = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nID;
 			level[i] = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nLevel;
@@ -103,9 +103,9 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			m_lbBackupWeaponState.text = message [2];
 		}
 
-		float[] dps1 = new float[3];
-		float[] dps2 = new float[3];
-		for (int i=0; i<3; i++)
+		float[] dps1 = new float[Character.MAX_WEAPON_SLOT];
+		float[] dps2 = new float[Character.MAX_WEAPON_SLOT];
+		for (int i=0; i<Character.MAX_WEAPON_SLOT; i++)
 		{
 			if (id[i] > 0)
 			{
@@ -133,7 +133,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		{
 			m_lbExp01.text = exp.ToString() + "/" + nextexp.ToString();
 		}
-		else if (lv >= 30)
+		else if (lv >= Character.MAX_LEVEL)
 		{
 			m_lbExp01.text = "Max Level";
 		}
@@ -261,7 +261,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		
 		// First pass: pressing a weapon that is already equipped unequips it, clears its player
 		// slot, saves, and returns without running the equip steps below.
-		for (int i=0; i<100; i++)
+		for (int i=0; i<Character.MAX_INVENTORY_WEAPONS; i++)
 		{
 			if (id == DataManager.Instance.GetAccount().m_InventoryWeapons[i].nID
 			    && DataManager.Instance.GetAccount().m_InventoryWeapons[i].bEquiped == true)
@@ -286,7 +286,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 				RefreshIventroyEquipedWeaponInfo ();
 
 				DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-				DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+				DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 				return;
 			}
 		}
@@ -294,7 +294,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		// The weapon in the selected slot loses its equipped flag before the new one is marked, so
 		// each slot holds one weapon.
 		int oldid = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nID;
-		for (int i=0; i<100; i++)
+		for (int i=0; i<Character.MAX_INVENTORY_WEAPONS; i++)
 		{
 			if (oldid == DataManager.Instance.GetAccount().m_InventoryWeapons[i].nID)
 			{
@@ -302,7 +302,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			}
 		}
 		
-		for (int i=0; i<100; i++)
+		for (int i=0; i<Character.MAX_INVENTORY_WEAPONS; i++)
 		{
 			if (id == DataManager.Instance.GetAccount().m_InventoryWeapons[i].nID)
 			{
@@ -341,7 +341,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		// The account is copied into the save data before writing, so the file reflects the
 		// changes above.
 		DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 
 		RefreshIventroyEquipedWeaponInfo ();
 		OnPressInvenListClose();
@@ -368,7 +368,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			return;
 		}
 
-		for (int i=0; i<100; i++)
+		for (int i=0; i<Character.MAX_INVENTORY_ITEMS; i++)
 		{
 			if (id == DataManager.Instance.GetAccount().m_InventoryItems[i].nID)
 			{
@@ -392,7 +392,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 					RefreshIventroyEquipedItemInfo ();
 
 					DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-					DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+					DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 					return;
 				}
 
@@ -414,7 +414,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		}
 
 		int oldid = DataManager.Instance.GetAccount().GetPlayer().m_EquipedItems[m_nSelectedSlot].nID;
-		for (int i=0; i<100; i++)
+		for (int i=0; i<Character.MAX_INVENTORY_ITEMS; i++)
 		{
 			if (oldid == DataManager.Instance.GetAccount().m_InventoryItems[i].nID)
 			{
@@ -423,7 +423,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			}
 		}
 		
-		for (int i=0; i<100; i++)
+		for (int i=0; i<Character.MAX_INVENTORY_ITEMS; i++)
 		{
 			if (id == DataManager.Instance.GetAccount().m_InventoryItems[i].nID)
 			{
@@ -455,7 +455,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		}
 
 		DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 
 		RefreshIventroyEquipedItemInfo ();
 
@@ -509,7 +509,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		int level = 1;
 		int durability = dura_cnt;
 
-		for (int i=0; i<100; i++)
+		for (int i=0; i<Character.MAX_INVENTORY_WEAPONS; i++)
 		{
 			if (nID == DataManager.Instance.GetAccount().m_InventoryWeapons[i].nID)
 			{
@@ -692,7 +692,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		// The stack label reads owned/max whenever the item stacks.
 		int viewstack = 1;
 		
-		for (int i=0; i<100; i++)
+		for (int i=0; i<Character.MAX_INVENTORY_ITEMS; i++)
 		{
 			if (id == DataManager.Instance.GetAccount().m_InventoryItems[i].nID)
 			{

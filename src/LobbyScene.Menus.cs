@@ -131,12 +131,12 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			
 			m_nRandomBoxRecoverTime = (int)RecoverTime.TotalSeconds;
 			
-			if (RecoverTime.TotalSeconds > 300)
+			if (RecoverTime.TotalSeconds > Contents.REWARD_TIME_BOX)
 			{
-				m_nRandomBoxRecoverTime = 300;				
+				m_nRandomBoxRecoverTime = Contents.REWARD_TIME_BOX;				
 			}
 			
-			if (m_nRandomBoxRecoverTime >= 300)
+			if (m_nRandomBoxRecoverTime >= Contents.REWARD_TIME_BOX)
 			{
 				m_ibRadomBox_AD.isEnabled = true;
 				m_sprRadomBoxNotify_Title.enabled = true;
@@ -149,7 +149,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			}
 			else
 			{
-				m_strRandomBoxRecoverTime = "Next Watch " + (300 - m_nRandomBoxRecoverTime) / 60 + ":" + (300 - m_nRandomBoxRecoverTime) % 60;
+				m_strRandomBoxRecoverTime = "Next Watch " + (Contents.REWARD_TIME_BOX - m_nRandomBoxRecoverTime) / 60 + ":" + (Contents.REWARD_TIME_BOX - m_nRandomBoxRecoverTime) % 60;
 				
 				if (m_lbRandomBox_Time.enabled)
 				{
@@ -165,12 +165,12 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			
 			m_nAddCashRecoverTime = (int)RecoveryTime.TotalSeconds;
 			
-			if (RecoveryTime.TotalSeconds > 300)
+			if (RecoveryTime.TotalSeconds > Contents.REWARD_TIME_CASH)
 			{
-				m_nAddCashRecoverTime = 300;				
+				m_nAddCashRecoverTime = Contents.REWARD_TIME_CASH;				
 			}
 			
-			if (m_nAddCashRecoverTime >= 300)
+			if (m_nAddCashRecoverTime >= Contents.REWARD_TIME_CASH)
 			{
 				m_lbFreeCashCharge.enabled = true;
 				m_lbAddCash_Time.enabled = false;
@@ -178,7 +178,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			}
 			else if (m_lbAddCash_Time.enabled)
 			{
-				m_strAddCashRecoverTime = "Next Watch " + (300 - m_nAddCashRecoverTime) / 60 + ":" + (300 - m_nAddCashRecoverTime) % 60;
+				m_strAddCashRecoverTime = "Next Watch " + (Contents.REWARD_TIME_CASH - m_nAddCashRecoverTime) / 60 + ":" + (Contents.REWARD_TIME_CASH - m_nAddCashRecoverTime) % 60;
 				
 				m_lbAddCash_Time.text = m_strAddCashRecoverTime;
 				
@@ -199,12 +199,12 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			
 			m_nAddGoldRecoverTime = (int)RecoveryTime.TotalSeconds;
 			
-			if (RecoveryTime.TotalSeconds > 180)
+			if (RecoveryTime.TotalSeconds > Contents.REWARD_TIME_GOLD)
 			{
-				m_nAddGoldRecoverTime = 180;
+				m_nAddGoldRecoverTime = Contents.REWARD_TIME_GOLD;
 			}
 			
-			if (m_nAddGoldRecoverTime >= 180)
+			if (m_nAddGoldRecoverTime >= Contents.REWARD_TIME_GOLD)
 			{
 				m_lbFreeGoldCharge.enabled = true;
 				m_lbAddGold_Time.enabled = false;
@@ -212,7 +212,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			}
 			else if (m_lbAddGold_Time.enabled)
 			{
-				m_strAddGoldRecoverTime = "Next Watch " + (180 - m_nAddGoldRecoverTime) / 60 + ":" + (180 - m_nAddGoldRecoverTime) % 60;
+				m_strAddGoldRecoverTime = "Next Watch " + (Contents.REWARD_TIME_GOLD - m_nAddGoldRecoverTime) / 60 + ":" + (Contents.REWARD_TIME_GOLD - m_nAddGoldRecoverTime) % 60;
 				
 				m_lbAddGold_Time.text = m_strAddGoldRecoverTime;
 				
@@ -257,7 +257,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			m_bRefreshAccountInfo = true;
 			
 			DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-			DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+			DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 		}
 		else
 		{
@@ -497,7 +497,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			m_ibStoryMode.isEnabled = false;
 			m_ibInfinite.isEnabled = true;
 			m_ibRanking.isEnabled = true;
-			DataManager.Instance.m_nGameMode = 0;
+			DataManager.Instance.m_nGameMode = GameMode.STORY;
 		}
 		else if (Button.name == "ib_InfiniteMode")
 		{
@@ -509,7 +509,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			m_ibStoryMode.isEnabled = true;
 			m_ibInfinite.isEnabled = false;
 			m_ibRanking.isEnabled = true;
-			DataManager.Instance.m_nGameMode = 1;
+			DataManager.Instance.m_nGameMode = GameMode.UNLIMIT;
 			
 			m_lbRankName.text = DataManager.Instance.GetAccount().GetName();
 			
@@ -538,7 +538,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			m_ibStoryMode.isEnabled = true;
 			m_ibInfinite.isEnabled = true;
 			m_ibRanking.isEnabled = false;
-			DataManager.Instance.m_nGameMode = 2;
+			DataManager.Instance.m_nGameMode = GameMode.RANK;
 			
 			int i = (int)DataManager.Instance.m_eRankType;
 			if (m_objRankListGrid.GetComponent<RankUserAddList>().GetListCount() > 0)
@@ -737,7 +737,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		m_bRefreshAccountInfo = true;
 		
 		DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+		DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 	}
 	
 	public void OnPressWorldButton()

@@ -135,7 +135,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         m_objOptionMenu.SetActive(false);
 
         DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
     }
 
     public void OnPressFaceBook()
@@ -526,7 +526,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
                 m_bRefreshAccountInfo = true;
 
                 DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 
             }
             else if (m_eMessageType == MESSAGE_TYPE.e_BuyChar)
@@ -595,7 +595,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
                     }
                     
                     DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-                    DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+                    DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
                     PHP.Instance.SendPacket("http://game-server.example/l4dfps/insertCharacter.php?id=" + DataManager.Instance.GetIdentifier() + "&type=" + m_nSelectCharacter.ToString(), true);
 
                 }
@@ -809,7 +809,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
                 int nSelectItemID   = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nID;
                 int nMaxDurability  = DataManager.Instance.GetWeaponData().GetDurability(nSelectItemID);
 
-                for (int i = 0; i < 100; ++i)
+                for (int i = 0; i < Character.MAX_INVENTORY_WEAPONS; ++i)
                 {
                     if (DataManager.Instance.GetAccount().m_InventoryWeapons[i].nID == nSelectItemID)
                     {
@@ -867,7 +867,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             m_bRefreshAccountInfo = true;
 
             DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-            DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+            DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 			PHP.Instance.SendPacket("http://game-server.example/l4dfps/updateADS.php?id=" 
 									+ DataManager.Instance.GetIdentifier() + "&type=" + ((int)m_eADS_RewardType).ToString(), true);
 
@@ -900,7 +900,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			}
 			else
 			{
-				if (DataManager.Instance.m_nGameState == 5)
+				if (DataManager.Instance.m_nGameState == GameState.PLAY)
 					return;
 
 				if (DataManager.Instance.GetAccount().m_eLanguageOption == SystemLanguage.Korean)

@@ -272,8 +272,8 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         }
 
         // Check Inventory
-        int[] nID = new int[3];
-        for (int i = 0; i < 3; i++)
+        int[] nID = new int[Character.MAX_WEAPON_SLOT];
+        for (int i = 0; i < Character.MAX_WEAPON_SLOT; i++)
         {
             if (DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nID > 0)
             {
@@ -331,12 +331,11 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         if (bCheckDay)
         {
             // Wear is applied to all three slots, empty ones too. Inventory copies with the same id
-            // are worn too, so equipped and inventory values stay in step. The inventory is assumed to
-            // hold 100 entries.
-            for (int i = 0; i < 3; i++)
+            // are worn too, so equipped and inventory values stay in step.
+            for (int i = 0; i < Character.MAX_WEAPON_SLOT; i++)
             {
                 DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nDurability -= 2;
-                for (int j = 0; j < 100; j++)
+                for (int j = 0; j < Character.MAX_INVENTORY_WEAPONS; j++)
                 {
                     if (DataManager.Instance.GetAccount().m_InventoryWeapons[j].nID == nID[i])
                     {
@@ -372,14 +371,14 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             if (m_tgItemDrop.value == false)
             {
                 DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 
                 OnShowAdMobInterstitialAd();
             }
             else if (m_tgItemDrop.value == true)
             {
                 DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 
                 OnClickAddMobShowRewardVideo(ADS_REWARD.e_DROPRATE_2X);
             }
@@ -414,8 +413,8 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         }
 
         // Check Inventory
-        int[] nEquipID = new int[3];
-        for (int i = 0; i < 3; i++)
+        int[] nEquipID = new int[Character.MAX_WEAPON_SLOT];
+        for (int i = 0; i < Character.MAX_WEAPON_SLOT; i++)
         {
             // Empty slots are skipped, so only equipped weapons can block the start.
             if (DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nID <= 0)
@@ -446,10 +445,10 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             return;
         }
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < Character.MAX_WEAPON_SLOT; i++)
         {
             DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nDurability -= 2;
-            for (int j = 0; j < 100; j++)
+            for (int j = 0; j < Character.MAX_INVENTORY_WEAPONS; j++)
             {
                 if (DataManager.Instance.GetAccount().m_InventoryWeapons[j].nID == nEquipID[i])
                     DataManager.Instance.GetAccount().m_InventoryWeapons[j].nDurability -= 2;
@@ -459,9 +458,9 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         DataManager.Instance.m_nDay = 1;
 
         // reset the ranking of the endless run
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < (int)RANK_TYPE.e_MAX; i++)
         {
-            for (int j = 0; j < 50; j++)
+            for (int j = 0; j < Contents.MAX_RANK; j++)
                 DataManager.Instance.m_RankList[i, j] = default(RankData);
         }
 
@@ -483,7 +482,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
         // The save happens before the scene change or the ad, like the stage start.
         DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
 
         if (m_tgItemDropInfinity.value == false)
             Application.LoadLevel("Loading");
@@ -620,7 +619,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
         // Inventory copies with the same id are fully repaired too, matching the wear step at run
         // start.
-        for (int i = 0; i < 100; i++)
+        for (int i = 0; i < Character.MAX_INVENTORY_WEAPONS; i++)
         {
             if (DataManager.Instance.GetAccount().m_InventoryWeapons[i].nID == nID)
             {
@@ -651,7 +650,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
         // The game is saved so the payment and the repair are kept together.
         DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
     }
 
     /// <summary>

@@ -485,7 +485,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
                 }
                 m_bRefreshAccountInfo = true;
                 DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
                 return true;
             }
             else
@@ -509,7 +509,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
                 m_bRefreshAccountInfo = true;
                 PHP.Instance.SendPacket("http://game-server.example/l4dfps/updateMoney.php?id=" + DataManager.Instance.GetIdentifier() + "&type=0&money=" + (-nRemoveMoney).ToString(), true);
                 DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
                 return true;
             }
             else
@@ -607,7 +607,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         m_sprAttendCheckNew.enabled = false;
         AttendanceReward();
         DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+        DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
         PHP.Instance.SendPacket("http://game-server.example/l4dfps/updateAttendance.php?id=" + DataManager.Instance.GetIdentifier(), true);
     }
 

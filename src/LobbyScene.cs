@@ -400,12 +400,12 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         InitGraphicsOption();
 
         /* 계정 정보 뎃이터 초기화  */
-        if (DataManager.Instance.GetSaveData().IsHaveFile("l4dfps.bin"))
+        if (DataManager.Instance.GetSaveData().IsHaveFile(SAVE.FILE))
         {
             // The save file is loaded once per lobby entry and m_nCount is decremented each time,
             // clamped at 0 so it never goes negative; isUpdateCheatCheck picks its currency limits
             // from this counter (at or above 998 it uses the strict limits).
-            DataManager.Instance.SetAccount(DataManager.Instance.GetSaveData().LoadGameData<SaveData>("l4dfps.bin").GetAccount());
+            DataManager.Instance.SetAccount(DataManager.Instance.GetSaveData().LoadGameData<SaveData>(SAVE.FILE).GetAccount());
 
             // Example: a saved count of 1 becomes 0 here; a saved count of 0 becomes -1 and is
             // clamped back to 0.
@@ -423,7 +423,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
             // 파일이 없을 경우 저장한다.
             DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-            DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+            DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
         }
 
         // The stamina timer is copied from the account only after the load/create branch, so it
@@ -439,8 +439,8 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
         m_acBGM = SoundManager.Instance.LoadAudioClip("Music/bgm_title");
         SoundManager.Instance.PlayAudioClip(m_acBGM, true);
-        DataManager.Instance.m_nGameState = 3;
-        DataManager.Instance.m_nGameMode = 0;
+        DataManager.Instance.m_nGameState = GameState.LOBBY;
+        DataManager.Instance.m_nGameMode = GameMode.STORY;
     }
 
     void InitGoogleAdModADS()
@@ -621,7 +621,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             DataManager.Instance.GetAccount().m_tRankTime = DateTime.Now;
 
             DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-            DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+            DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
         }
     }
 
@@ -771,13 +771,13 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
         switch (PHP.Instance.m_nMsgID)
         {
-            case 1001:  // UpdateMaxScorerecord
+            case Protocol.RECV_RANK_ACK:  // UpdateMaxScorerecord
                 m_objLoading.SetActive(false);
                 m_objRankListGrid.GetComponent<RankUserAddList>().SetRankUserList();
                 break;
-            // Message 1004 does not finish the exchange; it sends a follow-up list request, so the
+            // RECV_RANK_UPDATE_ACK does not finish the exchange; it sends a follow-up list request, so the
             // loading indicator is turned on and stays on until a later reply hides it.
-            case 1004:  // SelectRank More
+            case Protocol.RECV_RANK_UPDATE_ACK:  // SelectRank More
                 m_objLoading.SetActive(true);
                 string strID1 = DataManager.Instance.GetAccount().m_strdeviceUniqueIdentifier;
                 int nOption1 = (int)DataManager.Instance.m_eRankType;
@@ -787,16 +787,16 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
                              "&option=" + nOption1;
                 PHP.Instance.SendPacket(url1, false);
                 break;
-            case 1002:  //Resistration
+            case Protocol.RECV_RANK_REGISTRATION_ACK:  //Resistration
                 m_objLoading.SetActive(false);
                 // The rank name is saved locally only after the server confirms registration with
-                // message 1002.
+                // RECV_RANK_REGISTRATION_ACK.
                 DataManager.Instance.GetAccount().SetName(m_strRankName);
                 m_lbRankName.text = m_strRankName;
                 DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+                DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
                 break;
-            case 1003:
+            case Protocol.RECV_RANK_REGISTRATION_NAK:
                 m_objLoading.SetActive(false);
                 m_objRankRegistration.SetActive(true);
                 if (DataManager.Instance.GetAccount().m_eLanguageOption == SystemLanguage.Korean)

@@ -5,10 +5,10 @@ public class RankUserAddList : MonoBehaviour
 	public GameObject m_objRankOnPlayer;
 
 	/// <summary>
-	/// Fixed capacity of 50; AddUserList writes at m_nItemCount without a bound check, so a 51st
+	/// Fixed capacity of Contents.MAX_RANK (50); AddUserList writes at m_nItemCount without a bound check, so a 51st
 	/// row throws IndexOutOfRangeException.
 	/// </summary>
-	private GameObject[] m_objRankList = new GameObject[50];
+	private GameObject[] m_objRankList = new GameObject[Contents.MAX_RANK];
 	private int m_nItemCount;
 
 	void Start ()

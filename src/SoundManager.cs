@@ -33,14 +33,14 @@ public class SoundManager : MonoBehaviour
 	private AudioSource     m_asDayOverBG = null;
 
 	//몬스터 사운드 설정
-	static private AudioClip[,] m_acMonsterHowl = new AudioClip[4, 7];
-	static private AudioClip[,] m_acMonsterAttack = new AudioClip[4, 9];
-	static private AudioClip[,] m_acMonsterHit = new AudioClip[4, 8];
-	static private AudioClip[,] m_acMonsterDeath = new AudioClip[4, 9];
-	private AudioSource[,] m_asMonsterHowl = new AudioSource[4, 7];
-	private AudioSource[,] m_asMonsterAttack = new AudioSource[4, 9];
-	private AudioSource[,] m_asMonsterHit = new AudioSource[4, 8];
-	private AudioSource[,] m_asMonsterDeath = new AudioSource[4, 9];
+	static private AudioClip[,] m_acMonsterHowl = new AudioClip[(int)MONSTER_SOUND.e_MAX, 7];
+	static private AudioClip[,] m_acMonsterAttack = new AudioClip[(int)MONSTER_SOUND.e_MAX, 9];
+	static private AudioClip[,] m_acMonsterHit = new AudioClip[(int)MONSTER_SOUND.e_MAX, 8];
+	static private AudioClip[,] m_acMonsterDeath = new AudioClip[(int)MONSTER_SOUND.e_MAX, 9];
+	private AudioSource[,] m_asMonsterHowl = new AudioSource[(int)MONSTER_SOUND.e_MAX, 7];
+	private AudioSource[,] m_asMonsterAttack = new AudioSource[(int)MONSTER_SOUND.e_MAX, 9];
+	private AudioSource[,] m_asMonsterHit = new AudioSource[(int)MONSTER_SOUND.e_MAX, 8];
+	private AudioSource[,] m_asMonsterDeath = new AudioSource[(int)MONSTER_SOUND.e_MAX, 9];
 
 	//무기 사운드 설정.
 	static private AudioClip[] m_acWeaponFire = new AudioClip[7];

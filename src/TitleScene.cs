@@ -25,7 +25,7 @@ public class TitleScene : MonoBehaviour
         str_device = "android";
         string deviceUniqueIdentifier = SystemInfo.deviceUniqueIdentifier;
 
-        if (DataManager.Instance.GetSaveData().IsHaveFile("l4dfps.bin") == false)
+        if (DataManager.Instance.GetSaveData().IsHaveFile(SAVE.FILE) == false)
         {
             SystemLanguage lan = Application.systemLanguage;
             if (lan == SystemLanguage.Afrikaans)
@@ -113,12 +113,12 @@ public class TitleScene : MonoBehaviour
 
             DataManager.Instance.GetAccount().m_strdeviceUniqueIdentifier = deviceUniqueIdentifier;
             DataManager.Instance.GetSaveData().SetAccount(DataManager.Instance.GetAccount());
-            DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), "l4dfps.bin");
+            DataManager.Instance.GetSaveData().SaveGameData<SaveData>(DataManager.Instance.GetSaveData(), SAVE.FILE);
         }
 
         InitGraphicsOption();
 
-        DataManager.Instance.m_nGameState = 1;
+        DataManager.Instance.m_nGameState = GameState.TITLE;
 
         m_lbTouchtoStart.enabled = m_bBlink;
         m_texFade.enabled = false;

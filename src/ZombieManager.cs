@@ -139,7 +139,7 @@ public class ZombieManager : MonoBehaviour
         }
         m_fColRotateSpeed = Random.Range(0.4f, 0.5f);
 
-        if (DataManager.Instance.m_nGameMode == 0)
+        if (DataManager.Instance.m_nGameMode == GameMode.STORY)
         {
             if (DataManager.Instance.m_bNight == true)
             {
@@ -474,9 +474,9 @@ public class ZombieManager : MonoBehaviour
 
                         Vector3 vecGrenade = m_objGrenade.transform.position;
                         vecGrenade.y = transform.position.y;
-                        // The zombie only turns to face its target in game state 5; in other
+                        // The zombie only turns to face its target in GameState.PLAY; in other
                         // states it keeps walking along its current heading.
-                        if (DataManager.Instance.m_nGameState == 5)
+                        if (DataManager.Instance.m_nGameState == GameState.PLAY)
                         {
                             transform.LookAt(vecGrenade);
                         }
@@ -520,10 +520,10 @@ public class ZombieManager : MonoBehaviour
 
             if (m_objPlayer)
             {
-                // In states 1 and 3 the bonus is replaced by a fixed value per move type. This
+                // In the title and lobby states the bonus is replaced by a fixed value per move type. This
                 // overwrites the value rolled in Start for good, not just while in that state.
-                if (DataManager.Instance.m_nGameState == 1 ||
-                    DataManager.Instance.m_nGameState == 3)
+                if (DataManager.Instance.m_nGameState == GameState.TITLE ||
+                    DataManager.Instance.m_nGameState == GameState.LOBBY)
                 {
                     if (m_eMoveType == MONSTER_MOVE_TYPE.e_WALK)
                     {
@@ -615,7 +615,7 @@ public class ZombieManager : MonoBehaviour
 
                     Vector3 vecPlayer = m_objPlayer.transform.position;
                     vecPlayer.y = transform.position.y;
-                    if (DataManager.Instance.m_nGameState == 5)
+                    if (DataManager.Instance.m_nGameState == GameState.PLAY)
                     {
                         transform.LookAt(vecPlayer);
                     }

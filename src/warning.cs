@@ -20,9 +20,9 @@ public class Warning : MonoBehaviour
 
 		m_ibConfirm.isEnabled = false;
 
-		if ( DataManager.Instance.GetSaveData ().IsHaveFile ("l4dfps.bin") )
+		if ( DataManager.Instance.GetSaveData ().IsHaveFile (SAVE.FILE) )
 		{
-			DataManager.Instance.SetAccount( DataManager.Instance.GetSaveData ().LoadGameData<SaveData> ("l4dfps.bin").GetAccount() );
+			DataManager.Instance.SetAccount( DataManager.Instance.GetSaveData ().LoadGameData<SaveData> (SAVE.FILE).GetAccount() );
 		}
 	}
 
@@ -61,7 +61,7 @@ public class Warning : MonoBehaviour
 		DataManager.Instance.GetAccount().m_nCount = 995;
 
 		DataManager.Instance.GetSaveData ().SetAccount( DataManager.Instance.GetAccount() );
-		DataManager.Instance.GetSaveData ().SaveGameData<SaveData> (DataManager.Instance.GetSaveData (), "l4dfps.bin");
+		DataManager.Instance.GetSaveData ().SaveGameData<SaveData> (DataManager.Instance.GetSaveData (), SAVE.FILE);
 
 		Application.LoadLevel ("CompanyLogo");
 	}
