@@ -701,8 +701,7 @@ public class GameControl : MonoBehaviour
 		ITEM_TYPE eType = DataManager.Instance.GetItemData().GetType(nItemID);
 
 		if ( eType == ITEM_TYPE.e_MAGAZINE ) {
-			int nAddMagazine = 0;
-			nAddMagazine += DataManager.Instance.GetItemData().GetGauge(nItemID);
+			int nAddMagazine = DataManager.Instance.GetItemData().GetGauge(nItemID);
 			for ( int i=0; i<3; i++ ) {
 				m_nLeftBullet[i] += m_stWeapon[i].nBullet * nAddMagazine;
 			}
@@ -823,12 +822,12 @@ public class GameControl : MonoBehaviour
 			m_stWeapon[i].strPicture = DataManager.Instance.GetWeaponData().GetPicture(nID);
 			m_stWeapon[i].nDurability = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nDurability;
 			m_stWeapon[i].nBullet = (int)((float)DataManager.Instance.GetWeaponData().GetBullet(nID) * (1.0f + ((float)(nLevel - 1) * 0.1f)));
-			m_stWeapon[i].nMagazine = (int)(DataManager.Instance.GetWeaponData().GetMagazine(nID) + nAddMagazine);
-			m_stWeapon[i].fReload = (float)DataManager.Instance.GetWeaponData().GetReload(nID) * (1.0f - ((float)(nLevel - 1) * 0.05f));
-			m_stWeapon[i].fRefire = (float)DataManager.Instance.GetWeaponData().GetRefire(nID) * (1.0f - ((float)(nLevel - 1) * 0.05f));
+			m_stWeapon[i].nMagazine = DataManager.Instance.GetWeaponData().GetMagazine(nID) + nAddMagazine;
+			m_stWeapon[i].fReload = DataManager.Instance.GetWeaponData().GetReload(nID) * (1.0f - ((float)(nLevel - 1) * 0.05f));
+			m_stWeapon[i].fRefire = DataManager.Instance.GetWeaponData().GetRefire(nID) * (1.0f - ((float)(nLevel - 1) * 0.05f));
 			m_stWeapon[i].nDamage = (int)((float)DataManager.Instance.GetWeaponData().GetDamage(nID) * fCharacter * fDurability * 0.9f * (1.0f + ((float)(nLevel - 1) * 0.05f)));
 			m_stWeapon[i].nAccurate = DataManager.Instance.GetWeaponData().GetAccurate(nID) + (nLevel - 1);
-			m_stWeapon[i].fCritical = (float)DataManager.Instance.GetWeaponData().GetCritical(nID) + ((float)(nLevel-1) * 0.5f);
+			m_stWeapon[i].fCritical = DataManager.Instance.GetWeaponData().GetCritical(nID) + ((float)(nLevel-1) * 0.5f);
 			m_stWeapon[i].nDamageRange = DataManager.Instance.GetWeaponData().GetDamageRange(nID);
 			m_stWeapon[i].eType = eType;
 		}
@@ -903,7 +902,7 @@ public class GameControl : MonoBehaviour
 	{
 		float nDamege = 0;
 		float nTmpDamage = m_stWeapon[nWeaponSlot].nDamage;
-        float nRange = Random.Range(0, (int)m_stWeapon[nWeaponSlot].nDamageRange);
+        float nRange = Random.Range(0, m_stWeapon[nWeaponSlot].nDamageRange);
 		
 		if ( Random.Range(0, 2) == 0 ) {
 			nDamege = nTmpDamage + (nTmpDamage * nRange / 100);
@@ -2565,8 +2564,7 @@ public class GameControl : MonoBehaviour
 	
 	private void RequestAddMobRewardBasedVideo()
 	{
-		string addmob_adUnitId = string.Empty;
-        addmob_adUnitId = m_addmob_android_reward_id;
+		string addmob_adUnitId = m_addmob_android_reward_id;
 
 		AdRequest request = new AdRequest.Builder().Build ();
 		m_addmob_rewardBasedVideo.LoadAd (request, addmob_adUnitId);
@@ -2613,8 +2611,7 @@ public class GameControl : MonoBehaviour
 
 	private void RequestAdMobInterstitialAd()
 	{
-		string admob_adUnitId = string.Empty;
-		admob_adUnitId = m_admob_android_interstitial_id;
+		string admob_adUnitId = m_admob_android_interstitial_id;
 		m_admob_interstitialAd = new InterstitialAd(admob_adUnitId);
 		AdRequest request = new AdRequest.Builder().Build ();
 		m_admob_interstitialAd.LoadAd(request);

@@ -261,10 +261,7 @@ public class GameEnding : MonoBehaviour
 	
 	void ControlCamera()
 	{
-		Vector3 vCameraAngle = new Vector3( 0f, 19f, 0f );
-
-		// The camera keeps a fixed offset from the plane and never rotates; vCameraAngle is not
-		// applied.
+		// The camera keeps a fixed offset from the plane and never rotates.
 		Camera.main.transform.position = m_objPlayer.transform.position + m_vecCameraFixedPos;
 	}
 	

@@ -50,10 +50,8 @@ public class InventoryItemAddList : MonoBehaviour
 		obj.transform.parent = this.transform;
 		obj.transform.localScale = new Vector3( 1, 1, 1 );
 				
-		// The arrays made here are replaced by GetComponentsInChildren, so label and button order
-		// comes from the prefab's child order.
-		UILabel[] lab = new UILabel[3];
-		lab = obj.GetComponentsInChildren<UILabel>();
+		// Label and button order comes from the prefab's child order.
+		UILabel[] lab = obj.GetComponentsInChildren<UILabel>();
 		
 		lab[0].text = strName;
 		lab[1].text = string.Empty;
@@ -65,8 +63,7 @@ public class InventoryItemAddList : MonoBehaviour
 		UISprite sprIcon = obj.GetComponentInChildren<UISprite>();
 		sprIcon.spriteName = "Gun_" + strPic;
 		
-		UIButton[] ib  = new UIButton[2];
-		ib = obj.GetComponentsInChildren<UIButton>();
+		UIButton[] ib = obj.GetComponentsInChildren<UIButton>();
 		
 		ib[0].GetComponent<UIButtonMessage>().target = GameObject.Find( "UI Root" );
 		ib[0].name = "ib_" + strName;
@@ -141,8 +138,7 @@ public class InventoryItemAddList : MonoBehaviour
 		else if( nChar == 1003 ) nEqiupChar = 2;
 		else if( nChar == 1004 ) nEqiupChar = 3;
 		
-		UILabel[] lab = new UILabel[6];
-		lab = obj.GetComponentsInChildren<UILabel>();
+		UILabel[] lab = obj.GetComponentsInChildren<UILabel>();
 		
 		lab[0].text = strName;
 		lab[1].text = string.Empty;
@@ -193,8 +189,7 @@ public class InventoryItemAddList : MonoBehaviour
 		UISprite sprIcon = obj.GetComponentInChildren<UISprite>();
 		sprIcon.spriteName = "Gun_" + strPic;
 		
-		UIButton[] ib  = new UIButton[2];
-		ib = obj.GetComponentsInChildren<UIButton>();
+		UIButton[] ib = obj.GetComponentsInChildren<UIButton>();
 
 		ib[0].GetComponent<UIButtonMessage>().target = GameObject.Find( "UI Root" );
 		ib[0].name = "ib_" + strName;
@@ -259,8 +254,7 @@ public class InventoryItemAddList : MonoBehaviour
 		else if( nChar == 1003 ) nEqiupChar = 2;
 		else if( nChar == 1004 ) nEqiupChar = 3;
 		
-		UILabel[] lab = new UILabel[4];
-		lab = obj.GetComponentsInChildren<UILabel>();
+		UILabel[] lab = obj.GetComponentsInChildren<UILabel>();
 		
 		lab[0].text = strName;
 		lab[1].text = string.Empty;
@@ -316,8 +310,7 @@ public class InventoryItemAddList : MonoBehaviour
 		UISprite sprIcon = obj.GetComponentInChildren<UISprite>();
 		sprIcon.spriteName = strPic;
 		
-		UIButton[] ib  = new UIButton[2];
-		ib = obj.GetComponentsInChildren<UIButton>();
+		UIButton[] ib = obj.GetComponentsInChildren<UIButton>();
 
 		ib[0].GetComponent<UIButtonMessage>().target = GameObject.Find( "UI Root" );
 		ib[0].name = "ib_" + strName;
@@ -352,8 +345,6 @@ public class InventoryItemAddList : MonoBehaviour
 	{
 		// Counts the child cards, so it is zero only after RemoveAllInventoryList or before any
 		// list is built.
-		int nCount = transform.childCount;
-		
-		return nCount;
+		return transform.childCount;
 	}
 }

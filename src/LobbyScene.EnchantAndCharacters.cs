@@ -646,12 +646,10 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         strWeaponState += "- Critical : " + DataManager.Instance.GetWeaponData().GetCritical(nWeaponID).ToString() + "%\n";
         strWeaponState += "- Range : " + DataManager.Instance.GetWeaponData().GetDamageRange(nWeaponID).ToString() + "%";
 
-        string strText = strWeaponState;
-
         m_nBuyWeaponID          = nWeaponID;
         m_lbStoreWeaponName.text= strWeaponName;
         m_lbStoreWeaponPrice.text = strWeaponPrice;
-        m_lbStoreWeaponState.text = strText;
+        m_lbStoreWeaponState.text = strWeaponState;
         m_sprStoreWeaponPic.spriteName = strWeaponPic;
     }
 

@@ -143,12 +143,11 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			m_lbExp01.text = (exp-prevexp).ToString() + "/" + (nextexp-prevexp).ToString();
 		}
 
-		float flv = (float)lv;
 		// HP grows by (15% + 1% per level) of base for each level above 1. Example: base 100 at
 		// level 5 gives 100 + 100*0.20*4 = 180. Endurance grows 10% and speed 1.5% of base per
 		// level. All three are truncated to int.
 		int hp = (int)(DataManager.Instance.GetPlayerData().GetHP(m_nCharacterID) 
-					+ DataManager.Instance.GetPlayerData().GetHP(m_nCharacterID) * (0.15f + flv*0.01f) * (lv - 1));
+					+ DataManager.Instance.GetPlayerData().GetHP(m_nCharacterID) * (0.15f + lv*0.01f) * (lv - 1));
 		int endu = (int)(DataManager.Instance.GetPlayerData().GetEndurance(m_nCharacterID) 
 					+ DataManager.Instance.GetPlayerData().GetEndurance(m_nCharacterID) * 0.1f * (lv - 1));
 		int speed = (int)(DataManager.Instance.GetPlayerData().GetSpeed(m_nCharacterID) 
@@ -277,10 +276,9 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
 				Button.GetComponentInChildren<UILabel>().text = "Equip";
 				Transform parent = Button.transform.parent;
-				UILabel[] labels = new UILabel[6];
 				// The label at index 1 under the row's parent is assumed to be the equipped
 				// marker. The row must hold at least two labels.
-				labels = parent.GetComponentsInChildren<UILabel>();
+				UILabel[] labels = parent.GetComponentsInChildren<UILabel>();
 				labels [1].text = string.Empty;
 
 				RefreshIventroyEquipedWeaponInfo ();
@@ -385,8 +383,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
 					Button.GetComponentInChildren<UILabel>().text = "Equip";
 					Transform parent = Button.transform.parent;
-					UILabel[] labels = new UILabel[6];
-					labels = parent.GetComponentsInChildren<UILabel>();
+					UILabel[] labels = parent.GetComponentsInChildren<UILabel>();
 					labels [1].text = string.Empty;
 
 					RefreshIventroyEquipedItemInfo ();

@@ -641,9 +641,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
 	void OnClickShowUnityADS(ADS_REWARD eReward)
 	{
-        bool bResult = Advertisement.IsReady();
-
-        if( bResult == true )
+        if( Advertisement.IsReady() == true )
 		{
             Advertisement.Show("rewardedVideo", m_cShowOptions);
 
@@ -930,9 +928,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
     private void RequestAddMobRewardBasedVideo()
     {
-        string strRewardID = string.Empty;
-        
-        strRewardID = m_addmob_android_reward_id;
+        string strRewardID = m_addmob_android_reward_id;
             
           GoogleMobileAds.Api.AdRequest addmob_request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
 

@@ -524,14 +524,14 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         // Stats scale by level from the base data. At level 1 all bonuses are zero. Bullets +10%
         // per level (base 30 at level 3 gives 36). Reload and refire -5% per level. Damage is
         // shown as 90%..110% of base, +5% per level. Accuracy +1 and critical +0.5 per level.
-        string strInfo = "- Max Bullet: " + ((int)((float)(DataManager.Instance.GetWeaponData().GetBullet(nID) * (1.0f + ((nCurrentLevel - 1) * 0.1f))))).ToString() + "\n";
+        string strInfo = "- Max Bullet: " + ((int)(DataManager.Instance.GetWeaponData().GetBullet(nID) * (1.0f + ((nCurrentLevel - 1) * 0.1f)))).ToString() + "\n";
         strInfo += "- Magagines: " + DataManager.Instance.GetWeaponData().GetMagazine(nID).ToString() + "\n";
-        strInfo += "- Reload: " + ((float)((float)DataManager.Instance.GetWeaponData().GetReload(nID) * (1.0f - ((nCurrentLevel - 1) * 0.05f)))).ToString("N2") + "\n";
-        strInfo += "- Refire: " + ((float)((float)DataManager.Instance.GetWeaponData().GetRefire(nID) * (1.0f - ((nCurrentLevel - 1) * 0.05f)))).ToString("N2") + "\n";
-        strInfo += "- Damage: " + ((int)((float)( (float)DataManager.Instance.GetWeaponData().GetDamage(nID) * 0.9f) * (1.0f + ((nCurrentLevel - 1) * 0.05f)))).ToString();
-        strInfo += "-" + ((int)((float)((float)DataManager.Instance.GetWeaponData().GetDamage(nID) * 1.1f) * (1.0f + ((nCurrentLevel - 1) * 0.05f)))).ToString() + "\n";
+        strInfo += "- Reload: " + (DataManager.Instance.GetWeaponData().GetReload(nID) * (1.0f - ((nCurrentLevel - 1) * 0.05f))).ToString("N2") + "\n";
+        strInfo += "- Refire: " + (DataManager.Instance.GetWeaponData().GetRefire(nID) * (1.0f - ((nCurrentLevel - 1) * 0.05f))).ToString("N2") + "\n";
+        strInfo += "- Damage: " + ((int)((float)DataManager.Instance.GetWeaponData().GetDamage(nID) * 0.9f * (1.0f + ((nCurrentLevel - 1) * 0.05f)))).ToString();
+        strInfo += "-" + ((int)((float)DataManager.Instance.GetWeaponData().GetDamage(nID) * 1.1f * (1.0f + ((nCurrentLevel - 1) * 0.05f)))).ToString() + "\n";
         strInfo += "- Accurate: " + (DataManager.Instance.GetWeaponData().GetAccurate(nID) + (nCurrentLevel - 1)) + "%\n";
-        strInfo += "- Critical: " + (float)((float)DataManager.Instance.GetWeaponData().GetCritical(nID) + ((nCurrentLevel - 1) * 0.5f)) + "%\n";
+        strInfo += "- Critical: " + (DataManager.Instance.GetWeaponData().GetCritical(nID) + ((nCurrentLevel - 1) * 0.5f)) + "%\n";
         strInfo += "- Range: " + DataManager.Instance.GetWeaponData().GetDamageRange(nID).ToString();
         
         m_objOverview.SetActive(false);
@@ -659,12 +659,6 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
     /// </summary>
     public void OnEquipItemRepairAD()
     {
-        int nID = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nID;
-        int nCurrentLevel = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nLevel;
-        int nMaxDurability = DataManager.Instance.GetWeaponData().GetDurability(nID);
-
-        int nCurrentDurability = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[m_nSelectedSlot].nDurability;
-
         if (m_nRepairCost <= 0)
         {
             if (DataManager.Instance.GetAccount().m_eLanguageOption == SystemLanguage.Korean)

@@ -75,11 +75,10 @@ public class PlayerControl : MonoBehaviour
         m_nID = m_nSelectSlot + 1001;
         m_nLevel = DataManager.Instance.GetAccount().GetPlayer().GetLevel();
 
-        float fLevel = (float)m_nLevel;
         // Max HP grows by (0.15 + level * 0.01) of the base value for each level above 1. With
         // base 100 at level 5 that is 100 + 100 * 0.20 * 4 = 180. Level 1 gives exactly the base
         // value, and level 0 would give less than the base.
-        m_fMaxHP = (DataManager.Instance.GetPlayerData().GetHP(m_nID) + DataManager.Instance.GetPlayerData().GetHP(m_nID) * (0.15f + (fLevel * 0.01f)) * (m_nLevel - 1));
+        m_fMaxHP = (DataManager.Instance.GetPlayerData().GetHP(m_nID) + DataManager.Instance.GetPlayerData().GetHP(m_nID) * (0.15f + (m_nLevel * 0.01f)) * (m_nLevel - 1));
         m_fHP = m_fMaxHP;
 
         // Endurance adds 10% of the base for each level above 1, so base 50 at level 3 gives 50 +

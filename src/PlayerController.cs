@@ -42,8 +42,7 @@ public class PlayerController : MonoBehaviour {
 
         if (!isMove) return;
         Vector3 direction = targetPoint - transform.position;
-        Quaternion temp = Quaternion.LookRotation(direction);
-        transform.rotation = temp;
+        transform.rotation = Quaternion.LookRotation(direction);
         transform.Translate(Vector3.forward * Time.deltaTime * speed);
     }
 }

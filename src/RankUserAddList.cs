@@ -86,10 +86,9 @@ public class RankUserAddList : MonoBehaviour
 			number = "ui_face_00";
 		}
 
-		UILabel[] pLabel = new UILabel[6];
 		// Labels are matched by child order, so the prefab must keep at least six labels in level,
 		// name, score, kill, time, rank order.
-		pLabel = objRankItem.GetComponentsInChildren<UILabel>();
+		UILabel[] pLabel = objRankItem.GetComponentsInChildren<UILabel>();
 		pLabel[0].text	= "Lv." + nLevel.ToString();
 		pLabel[1].text	= strName;
 		pLabel[2].text	= nScore.ToString();
@@ -97,8 +96,7 @@ public class RankUserAddList : MonoBehaviour
 		pLabel[4].text	= nTime.ToString();
 		pLabel[5].text	= nIndex.ToString() + ".";
 
-		UISprite[] pSprite = new UISprite[2];
-		pSprite = objRankItem.GetComponentsInChildren<UISprite>();
+		UISprite[] pSprite = objRankItem.GetComponentsInChildren<UISprite>();
 
 		// Index 1 assumes the portrait is the second sprite in the prefab's child order.
 		pSprite[1].spriteName = number;
@@ -128,8 +126,7 @@ public class RankUserAddList : MonoBehaviour
 			number = "ui_face_00";
 		}
 
-		UILabel[] pLabel = new UILabel[6];
-		pLabel = m_objRankOnPlayer.GetComponentsInChildren<UILabel>();		
+		UILabel[] pLabel = m_objRankOnPlayer.GetComponentsInChildren<UILabel>();		
 		pLabel[0].text	= "Lv." + nLevel.ToString();
 		pLabel[1].text	= strName;
 		pLabel[2].text	= nScore.ToString();

@@ -568,8 +568,7 @@ public class SoundManager : MonoBehaviour
 	{
 		// Resources.Load looks under a Resources folder and returns null when nothing is at that
 		// path. The cast then yields null, and a source given a null clip plays nothing.
-		Object gameobject = Resources.Load(strAudio, typeof(AudioClip));
-		return gameobject as AudioClip;
+		return Resources.Load(strAudio, typeof(AudioClip)) as AudioClip;
 	}
 
 	// Play background music

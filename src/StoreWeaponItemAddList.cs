@@ -38,14 +38,12 @@ public class StoreWeaponItemAddList : MonoBehaviour
 		obj.transform.parent = transform;
 		obj.transform.localScale = new Vector3 (1f, 1f, 1f);
 		
-		UILabel[] Label = new UILabel[3];
-		Label = obj.GetComponentsInChildren<UILabel> ();
+		UILabel[] Label = obj.GetComponentsInChildren<UILabel> ();
 		
 		Label [0].text = strName;
 		Label [2].text = nPrice.ToString ();
 		
-		UISprite[] sprite = new UISprite[2];
-		sprite = obj.GetComponentsInChildren<UISprite> ();
+		UISprite[] sprite = obj.GetComponentsInChildren<UISprite> ();
 		
 		sprite [0].spriteName = "Gun_" + strPic;
 		

@@ -22,7 +22,6 @@ public class TitleScene : MonoBehaviour
     void Start()
     {
         string str_device = "android";
-        str_device = "android";
         string deviceUniqueIdentifier = SystemInfo.deviceUniqueIdentifier;
 
         if (DataManager.Instance.GetSaveData().IsHaveFile(SAVE.FILE) == false)

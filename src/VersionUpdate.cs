@@ -8,8 +8,6 @@ public class VersionUpdate : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        m_strDevice = "android";
-
         PHP.Instance.SendPacket("http://game-server.example/l4dfps/checkversionurl.php?device=" + m_strDevice, true);
 	}
 	

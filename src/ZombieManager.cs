@@ -1019,7 +1019,6 @@ public class ZombieManager : MonoBehaviour
         m_fHP -= nAttackPoint;
         DataManager.Instance.m_nHitZombie++;
 
-        float fTmp = (float)DataManager.Instance.m_nHitZombie / (float)DataManager.Instance.m_nFireCount;
         // Combo only increments if the flag is already set, so the first hit after a break just
         // restarts the chain. The flag's countdown is reset by every hit.
         if (DataManager.Instance.m_bComboFlag == true)
@@ -1309,9 +1308,9 @@ public class ZombieManager : MonoBehaviour
     {
         //드롭할 아이템 값 설정.
         int nItemId = 0;
-        // The drop rate is scaled by 10 and added to a 10% base chance; a rate of 0.5 gives 15%.
-        int nItemDropRate = (int)(DataManager.Instance.m_nItemDropRate * 10);
-        int nGetItem = (int)(Random.Range(0, 100));
+        // The drop rate is scaled by 10 and added to a 10% base chance: rate 1 gives 20%, the 2x reward's 2 gives 30%.
+        int nItemDropRate = DataManager.Instance.m_nItemDropRate * 10;
+        int nGetItem = Random.Range(0, 100);
 
         if (nGetItem < 10 + nItemDropRate)
         {

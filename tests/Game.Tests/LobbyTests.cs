@@ -206,7 +206,7 @@ public class LobbyTests : GameTest
 	[Fact]
 	public void AnItemIsUnequippedFromItsInfoPopup()
 	{
-		LobbyScene lobby = Enter(a => a.AddInvenItem(1302));
+		Enter(a => a.AddInvenItem(1302));
 		Run("press OnPressInventoryButton", "press OnPressInventoryInfo ib_ItemSlot_02", "click ib_Pills/Equip");
 		Assert.Equal(1302, Live.GetPlayer().m_EquipedItems[1].nID);
 
