@@ -273,14 +273,14 @@ public class GameControl : MonoBehaviour
 		SetEquipWeapon();
 		SetEquipItem();
 
-		int nDebug = 0;
+		int nTryCount = 0;
 		while( m_stWeapon[m_nWeaponSelectSlot].nID <= 0 ) {
 			m_nWeaponSelectSlot++;
 			if ( m_nWeaponSelectSlot >= DataManager.Instance.GetAccount().GetPlayer().GetWeaponSlotCount() ) {
 				m_nWeaponSelectSlot = 0;
 			}
-			nDebug++;
-			if ( nDebug > 30 ) {
+			nTryCount++;
+			if ( nTryCount > 30 ) {
 				return;
 			}
 		}
@@ -467,14 +467,14 @@ public class GameControl : MonoBehaviour
 		m_sprResultStar2.transform.localScale = new Vector3(m_fResultStar2Scale, m_fResultStar2Scale, 1.0f);
 		m_sprResultStar3.transform.localScale = new Vector3(m_fResultStar3Scale, m_fResultStar3Scale, 1.0f);
 
-		int nMaxLevel = DataManager.Instance.GetAccount().GetPlayer().GetLevel();
-		float nMaxExp = DataManager.Instance.GetAccount().GetMaxExp(nMaxLevel);
+		int nLevel = DataManager.Instance.GetAccount().GetPlayer().GetLevel();
+		float nMaxExp = DataManager.Instance.GetAccount().GetMaxExp(nLevel);
 		float nCurrentExp = DataManager.Instance.GetAccount().GetPlayer().GetExp();
 		m_nStartExp = DataManager.Instance.GetAccount().GetPlayer().GetExp();
-		if ( nMaxLevel <= 1 ) {
+		if ( nLevel <= 1 ) {
 			m_sprResultExp.fillAmount = nCurrentExp / nMaxExp;
-		} else if ( nMaxLevel < 30 ) {
-			float nPreMaxExp = DataManager.Instance.GetAccount().GetMaxExp(nMaxLevel - 1);
+		} else if ( nLevel < Character.MAX_LEVEL ) {
+			float nPreMaxExp = DataManager.Instance.GetAccount().GetMaxExp(nLevel - 1);
 			m_sprResultExp.fillAmount = (nCurrentExp - nPreMaxExp) / (nMaxExp - nPreMaxExp);
 		} else {
 			m_sprResultExp.fillAmount = 1.0f;
@@ -833,7 +833,7 @@ public class GameControl : MonoBehaviour
 		}
 	}
 
-	void SetWeapon(int nSlot, bool WeaponView = true, bool bFirstLoad = false)
+	void SetWeapon(int nSlot, bool bWeaponView = true, bool bFirstLoad = false)
 	{
 		m_fReFire = m_stWeapon[nSlot].fRefire;
 		m_fReFireTime = 0;
@@ -888,7 +888,7 @@ public class GameControl : MonoBehaviour
 		}
 
 		if ( !bFirstLoad ) {
-			m_objPlayer.GetComponent<PlayerControl>().SetWeapon(m_eWeaponType, WeaponView);
+			m_objPlayer.GetComponent<PlayerControl>().SetWeapon(m_eWeaponType, bWeaponView);
 		} else {
 			for ( int i=0; i<3; i++ ) {
 				m_stWeapon[i].nCurrMagazine = m_stWeapon[i].nMagazine + DataManager.Instance.GetAccount().GetPlayer().GetAddMagazine(i);
@@ -900,22 +900,22 @@ public class GameControl : MonoBehaviour
 
 	void SetPlayerToMonsterDamage(int nWeaponSlot)
 	{
-		float nDamege = 0;
-		float nTmpDamage = m_stWeapon[nWeaponSlot].nDamage;
+		float fDamage = 0;
+		float fBaseDamage = m_stWeapon[nWeaponSlot].nDamage;
         float nRange = Random.Range(0, m_stWeapon[nWeaponSlot].nDamageRange);
 		
 		if ( Random.Range(0, 2) == 0 ) {
-			nDamege = nTmpDamage + (nTmpDamage * nRange / 100);
+			fDamage = fBaseDamage + (fBaseDamage * nRange / 100);
 		} else {
-			nDamege = nTmpDamage - (nTmpDamage * nRange / 100);
+			fDamage = fBaseDamage - (fBaseDamage * nRange / 100);
 		}
 		
 		int nCritical = Random.Range(0, 100);
 		if ( nCritical < m_fCritical ) {
-			nDamege *= 2;
+			fDamage *= 2;
 		}
 		
-		DataManager.Instance.GetAccount().GetPlayer().SetAttack((int)nDamege);
+		DataManager.Instance.GetAccount().GetPlayer().SetAttack((int)fDamage);
 	}
 
 	public void SpawnMonster()
@@ -950,19 +950,19 @@ public class GameControl : MonoBehaviour
 			strColor = "_Grey";
 		}
 		
-		Vector3 v = m_objPlayer.transform.position;
+		Vector3 vecSpawnDir = m_objPlayer.transform.position;
 		int nSpawnPos = Random.Range(0, 4);
 		if ( nSpawnPos == 0 ) {
-			v = m_objPlayer.transform.forward;
+			vecSpawnDir = m_objPlayer.transform.forward;
 		} else if ( nSpawnPos == 1 ) {
-			v = -m_objPlayer.transform.forward;
+			vecSpawnDir = -m_objPlayer.transform.forward;
 		} else if ( nSpawnPos == 2 ) {
-			v = m_objPlayer.transform.right;
+			vecSpawnDir = m_objPlayer.transform.right;
 		} else if ( nSpawnPos == 3 ) {
-			v = -m_objPlayer.transform.right;
+			vecSpawnDir = -m_objPlayer.transform.right;
 		}
 		
-		if ( !Physics.Raycast(m_objPlayer.transform.position, v, 24) ) {
+		if ( !Physics.Raycast(m_objPlayer.transform.position, vecSpawnDir, 24) ) {
 			int nSpawnType = Random.Range(0, 100);
 			GameObject objMonster;
 			
@@ -974,7 +974,7 @@ public class GameControl : MonoBehaviour
 				objMonster = Instantiate(Resources.Load("Monster/" + strName + strColor))as GameObject;
 			} 
 			
-			objMonster.transform.position = m_objPlayer.transform.position + v * 24;
+			objMonster.transform.position = m_objPlayer.transform.position + vecSpawnDir * 24;
 			if ( DataManager.Instance.m_nGameMode == GameMode.STORY ) {
 				if ( m_bDayOver ) {
 					objMonster.GetComponent<ZombieManager>().SetDayOverEvent(true);
@@ -1025,24 +1025,24 @@ public class GameControl : MonoBehaviour
 				strColor = "_Grey";
 			}
 			
-			Vector3 v = m_objPlayer.transform.position;
+			Vector3 vecSpawnDir = m_objPlayer.transform.position;
 			int nSpawnPos = Random.Range(0, 4);
 			if ( nSpawnPos == 0 ) {
-				v = m_objPlayer.transform.forward;
+				vecSpawnDir = m_objPlayer.transform.forward;
 			} else if ( nSpawnPos == 1 ) {
-				v = -m_objPlayer.transform.forward;
+				vecSpawnDir = -m_objPlayer.transform.forward;
 			} else if ( nSpawnPos == 2 ) {
-				v = m_objPlayer.transform.right;
+				vecSpawnDir = m_objPlayer.transform.right;
 			} else if ( nSpawnPos == 3 ) {
-				v = -m_objPlayer.transform.right;
+				vecSpawnDir = -m_objPlayer.transform.right;
 			}
 
 			float nRange = Random.Range(5, fDistance);
 			
-			if ( !Physics.Raycast(m_objPlayer.transform.position, v, nRange) ) {
+			if ( !Physics.Raycast(m_objPlayer.transform.position, vecSpawnDir, nRange) ) {
 				int nSpawnType = Random.Range(0, 100);			
 				GameObject objMonster = Instantiate(Resources.Load("Monster/" + strName + strColor))as GameObject;
-				objMonster.transform.position = m_objPlayer.transform.position + v * nRange;
+				objMonster.transform.position = m_objPlayer.transform.position + vecSpawnDir * nRange;
 				if ( DataManager.Instance.m_nGameMode == GameMode.STORY ) {
 					if ( m_bDayOver ) {
 						objMonster.GetComponent<ZombieManager>().SetDayOverEvent(true);
@@ -1171,12 +1171,12 @@ public class GameControl : MonoBehaviour
 		} else {
 			m_fAutoMonsterSpawnCount += Time.deltaTime;
 			m_fAutoSpawnUnlimitCount += Time.deltaTime;
-			int nMagiz = (int)(m_fAutoSpawnUnlimitCount/10);
-			if ( nMagiz > 70 ) {
-				nMagiz = 70;
+			int nAddUnlimitZombie = (int)(m_fAutoSpawnUnlimitCount/10);
+			if ( nAddUnlimitZombie > 70 ) {
+				nAddUnlimitZombie = 70;
 			}
 
-			if ( DataManager.Instance.m_nZombieCount < m_nAutoSpawnUnlimitZombie + nMagiz ) {
+			if ( DataManager.Instance.m_nZombieCount < m_nAutoSpawnUnlimitZombie + nAddUnlimitZombie ) {
 				return;
 			}
 
@@ -1280,31 +1280,31 @@ public class GameControl : MonoBehaviour
 			m_objResultPopup.SetActive(true);
 			m_bResultPopup = true;
 		} else if ( m_fResultOpenCount >= 2.2f ) {
-			float nNum = Time.deltaTime*2000f;
+			float fCountStep = Time.deltaTime*2000f;
 			
-			m_fResultScore += nNum;
+			m_fResultScore += fCountStep;
 			if ( m_fResultScore >= DataManager.Instance.m_nScore ) {
 				m_fResultScore = DataManager.Instance.m_nScore;
 			}
 			
-			m_fResultGold += nNum;
+			m_fResultGold += fCountStep;
 			if ( m_fResultGold >= DataManager.Instance.m_nGold ) {
 				m_fResultGold = DataManager.Instance.m_nGold;
 			}
 			
-			m_fResultExp += nNum;
+			m_fResultExp += fCountStep;
 			if ( m_fResultExp >= DataManager.Instance.m_nExp ) {
 				m_fResultExp = DataManager.Instance.m_nExp;
 			}
 
 			DataManager.Instance.GetAccount().GetPlayer().SetExp( m_nStartExp + (int)m_fResultExp );
-			int nMaxLevel = DataManager.Instance.GetAccount().GetPlayer().GetLevel();
-			float nMaxExp = DataManager.Instance.GetAccount().GetMaxExp(nMaxLevel);
+			int nLevel = DataManager.Instance.GetAccount().GetPlayer().GetLevel();
+			float nMaxExp = DataManager.Instance.GetAccount().GetMaxExp(nLevel);
 			float nCurrentExp = DataManager.Instance.GetAccount().GetPlayer().GetExp();
-			if ( nMaxLevel <= 1 ) {
+			if ( nLevel <= 1 ) {
 				m_sprResultExp.fillAmount = nCurrentExp / nMaxExp;
-			} else if ( nMaxLevel < 30 ) {
-				float nPreMaxExp = DataManager.Instance.GetAccount().GetMaxExp(nMaxLevel - 1);
+			} else if ( nLevel < Character.MAX_LEVEL ) {
+				float nPreMaxExp = DataManager.Instance.GetAccount().GetMaxExp(nLevel - 1);
 				m_sprResultExp.fillAmount = (nCurrentExp - nPreMaxExp) / (nMaxExp - nPreMaxExp);
 			} else {
 				m_sprResultExp.fillAmount = 1.0f;
@@ -1312,10 +1312,10 @@ public class GameControl : MonoBehaviour
 			
 			if ( nCurrentExp >= nMaxExp ) {
 				DataManager.Instance.GetAccount().GetPlayer().SetExp( (int)nMaxExp );
-				DataManager.Instance.GetAccount().GetPlayer().SetLevel(nMaxLevel + 1);
+				DataManager.Instance.GetAccount().GetPlayer().SetLevel(nLevel + 1);
 			}
-			m_lbLevel.text = "Lv." + nMaxLevel.ToString();
-			m_lbResultLv.text = "Lv." + nMaxLevel.ToString();
+			m_lbLevel.text = "Lv." + nLevel.ToString();
+			m_lbResultLv.text = "Lv." + nLevel.ToString();
 			m_lbResultExpReward.text = ((int)m_fResultExp).ToString();
 			m_lbResultGoldReward.text = ((int)m_fResultGold).ToString();
 			m_lbResultScoreReward.text = "StageScore : " + ((int)m_fResultScore).ToString();
@@ -1496,22 +1496,22 @@ public class GameControl : MonoBehaviour
 	
 	void UpdateTimerUI()
 	{
-		int n1 = DataManager.Instance.m_nDay / 10;
-		int n2 = DataManager.Instance.m_nDay - (n1 * 10);
-		m_sprDay10.spriteName = "InGame_Timer_" + n1.ToString();
-		m_sprDay01.spriteName = "InGame_Timer_" + n2.ToString();
+		int nNum10 = DataManager.Instance.m_nDay / 10;
+		int nNum1 = DataManager.Instance.m_nDay - (nNum10 * 10);
+		m_sprDay10.spriteName = "InGame_Timer_" + nNum10.ToString();
+		m_sprDay01.spriteName = "InGame_Timer_" + nNum1.ToString();
 		
 		int nTimerPlay = (int)(m_fTimerPlayTimer / 60);
-		n1 = nTimerPlay / 10;
-		n2 = nTimerPlay - (n1 * 10);
-		m_sprHour10.spriteName = "InGame_Timer_" + n1.ToString();
-		m_sprHour01.spriteName = "InGame_Timer_" + n2.ToString();
+		nNum10 = nTimerPlay / 10;
+		nNum1 = nTimerPlay - (nNum10 * 10);
+		m_sprHour10.spriteName = "InGame_Timer_" + nNum10.ToString();
+		m_sprHour01.spriteName = "InGame_Timer_" + nNum1.ToString();
 		
 		nTimerPlay = (int)(m_fTimerPlayTimer % 60);
-		n1 = nTimerPlay / 10;
-		n2 = nTimerPlay - (n1 * 10);
-		m_sprMin10.spriteName = "InGame_Timer_" + n1.ToString();
-		m_sprMin01.spriteName = "InGame_Timer_" + n2.ToString();
+		nNum10 = nTimerPlay / 10;
+		nNum1 = nTimerPlay - (nNum10 * 10);
+		m_sprMin10.spriteName = "InGame_Timer_" + nNum10.ToString();
+		m_sprMin01.spriteName = "InGame_Timer_" + nNum1.ToString();
 		
 		m_fTimeSecPoint += Time.deltaTime;
 		if ( m_fTimeSecPoint <= 0.5f ) {
@@ -1524,10 +1524,10 @@ public class GameControl : MonoBehaviour
 			m_fTimeSecPoint = 0;
 		}
 			
-		int nPlay1 = (int)(m_fPlayTimer / 60);
-		int nPlay2 = (int)(m_fPlayTimer % 60);
-		m_lbPlayTimerMin.text = nPlay1.ToString();
-		m_lbPlayTimerSec.text = nPlay2.ToString("D2");
+		int nPlayMin = (int)(m_fPlayTimer / 60);
+		int nPlaySec = (int)(m_fPlayTimer % 60);
+		m_lbPlayTimerMin.text = nPlayMin.ToString();
+		m_lbPlayTimerSec.text = nPlaySec.ToString("D2");
 	}
 
 	void UpdateBullet()
@@ -1849,9 +1849,9 @@ public class GameControl : MonoBehaviour
 			objMuzzle.transform.position = m_objGunfirePosition.position;
 			objSmoke.transform.position = m_objGunfirePosition.position;
 			
-			Vector3 v2 = new Vector3(m_objGunfirePosition.rotation.eulerAngles.x, m_objGunfirePosition.rotation.eulerAngles.y + 180, m_objGunfirePosition.rotation.eulerAngles.z);
-			objMuzzle.transform.rotation = Quaternion.Euler(v2.x, v2.y, v2.z);
-			objSmoke.transform.rotation = Quaternion.Euler(v2.x, v2.y, v2.z);
+			Vector3 vecMuzzleRot = new Vector3(m_objGunfirePosition.rotation.eulerAngles.x, m_objGunfirePosition.rotation.eulerAngles.y + 180, m_objGunfirePosition.rotation.eulerAngles.z);
+			objMuzzle.transform.rotation = Quaternion.Euler(vecMuzzleRot.x, vecMuzzleRot.y, vecMuzzleRot.z);
+			objSmoke.transform.rotation = Quaternion.Euler(vecMuzzleRot.x, vecMuzzleRot.y, vecMuzzleRot.z);
 			
 			m_objPlayer.SendMessage("SetUsedWeapon", true);
 			m_fIdleTime = 0;
@@ -2030,19 +2030,19 @@ public class GameControl : MonoBehaviour
 				strColor = "_Grey";
 			}
 			
-			Vector3 v = m_objPlayer.transform.position;
+			Vector3 vecSpawnDir = m_objPlayer.transform.position;
 			int nSpawnPos = Random.Range(0, 4);
 			if ( nSpawnPos == 0 ) {
-				v = m_objPlayer.transform.forward;
+				vecSpawnDir = m_objPlayer.transform.forward;
 			} else if ( nSpawnPos == 1 ) {
-				v = -m_objPlayer.transform.forward;
+				vecSpawnDir = -m_objPlayer.transform.forward;
 			} else if ( nSpawnPos == 2 ) {
-				v = m_objPlayer.transform.right;
+				vecSpawnDir = m_objPlayer.transform.right;
 			} else if ( nSpawnPos == 3 ) {
-				v = -m_objPlayer.transform.right;
+				vecSpawnDir = -m_objPlayer.transform.right;
 			}
 			
-			if ( !Physics.Raycast(m_objPlayer.transform.position, v, 24) ) {
+			if ( !Physics.Raycast(m_objPlayer.transform.position, vecSpawnDir, 24) ) {
 				m_fZombieSpawnCount = 0;
 				int nSpawnType = Random.Range(0, 100);
 				GameObject objMonster;
@@ -2055,7 +2055,7 @@ public class GameControl : MonoBehaviour
 					objMonster = Instantiate(Resources.Load("Monster/" + strName + strColor))as GameObject;
 				} 
 				
-				objMonster.transform.position = m_objPlayer.transform.position + v * 24;
+				objMonster.transform.position = m_objPlayer.transform.position + vecSpawnDir * 24;
 				objMonster.tag = "Enemy";
 				if ( DataManager.Instance.m_nGameMode != GameMode.STORY ) {
 					objMonster.GetComponent<ZombieManager>().SetInfinityZombieStat(m_fAutoSpawnUnlimitCount);
@@ -2323,7 +2323,7 @@ public class GameControl : MonoBehaviour
 
 	public void OnButtonChangeWeapon()
 	{
-		int nDebug = 0;
+		int nTryCount = 0;
 		
 		if ( m_bResult ) { // 결과창 열림
 			return;
@@ -2343,8 +2343,8 @@ public class GameControl : MonoBehaviour
             if ( m_nWeaponSelectSlot >= DataManager.Instance.GetAccount().GetPlayer().GetWeaponSlotCount() ) {
                 m_nWeaponSelectSlot = 0;
             }
-			nDebug++;
-			if ( nDebug > 30 ) {
+			nTryCount++;
+			if ( nTryCount > 30 ) {
 				return;
 			}
         }
@@ -2368,40 +2368,40 @@ public class GameControl : MonoBehaviour
 
 	public void OnPressItemSlot(GameObject Button)
 	{
-		int nNum = 0;
+		int nSlot = 0;
 		if ( Button.name == "ib_ItemSlot01Button" ) {
-			nNum = 0;
+			nSlot = 0;
 		} else if ( Button.name == "ib_ItemSlot02Button" ) {
-			nNum = 1;
+			nSlot = 1;
 		} else if ( Button.name == "ib_ItemSlot03Button" ) {
-			nNum = 2;
+			nSlot = 2;
 		}
 
-		if ( !m_bItemTypeConsume[nNum] ) {
+		if ( !m_bItemTypeConsume[nSlot] ) {
 			return;
 		}
 		
-		if ( DataManager.Instance.GetItemData().GetType(m_nItemSlot[nNum]) == ITEM_TYPE.e_CONSUME ) {
-			if ( m_bItemTypeConsume[nNum] ) {
-				float nRatio = DataManager.Instance.GetItemData().GetGauge(m_nItemSlot[nNum]) * 0.01f;
+		if ( DataManager.Instance.GetItemData().GetType(m_nItemSlot[nSlot]) == ITEM_TYPE.e_CONSUME ) {
+			if ( m_bItemTypeConsume[nSlot] ) {
+				float nRatio = DataManager.Instance.GetItemData().GetGauge(m_nItemSlot[nSlot]) * 0.01f;
 				float nMaxHP = m_objPlayer.GetComponent<PlayerControl>().GetMaxHP();
 				float nAdd = nMaxHP * nRatio;
 				m_objPlayer.GetComponent<PlayerControl>().AddHP(nAdd);
-				m_bItemTypeConsume[nNum] = false;
-				m_ibItemSlot[nNum].isEnabled = false;
-				m_sprItemSlotIcon[nNum].enabled = false;
-				m_nItemSlot[nNum] = 0;
+				m_bItemTypeConsume[nSlot] = false;
+				m_ibItemSlot[nSlot].isEnabled = false;
+				m_sprItemSlotIcon[nSlot].enabled = false;
+				m_nItemSlot[nSlot] = 0;
 			}
-		} else if ( DataManager.Instance.GetItemData().GetType(m_nItemSlot[nNum]) == ITEM_TYPE.e_GRENADE ) {
+		} else if ( DataManager.Instance.GetItemData().GetType(m_nItemSlot[nSlot]) == ITEM_TYPE.e_GRENADE ) {
 			if ( m_bReload ) {
 				return;
 			}
 
-			if ( m_bItemTypeConsume[nNum] ) {
-				m_bItemTypeConsume[nNum] = false;
-				m_ibItemSlot[nNum].isEnabled = false;
-				m_sprItemSlotIcon[nNum].enabled = false;
-				m_nItemSlot[nNum] = 0;
+			if ( m_bItemTypeConsume[nSlot] ) {
+				m_bItemTypeConsume[nSlot] = false;
+				m_ibItemSlot[nSlot].isEnabled = false;
+				m_sprItemSlotIcon[nSlot].enabled = false;
+				m_nItemSlot[nSlot] = 0;
 				OnGrenadeThrow();
 			}
 		}

@@ -4,7 +4,7 @@ public class LoadingScene : MonoBehaviour
 {
 	public UISprite m_sprLoadingProgress;
 	
-	float f_fLoading = 0.0f;
+	float m_fLoading = 0.0f;
 	
 	public UILabel m_lbTip;
 	
@@ -13,7 +13,7 @@ public class LoadingScene : MonoBehaviour
 	{
 		InitTip();
 		
-		m_sprLoadingProgress.fillAmount = f_fLoading;
+		m_sprLoadingProgress.fillAmount = m_fLoading;
 	}
 	
 	void InitTip()
@@ -34,11 +34,11 @@ public class LoadingScene : MonoBehaviour
 	void Update ()
 	{
 		// The bar fills in 1.5 s, then the level loads.
-		f_fLoading += Time.deltaTime / 1.5f;
+		m_fLoading += Time.deltaTime / 1.5f;
 	
-		m_sprLoadingProgress.fillAmount = f_fLoading;
+		m_sprLoadingProgress.fillAmount = m_fLoading;
 		
-		if( f_fLoading >= 1f )
+		if( m_fLoading >= 1f )
 		{
 			// Mode 0 loads a day level padded to two digits, such as Day03 or Day12; any other
 			// mode loads the endless level.

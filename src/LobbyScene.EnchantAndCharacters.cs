@@ -21,23 +21,23 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         int nLevel = DataManager.Instance.GetAccount().m_InventoryWeapons[nSelectInvenWeapon].nLevel;
         int nPrice = DataManager.Instance.GetWeaponData().GetPrice(m_nEnchantID);
 
-        float nNeedBuyGold = nPrice;
-        float nNeedBuyCash = nPrice / 10;
-        float nNeedBuyItem = 2;
+        float fNeedBuyGold = nPrice;
+        float fNeedBuyCash = nPrice / 10;
+        float fNeedBuyItem = 2;
 
         // 강화 재료 값 갱신
         for (int i = 0; i < nLevel; ++i)
         {
-            nNeedBuyGold *= 1.2f;
-            nNeedBuyCash *= 1.2f;
-            nNeedBuyItem *= 1.2f;
+            fNeedBuyGold *= 1.2f;
+            fNeedBuyCash *= 1.2f;
+            fNeedBuyItem *= 1.2f;
         }
 
-        int nNeedGold       = (int)nNeedBuyGold;
-        int nNeedCash       = (int)nNeedBuyCash;
-        int nNeedEnchatItem = (int)nNeedBuyItem;
+        int nNeedGold       = (int)fNeedBuyGold;
+        int nNeedCash       = (int)fNeedBuyCash;
+        int nNeedEnchatItem = (int)fNeedBuyItem;
 
-        int nNeedItem = 0;
+        int nNeedMoney = 0;
         bool bCash = false;
         int nItemID = 0;
         
@@ -68,7 +68,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         if (Button.name == "ib_GoldEnchant_Button")
         {
             bCash = false;
-            nNeedItem = nNeedGold;
+            nNeedMoney = nNeedGold;
 
             if (DataManager.Instance.GetAccount().GetGold() < nNeedGold)
             {
@@ -87,7 +87,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         else if (Button.name == "ib_CashEnchant_Button")
         {
             bCash = true;
-            nNeedItem = nNeedCash;
+            nNeedMoney = nNeedCash;
 
             if (DataManager.Instance.GetAccount().GetCash() + DataManager.Instance.GetAccount().GetFreeCash() < nNeedCash)
             {
@@ -104,7 +104,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             }
         }
 
-        int i2 = 0;
+        int nItemIndex = 0;
 
         for (int i = 0; i < Character.MAX_INVENTORY_ITEMS; ++i)
         {
@@ -136,10 +136,10 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
                 }
             }
 
-            ++i2;
+            ++nItemIndex;
         }
 
-        if (i2 >= Character.MAX_INVENTORY_ITEMS)
+        if (nItemIndex >= Character.MAX_INVENTORY_ITEMS)
         {
             if (DataManager.Instance.GetAccount().m_eLanguageOption == SystemLanguage.Korean)
             {
@@ -153,7 +153,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             return;
         }
 
-        CalcBuyItem(nNeedItem, bCash);
+        CalcBuyItem(nNeedMoney, bCash);
 
         if (Button.name == "ib_GoldEnchant_Button")
         {

@@ -17,10 +17,10 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		int [] dura_cnt = new int[Character.MAX_WEAPON_SLOT]; 
 		string [] pic = new string[Character.MAX_WEAPON_SLOT]; 
 		string[] message = new string[Character.MAX_WEAPON_SLOT];
-		float[] wpn_1_dps = new float[Character.MAX_WEAPON_SLOT];
-		float[] wpn_1_hit_chance = new float[Character.MAX_WEAPON_SLOT];
-		float[] wpn_1_dmg = new float[Character.MAX_WEAPON_SLOT];
-		float[] wpn_1_critical = new float[Character.MAX_WEAPON_SLOT];
+		float[] refire = new float[Character.MAX_WEAPON_SLOT];
+		float[] hit_chance = new float[Character.MAX_WEAPON_SLOT];
+		float[] dmg = new float[Character.MAX_WEAPON_SLOT];
+		float[] critical = new float[Character.MAX_WEAPON_SLOT];
 
 		for (int i=0; i<Character.MAX_WEAPON_SLOT; i++)
 		{
@@ -43,16 +43,15 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			message [i] += "Critical: " + (DataManager.Instance.GetWeaponData ().GetCritical (id [i]) + (level [i] - 1) * 0.5f).ToString () + "%";
 			message [i] += "     Range: " + DataManager.Instance.GetWeaponData ().GetDamageRange (id [i]).ToString ();
 
-			// Despite the array name, this holds the level-scaled refire interval, not DPS. It is
-			// inverted below to get shots per second.
-			wpn_1_dps [i] = DataManager.Instance.GetWeaponData ().GetRefire (id [i]) * (1f - (level [i] - 1) * 0.05f);
+			// The level-scaled refire interval, inverted below to get shots per second.
+			refire [i] = DataManager.Instance.GetWeaponData ().GetRefire (id [i]) * (1f - (level [i] - 1) * 0.05f);
 			// Accuracy is a whole percent, so 0.01 turns it into a 0..1 hit probability. Example:
 			// 85 at level 3 gives 87 * 0.01 = 0.87.
-			wpn_1_hit_chance [i] = (DataManager.Instance.GetWeaponData ().GetAccurate (id [i]) + (level [i] - 1)) * 0.01f;
+			hit_chance [i] = (DataManager.Instance.GetWeaponData ().GetAccurate (id [i]) + (level [i] - 1)) * 0.01f;
 			// Only the low end of the displayed damage range (0.9x) feeds the DPS figures, so they
 			// are conservative.
-			wpn_1_dmg [i] = DataManager.Instance.GetWeaponData ().GetDamage (id [i]) * 0.9f * (1f + (level [i] - 1) * 0.05f);
-			wpn_1_critical[i] = DataManager.Instance.GetWeaponData().GetCritical(id[i]) + (level[i] - 1) * 0.5f;
+			dmg [i] = DataManager.Instance.GetWeaponData ().GetDamage (id [i]) * 0.9f * (1f + (level [i] - 1) * 0.05f);
+			critical[i] = DataManager.Instance.GetWeaponData().GetCritical(id[i]) + (level[i] - 1) * 0.5f;
 		}
 		// Every slot is reset to the empty look first, so a slot whose id is 0 never keeps a
 		// previous weapon's sprite or text.
@@ -113,11 +112,11 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 				// Example: refire 0.5, hit 0.9, dmg 12 gives 2*0.9*12 = 21.6. Only equipped slots
 				// are computed, which keeps a zero refire from an empty slot out of the division;
 				// empty slots stay at 0.
-				dps1[i] = (1f / wpn_1_dps[i]) * wpn_1_hit_chance[i] * wpn_1_dmg[i];
+				dps1[i] = (1f / refire[i]) * hit_chance[i] * dmg[i];
 				// Expected damage per second with crits. dmg*2/(100/crit) equals dmg*2*crit/100,
 				// so each crit percent adds 2% of the low-end damage. Example: crit 10 adds
 				// 0.2*dmg, and 12*0.9*1.0*(1+0.2)/0.5 = 25.92 for the 12/0.5/90% weapon below.
-				dps2[i] = (1f / wpn_1_dps[i]) * wpn_1_hit_chance[i] * (wpn_1_dmg[i] + (wpn_1_dmg[i] * 2f / (100f / wpn_1_critical[i])));
+				dps2[i] = (1f / refire[i]) * hit_chance[i] * (dmg[i] + (dmg[i] * 2f / (100f / critical[i])));
 			}
 		}
 		m_lbDps01.text = dps1[0].ToString("N2") + "/" + dps1[1].ToString("N2") + "/" + dps1[2].ToString("N2");

@@ -540,12 +540,12 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 			m_ibRanking.isEnabled = false;
 			DataManager.Instance.m_nGameMode = GameMode.RANK;
 			
-			int i = (int)DataManager.Instance.m_eRankType;
+			int nRankType = (int)DataManager.Instance.m_eRankType;
 			if (m_objRankListGrid.GetComponent<RankUserAddList>().GetListCount() > 0)
 			{
 				m_objRankListGrid.GetComponent<RankUserAddList>().RemoveAllList();
 			}
-			if (DataManager.Instance.m_RankList[i,0].strRankName == null || DataManager.Instance.m_RankList[i,0].strRankName == string.Empty)
+			if (DataManager.Instance.m_RankList[nRankType,0].strRankName == null || DataManager.Instance.m_RankList[nRankType,0].strRankName == string.Empty)
 			{
 				// send rank data
 				// updateRank
@@ -580,12 +580,12 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 		{
 			DataManager.Instance.m_eRankType = RANK_TYPE.e_SCORE;
 		}
-		int i = (int)DataManager.Instance.m_eRankType;
+		int nRankType = (int)DataManager.Instance.m_eRankType;
 		if (m_objRankListGrid.GetComponent<RankUserAddList>().GetListCount() > 0)
 		{
 			m_objRankListGrid.GetComponent<RankUserAddList>().RemoveAllList();
 		}
-		if (DataManager.Instance.m_RankList[i,0].strRankName == null || DataManager.Instance.m_RankList[i, 0].strRankName == string.Empty)
+		if (DataManager.Instance.m_RankList[nRankType,0].strRankName == null || DataManager.Instance.m_RankList[nRankType, 0].strRankName == string.Empty)
 		{
 			// send rank data
 			// updateRank

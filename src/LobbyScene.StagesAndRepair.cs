@@ -272,7 +272,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
         }
 
         // Check Inventory
-        int[] nID = new int[Character.MAX_WEAPON_SLOT];
+        int[] nEquipID = new int[Character.MAX_WEAPON_SLOT];
         for (int i = 0; i < Character.MAX_WEAPON_SLOT; i++)
         {
             if (DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nID > 0)
@@ -290,11 +290,11 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
                     return;
                 }
 
-                nID[i] = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nID;
+                nEquipID[i] = DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nID;
             }
         }
 
-        if ((nID[0] <= 0) && (nID[1] <= 0) && (nID[2] <= 0))
+        if ((nEquipID[0] <= 0) && (nEquipID[1] <= 0) && (nEquipID[2] <= 0))
         {
             if (DataManager.Instance.GetAccount().m_eLanguageOption == SystemLanguage.Korean)
                 m_strMessage = DataManager.Instance.GetTextData().GetComment_kr(1003);
@@ -337,7 +337,7 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
                 DataManager.Instance.GetAccount().GetPlayer().m_EquipWeapon[i].nDurability -= 2;
                 for (int j = 0; j < Character.MAX_INVENTORY_WEAPONS; j++)
                 {
-                    if (DataManager.Instance.GetAccount().m_InventoryWeapons[j].nID == nID[i])
+                    if (DataManager.Instance.GetAccount().m_InventoryWeapons[j].nID == nEquipID[i])
                     {
                         DataManager.Instance.GetAccount().m_InventoryWeapons[j].nDurability -= 2;
                     }

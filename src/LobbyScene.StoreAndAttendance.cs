@@ -421,19 +421,19 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
 
         if (!DataManager.Instance.GetAccount().AddInvenWeapon(nWeaponID, 0))
         {
-            int nAmmoID = 0;
-            if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_PISTOL) nAmmoID = 1101;
-            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_SHOTGUN) nAmmoID = 1102;
-            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_AK47) nAmmoID = 1103;
-            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_M4) nAmmoID = 1104;
-            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_UZI) nAmmoID = 1105;
-            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_RIPLE) nAmmoID = 1106;
-            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_SNIPER) nAmmoID = 1107;
-            int nAmmoCount = DataManager.Instance.GetItemData().GetLevel(nWeaponID) * 2;
-            for (int i = 0; i < nAmmoCount; ++i)
+            int nEnchantItemID = 0;
+            if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_PISTOL) nEnchantItemID = 1101;
+            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_SHOTGUN) nEnchantItemID = 1102;
+            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_AK47) nEnchantItemID = 1103;
+            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_M4) nEnchantItemID = 1104;
+            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_UZI) nEnchantItemID = 1105;
+            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_RIPLE) nEnchantItemID = 1106;
+            else if (DataManager.Instance.GetWeaponData().GetType(nWeaponID) == WEAPON_TYPE.e_SNIPER) nEnchantItemID = 1107;
+            int nEnchantItemCount = DataManager.Instance.GetItemData().GetLevel(nWeaponID) * 2;
+            for (int i = 0; i < nEnchantItemCount; ++i)
             {
 
-                DataManager.Instance.GetAccount().AddInvenItem(nAmmoID);
+                DataManager.Instance.GetAccount().AddInvenItem(nEnchantItemID);
             }
         }
 

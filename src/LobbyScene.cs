@@ -779,13 +779,13 @@ public partial class LobbyScene : MonoBehaviour, IStoreListener
             // loading indicator is turned on and stays on until a later reply hides it.
             case Protocol.RECV_RANK_UPDATE_ACK:  // SelectRank More
                 m_objLoading.SetActive(true);
-                string strID1 = DataManager.Instance.GetAccount().m_strdeviceUniqueIdentifier;
-                int nOption1 = (int)DataManager.Instance.m_eRankType;
+                string strID = DataManager.Instance.GetAccount().m_strdeviceUniqueIdentifier;
+                int nOption = (int)DataManager.Instance.m_eRankType;
 
-                string url1 = "http://rank.example/l4dfps/readRankList.php?" +
-                             "id=" + strID1 +
-                             "&option=" + nOption1;
-                PHP.Instance.SendPacket(url1, false);
+                string strURL = "http://rank.example/l4dfps/readRankList.php?" +
+                             "id=" + strID +
+                             "&option=" + nOption;
+                PHP.Instance.SendPacket(strURL, false);
                 break;
             case Protocol.RECV_RANK_REGISTRATION_ACK:  //Resistration
                 m_objLoading.SetActive(false);

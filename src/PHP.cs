@@ -78,7 +78,7 @@ public class PHP : MonoBehaviour
         {
             case (int)eMSGID.LOAD_RANK:
                 {
-                    int nMsgArray = 0;
+                    int nRow = 0;
                     int nRankType = (int)DataManager.Instance.m_eRankType;
 
                     // Replies are newline-separated rows; the last split piece is not read, so a
@@ -91,7 +91,7 @@ public class PHP : MonoBehaviour
                         // Each row holds seven '!'-separated fields in fixed order: rank, name,
                         // level, char, score, kill, time. A shorter row throws
                         // IndexOutOfRangeException and a non-numeric field throws FormatException.
-                        string[] strRankInfo = strMsgArray[nMsgArray].Split('!');
+                        string[] strRankInfo = strMsgArray[nRow].Split('!');
                         DataManager.Instance.m_RankList[nRankType, j].nRank = Convert.ToInt32(strRankInfo[n]); ++n;
                         DataManager.Instance.m_RankList[nRankType, j].strRankName = strRankInfo[n]; ++n;
                         DataManager.Instance.m_RankList[nRankType, j].nRankLv = Convert.ToInt32(strRankInfo[n]); ++n;
@@ -100,7 +100,7 @@ public class PHP : MonoBehaviour
                         DataManager.Instance.m_RankList[nRankType, j].nRankKill = Convert.ToInt32(strRankInfo[n]); ++n;
                         DataManager.Instance.m_RankList[nRankType, j].nRankTime = Convert.ToInt32(strRankInfo[n]); ++n;
                         
-                        ++nMsgArray;
+                        ++nRow;
                     }
 
                     m_bRecvComplete = true;
@@ -117,20 +117,20 @@ public class PHP : MonoBehaviour
     public void ParketParsing( string strMsg )
     {
         string[] strMsgArray = strMsg.Split('|');
-        int nMsgArray = strMsgArray.Length;
+        int nMsgCount = strMsgArray.Length;
 
-        string strPacketArray = strMsgArray[0];
+        string strMsgID = strMsgArray[0];
 
         // A reply with no '|' has only a message code, so the payload is emptied rather than kept
         // from the previous reply.
-        if( nMsgArray < 2 )
+        if( nMsgCount < 2 )
         {
-            m_nMsgID = Convert.ToInt32(strPacketArray);
+            m_nMsgID = Convert.ToInt32(strMsgID);
             m_strReqMsg = string.Empty; 
         }
         else
         {
-            m_nMsgID = Convert.ToInt32(strPacketArray);
+            m_nMsgID = Convert.ToInt32(strMsgID);
             m_strReqMsg = strMsgArray[1];
         }
 

@@ -99,20 +99,20 @@ public class PlayerControl : MonoBehaviour
             Camera.main.transform.rotation = transform.rotation;
             Camera.main.transform.parent = gameObject.transform;
 
-            int nID = DataManager.Instance.GetAccount().m_nCharSelectSlot + 1;
-            if (nID == 1)
+            int nCharNo = DataManager.Instance.GetAccount().m_nCharSelectSlot + 1;
+            if (nCharNo == 1)
             {
                 Camera.main.transform.localPosition = new Vector3(0, 1.8f, 0.5f);
             }
-            else if(nID == 2)
+            else if(nCharNo == 2)
             {
                 Camera.main.transform.localPosition = new Vector3(0, 1.7f, 0.5f);
             }
-            else if (nID == 3)
+            else if (nCharNo == 3)
             {
                 Camera.main.transform.localPosition = new Vector3(0, 2.4f, 0.6f);
             }
-            else if (nID == 4)
+            else if (nCharNo == 4)
             {
                 Camera.main.transform.localPosition = new Vector3(0, 2.4f, 0.6f);
             }

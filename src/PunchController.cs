@@ -38,8 +38,8 @@ public class PunchController : MonoBehaviour
 
             // Punch damage is drawn from 4 to 9, because the upper bound of an int Range is
             // excluded.
-            int nPunchDet = Random.Range(4, 10);
-            col.gameObject.GetComponent<ZombieManager>().SetPunchDamage(nPunchDet);
+            int nPunchDamage = Random.Range(4, 10);
+            col.gameObject.GetComponent<ZombieManager>().SetPunchDamage(nPunchDamage);
 
             int nSound = Random.Range(0, 4);
             SoundManager.Instance.PlayAudioClip(m_acHit[nSound]);

@@ -67,23 +67,23 @@ public class RankUserAddList : MonoBehaviour
 		objRankItem.transform.localPosition = new Vector3(-60.0f, (nIndex - 1) * -60 );
 		objRankItem.transform.localScale	= new Vector3(1,1,1);
 				
-		string number = string.Empty;
+		string strFace = string.Empty;
 		// Types 0 to 3 map to face sprites; any other value leaves the portrait name empty.
 		if ( nCharType == 0 )
 		{
-			number = "ui_face_02";
+			strFace = "ui_face_02";
 		}
 		else if ( nCharType == 1 )
 		{
-			number = "ui_face_03";
+			strFace = "ui_face_03";
 		}
 		else if ( nCharType == 2 )
 		{
-			number = "ui_face_01";
+			strFace = "ui_face_01";
 		}
 		else if ( nCharType == 3 )
 		{
-			number = "ui_face_00";
+			strFace = "ui_face_00";
 		}
 
 		// Labels are matched by child order, so the prefab must keep at least six labels in level,
@@ -99,7 +99,7 @@ public class RankUserAddList : MonoBehaviour
 		UISprite[] pSprite = objRankItem.GetComponentsInChildren<UISprite>();
 
 		// Index 1 assumes the portrait is the second sprite in the prefab's child order.
-		pSprite[1].spriteName = number;
+		pSprite[1].spriteName = strFace;
 
 		m_objRankList[m_nItemCount] = objRankItem;
 
@@ -108,22 +108,22 @@ public class RankUserAddList : MonoBehaviour
 
 	void SetRankOnPlayer( string strName, int nRank, int nCharType, int nLevel, int nScore, int nKill, int nTime )
 	{
-			string number = string.Empty;
+			string strFace = string.Empty;
 		if ( nCharType == 0 )
 		{
-			number = "ui_face_02";
+			strFace = "ui_face_02";
 		}
 		else if ( nCharType == 1 )
 		{
-			number = "ui_face_03";
+			strFace = "ui_face_03";
 		}
 		else if ( nCharType == 2 )
 		{
-			number = "ui_face_01";
+			strFace = "ui_face_01";
 		}
 		else if ( nCharType == 3 )
 		{
-			number = "ui_face_00";
+			strFace = "ui_face_00";
 		}
 
 		UILabel[] pLabel = m_objRankOnPlayer.GetComponentsInChildren<UILabel>();		
@@ -136,7 +136,7 @@ public class RankUserAddList : MonoBehaviour
 
 		// The first sprite found under the highlighted slot is taken as its portrait.
 		UISprite pSprite = m_objRankOnPlayer.GetComponentInChildren<UISprite>();
-		pSprite.spriteName = number;
+		pSprite.spriteName = strFace;
 	}
 
 	public void RemoveAllList()

@@ -541,22 +541,22 @@ public class ZombieManager : MonoBehaviour
 
                 // When several event flags are set, the later checks win: night 6 overrides
                 // day-over 7, which overrides alarm 5. The chase radius is 30 plus this value.
-                int nAPlus = 0;
+                int nAddRange = 0;
                 if (m_bAlarmEvent == true)
                 {
-                    nAPlus = 5;
+                    nAddRange = 5;
                 }
                 if (m_bDayOverEvent == true)
                 {
-                    nAPlus = 7;
+                    nAddRange = 7;
                 }
                 if (m_bNightEvent == true)
                 {
-                    nAPlus = 6;
+                    nAddRange = 6;
                 }
 
                 m_fPlayerDistance = Vector3.Distance(transform.position, m_objPlayer.transform.position);
-                if (m_fPlayerDistance < (30 + nAPlus))
+                if (m_fPlayerDistance < (30 + nAddRange))
                 {
                     if (!m_bMove)
                     {
@@ -679,7 +679,7 @@ public class ZombieManager : MonoBehaviour
                 float fZ = transform.position.z - m_objPlayer.transform.position.z;
 
                 float fAbsoluteValue_X = Mathf.Abs(fX);
-                float fAbsoluteValue_Y = Mathf.Abs(fZ);
+                float fAbsoluteValue_Z = Mathf.Abs(fZ);
 
                 m_fCollisionTime += Time.deltaTime;
                 // Collision recovery: back off for 0.3 s, then walk forward until 1 s has passed,
@@ -702,7 +702,7 @@ public class ZombieManager : MonoBehaviour
                 // While recovering, the zombie turns a little each frame. The sign depends on
                 // which axis separates it from the player most; when both offsets are equal, it
                 // does not turn.
-                if (fAbsoluteValue_X > fAbsoluteValue_Y)
+                if (fAbsoluteValue_X > fAbsoluteValue_Z)
                 {
                     if (fZ < 0)
                     {
@@ -713,7 +713,7 @@ public class ZombieManager : MonoBehaviour
                         transform.Rotate(new Vector3(0.0f, m_fColRotateSpeed, 0.0f));
                     }
                 }
-                else if (fAbsoluteValue_X < fAbsoluteValue_Y)
+                else if (fAbsoluteValue_X < fAbsoluteValue_Z)
                 {
                     if (fX < 0)
                     {
@@ -1357,12 +1357,12 @@ public class ZombieManager : MonoBehaviour
                 }
                 else if (nCategoryItem < 70)
                 {
-                    int nAmmoTypeItem = Random.Range(0, 9);
-                    if (nAmmoTypeItem < 5)
+                    int nConsumeTypeItem = Random.Range(0, 9);
+                    if (nConsumeTypeItem < 5)
                     {
                         nItemId = 1302;
                     }
-                    else if (nAmmoTypeItem < 8)
+                    else if (nConsumeTypeItem < 8)
                     {
                         nItemId = 1303;
                     }
