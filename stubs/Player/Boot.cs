@@ -25,7 +25,7 @@ public static class Boot
 		{
 			Port = GameServer.Start();
 			// The code's fixed URLs (game-server.example, lobby-server.example, rank.example) go
-			// through this proxy to the stand-in; nothing in src/ is changed.
+			// through this proxy to the stand-in.
 			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + Port);
 		}
 

@@ -18,11 +18,11 @@ public static class Commands
 			switch (args[0])
 			{
 				case "wait": Host.Run(Number(args, 1)); break;
-				case "press": Shown(); Press(args[1], args.Length > 2 ? Rest(strLine, 2) : null); break;
-				case "click": Shown(); Click(Rest(strLine, 1)); break;
+				case "press": EnsureShown(); Press(args[1], args.Length > 2 ? Rest(strLine, 2) : null); break;
+				case "click": EnsureShown(); Click(Rest(strLine, 1)); break;
 				case "key": Key(args[1], Number(args, 2)); break;
 				case "axis": Axis(args); break;
-				case "set": Shown(); Set(args[1], Rest(strLine, 2)); break;
+				case "set": EnsureShown(); Set(args[1], Rest(strLine, 2)); break;
 				case "screen": Screen(); break;
 				case "quit": return false;
 				default: Host.Output("unknown command: " + args[0] + " (wait, press, click, key, axis, set, screen, quit)"); break;
@@ -40,7 +40,7 @@ public static class Commands
 	}
 
 	// A touch reaches a scene only once it is on screen: a scene just loaded first runs its first frame.
-	static void Shown()
+	static void EnsureShown()
 	{
 		if (!Host.SceneShown)
 			Host.Frame();

@@ -156,13 +156,13 @@ namespace UnityEngine
 
 		float PixelWidth { get { return Screen.width * rect.width; } }
 		float PixelHeight { get { return Screen.height * rect.height; } }
-		float Tan { get { return (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
+		float TanHalfFov { get { return (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 		float Aspect { get { return PixelHeight > 0 ? PixelWidth / PixelHeight : 1f; } }
 
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
 			Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			return new Vector3(0.5f + v.x / (v.z * Tan * Aspect) * 0.5f, 0.5f + v.y / (v.z * Tan) * 0.5f, v.z);
+			return new Vector3(0.5f + v.x / (v.z * TanHalfFov * Aspect) * 0.5f, 0.5f + v.y / (v.z * TanHalfFov) * 0.5f, v.z);
 		}
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
@@ -171,7 +171,7 @@ namespace UnityEngine
 		}
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 		{
-			Vector3 local = new Vector3((position.x - 0.5f) * 2f * Tan * Aspect * position.z, (position.y - 0.5f) * 2f * Tan * position.z, position.z);
+			Vector3 local = new Vector3((position.x - 0.5f) * 2f * TanHalfFov * Aspect * position.z, (position.y - 0.5f) * 2f * TanHalfFov * position.z, position.z);
 			return transform.position + transform.rotation * local;
 		}
 		public Ray ScreenPointToRay(Vector3 pos)

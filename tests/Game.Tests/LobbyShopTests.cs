@@ -27,7 +27,7 @@ public class LobbyShopTests : GameTest
 		return row.Find(strChild).GetComponent<UILabel>().text;
 	}
 
-	// ---- the jobs ----
+	// ---- what a player does ----
 
 	[Fact]
 	public void StoreListsWeaponsSellsGoldAndABoxAndBillingAnswersUnpaid()
@@ -133,7 +133,7 @@ public class LobbyShopTests : GameTest
 		Assert.Equal(1, Acc.GetStamina());
 		Assert.Matches("^Next Recover (60:0|59:5[0-9])$", lobby.m_lbStaminaRecover.text);
 
-		Assert.Equal(new[] { 1, 2, 3 }, GameServer.Accounts[SystemInfo.deviceUniqueIdentifier].m_listAds);
+		Assert.Equal(new[] { (int)ADS_REWARD.e_GOLD, (int)ADS_REWARD.e_CASH, (int)ADS_REWARD.e_STAMINA }, GameServer.Accounts[SystemInfo.deviceUniqueIdentifier].m_listAds);
 		Assert.Equal(1, Saved().GetStamina());
 	}
 
@@ -200,7 +200,7 @@ public class LobbyShopTests : GameTest
 		Assert.Equal(0.8f, saved.m_fControlSensitive);
 	}
 
-	// ---- the rules they rest on ----
+	// ---- the rules it rests on ----
 
 	[Fact]
 	public void GoldPacksTakeFreeCashFirstAndStopAt300000Gold()
