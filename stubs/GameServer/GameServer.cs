@@ -67,16 +67,6 @@ public static class GameServer
 		}
 	}
 
-	public static void Stop()
-	{
-		lock (s_Lock)
-		{
-			if (s_Listener != null)
-				s_Listener.Stop();
-			s_Listener = null;
-		}
-	}
-
 	static void Serve(TcpListener listener)
 	{
 		while (true)

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get { return c_fStep * timeScale; } }
 		public static float time { get { return s_fTime; } }
-		public static int frameCount { get { return Host.s_nFrame; } }
 	}
 
 	public enum KeyCode
@@ -96,7 +95,6 @@ namespace UnityEngine
 	{
 		readonly byte[] m_Bytes;
 		internal TextAsset(byte[] data) { m_Bytes = data; }
-		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { return new System.IO.StreamReader(new System.IO.MemoryStream(m_Bytes), System.Text.Encoding.UTF8).ReadToEnd(); } }
 	}
 
@@ -122,7 +120,6 @@ namespace UnityEngine
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			try
 			{
 				using HttpResponseMessage r = form == null ? s_Http.GetAsync(url).Result : s_Http.PostAsync(url, new FormUrlEncodedContent(form.m_Fields)).Result;
@@ -131,7 +128,6 @@ namespace UnityEngine
 			}
 			catch (Exception ex) { text = ""; error = (ex.InnerException ?? ex).Message; }
 		}
-		public string url { get; }
 		public bool isDone { get { return true; } }
 		public string text { get; }
 		public string error { get; }

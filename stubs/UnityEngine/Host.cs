@@ -150,7 +150,6 @@ namespace UnityEngine
 			Step(r);
 			return r.Handle;
 		}
-		internal static void StopCoroutines(MonoBehaviour owner) { foreach (Routine r in s_Routines) if (r.Owner == (object)owner) r.Handle.m_bDone = true; }
 
 		static void Step(Routine r)
 		{

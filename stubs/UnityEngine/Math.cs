@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
@@ -94,7 +93,6 @@ namespace UnityEngine
 				else { ey = (float)Math.Atan2(-m20, m00); ez = 0; }
 				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
 			}
-			set { this = Euler(value); }
 		}
 		static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
 
@@ -126,7 +124,6 @@ namespace UnityEngine
 	{
 		static System.Random s_Rand = new System.Random();
 		public static void InitState(int seed) { s_Rand = new System.Random(seed); }
-		public static float value { get { return (float)s_Rand.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : s_Rand.Next(min, max); }
 		public static float Range(float min, float max) { return min + (max - min) * (float)(s_Rand.Next(0, 0x1000001) / (double)0x1000000); }
 	}

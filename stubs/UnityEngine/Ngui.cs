@@ -64,7 +64,7 @@ public class UIInput : MonoBehaviour
 // Lays the active children out in one row, cellWidth apart.
 public class UIGrid : UIWidgetContainer
 {
-	public float cellWidth = 200f, cellHeight = 200f;
+	public float cellWidth = 200f;
 	public void Reposition()
 	{
 		int i = 0;

@@ -22,10 +22,8 @@ namespace UnityEngine
 	public class Collision
 	{
 		internal Collider m_Other;
-		public Collider collider { get { return m_Other; } }
 		public GameObject gameObject { get { return m_Other.gameObject; } }
 		public Transform transform { get { return m_Other.transform; } }
-		public Rigidbody rigidbody { get { return m_Other.attachedRigidbody; } }
 	}
 
 	public class Collider : Component
