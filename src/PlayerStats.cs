@@ -6,11 +6,11 @@ public struct PlayerStats
     public string strPicture;
     public string strComment;
 	public string strComment_kr;
+    public PRIVATE_WEAPON eType;
+
     /// <summary>
     /// HP is an int while endurance and speed are floats.
     /// </summary>
-    public PRIVATE_WEAPON eType;
-
     public int nHP;
     public float fEndurance;
     public float fSpeed;
